@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks an object to be shifted once in Start by the camera's lost edge amounts, according to its
+/// anchor.
+/// </summary>
+[ExecuteInEditMode]
+public class ScreenRelativePosition : MonoBehaviour {
+
+	public enum Anchor {
+		TOP_LEFT,
+		TOP_CENTER,
+		TOP_RIGHT,
+		LEFT_CENTER,
+		BOTTOM_LEFT,
+		BOTTOM_CENTER,
+		BOTTOM_RIGHT,
+		RIGHT_CENTER,
+		CENTER
+	}
+	
+	public Vector3 screenPosition;
+	
+	public Anchor anchor ;
+	
+
+	
+	public void Start() {
+		ScreenRelativeCamera.RepositionNow(this);
+	}
+
+	private Camera GetCamera() {
+		// Assumes a ScreenRelativeCamera exists. If none does, cameraScript is null and the next
+		// line throws.
+		ScreenRelativeCamera cameraScript = FindObjectOfType(typeof(ScreenRelativeCamera)) as ScreenRelativeCamera;
+		Camera theCamera = cameraScript.camera;
+		
+		if (!theCamera) theCamera = Camera.current;
+		
+		if (theCamera == null) {
+			Camera[] allCameras = Camera.allCameras;
+			// The loop keeps the last orthographic camera in the list, or leaves the result null
+			// if there is none.
+			foreach(Camera thisCamera in allCameras) {
+				theCamera = thisCamera.orthographic ? thisCamera : theCamera;
+			}
+		}
+
+		return theCamera;
+	}
+	
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace UI
+{
+	/// <summary>
+	/// Empty type.
+	/// </summary>
+	public class ItemShine
+	{
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+namespace Windows {
+	public class BuildQueueDisplay : MonoBehaviour {
+
+		public TextMesh countText;
+		public int index;
+		public GameObject container;
+		public GameObject model;
+		public GameObject activeObject;
+		public GameObject inactiveObject;
+		
+		void Update () {
+			// A slot whose index is beyond the queue shows as inactive.
+			Client.Data.BuildQueueItem item = Client.ClientManager.client.outpost.queue.Count > index ? Client.ClientManager.client.outpost.queue[index] : null;
+			countText.text = item == null ? string.Empty : item.amount.ThousandSeperate();
+
+			Debug.Log ("Buildqueue slot: " + index + "/" + Client.ClientManager.client.outpost.queue.Count + " = " + item);
+			if (item == null) {
+				activeObject.SetActive(false);
+				inactiveObject.SetActive(true);
+			}
+			else if (item != null) {
+				activeObject.SetActive(true);
+				inactiveObject.SetActive(false);
+			}
+
+			// The model is created once for each filled slot and is not rebuilt when the unit type
+			// in that slot changes. It is removed when the slot empties.
+			if(item == null && model != null) {
+				Destroy(model);
+				model = null;
+			}
+			else if (item != null && model == null) {
+				GameObject instance = Instantiate(Resources.Load<GameObject>(item.type.ToString())) as GameObject;
+				model = instance;
+				model.transform.parent = container.transform;
+				model.transform.localPosition = Vector3.zero;
+				model.transform.localScale = Vector3.one;
+			}
+		}
+	}
+}

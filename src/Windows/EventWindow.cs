@@ -1,0 +1,102 @@
+using UnityEngine;
+using Client;
+using Client.Data;
+using System;
+
+namespace Windows
+{
+    /// <summary>
+    /// Event screen with an info tab and a leaderboard tab, plus a countdown to the event end.
+    /// </summary>
+    public class EventWindow : BaseWindow
+    {
+
+        public MainNavTab navTab;
+
+        public InputElement infoButton;
+
+        public InputElement leaderboardButton;
+
+        public EventLeaderboardView leaderboardView;
+
+        public EventInfoView infoView;
+
+        public TextMesh timeLeft;
+
+        public override void Refresh ()
+        {
+            base.Refresh ();
+        }
+
+
+        void Update()
+        {
+            var eventInfo = EventsManager.GetEventDetails();
+
+            // Before event details are loaded the countdown text is left unchanged.
+            if(eventInfo == null)
+                return;
+
+
+            // Measured against the server-adjusted UTC time, not the local clock, so every player
+            // sees the same end time.
+            var ts = (DateTime)eventInfo.currentEvent.endDate - (DateTime)Client.ClientManager.client.serverAdjustedUTC;
+
+            // Only the Hours, Minutes and Seconds components are used, so days are dropped.
+            // Example: 1 day 2 h 5 m left shows "02h:05m:00s". A past end date gives negative
+            // parts.
+            var timeString = ts.Hours.ToString().ZeroPadLeft(2) + "h" + SpaceStringExtensions.SetBlack(":");
+            timeString += ts.Minutes.ToString().ZeroPadLeft(2) + "m" + SpaceStringExtensions.SetBlack(":");
+            timeString += ts.Seconds.ToString().ZeroPadLeft(2) + "s";
+
+            timeLeft.text = timeString;
+        }
+
+        protected override void Start()
+        {
+            base.Start();
+            // The info tab is the default on first show.
+            ShowInfoView();
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            infoButton.inputAction += HandleInfoButtonAction;
+            leaderboardButton.inputAction += HandleLeaderboardButtonAction;
+        }
+
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+            infoButton.inputAction -= HandleInfoButtonAction;
+            leaderboardButton.inputAction -= HandleLeaderboardButtonAction;
+        }
+
+        void HandleLeaderboardButtonAction (InputElement element, InputElement.InputAction action, IInput input)
+        {
+            if(action != InputElement.InputAction.Release)
+                return;
+            ShowLeaderboardView();
+        }
+
+        void HandleInfoButtonAction (InputElement element, InputElement.InputAction action, IInput input)
+        {
+            if(action != InputElement.InputAction.Release)
+                return;
+            ShowInfoView();
+        }
+
+        void ShowInfoView()
+        {
+            navTab.MoveTo(infoButton.transform);            
+            views.View(this.infoView);
+        }
+
+        void ShowLeaderboardView()
+        {
+            navTab.MoveTo(leaderboardButton.transform);
+            views.View(this.leaderboardView);
+        }
+    }
+}
