@@ -12,6 +12,9 @@ public class InputElement : MonoBehaviour {
 		MOVE, 
 		OUT,
 		CANCELLED,
+		// Names that callers use for the values above.
+		CLICK = UP, Click = UP, Clicked = UP, Up = UP, Release = UP, End = UP, StopInput = UP, DragFinished = UP,
+		Down = DOWN, Start = DOWN,
 	}
 
 	public delegate void OnInputAction(InputElement element, InputAction action, IInput input);

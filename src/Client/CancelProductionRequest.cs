@@ -1,6 +1,5 @@
 using System;
 using DravaRel;
-using Data;
 using Client.Data;
 
 namespace Client

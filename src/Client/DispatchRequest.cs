@@ -1,6 +1,5 @@
 using DravaRel;
 using Client.Data;
-using Callbacks;
 
 namespace Client
 {

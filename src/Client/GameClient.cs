@@ -1,13 +1,10 @@
 using System;
 using DravaRel;
 using Client.Data;
-using Data;
 using Client.Data.CodexData;
 using UnityEngine;
-using Callbacks;
 using Client;
 using Windows;
-using PowerTools ;
 
 namespace Client {
 	/// <summary>

@@ -57,7 +57,7 @@ namespace Client
 				return;
 			
 			Windows.LoadingWindow.Hide();
-			WaitingWindow.Show(reason);
+			Windows.WaitingWindow.Show(reason);
 			
 			SchedulePing(MongoDate.NowUTC.AddSeconds(20));
 		}

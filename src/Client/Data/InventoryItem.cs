@@ -1,0 +1,26 @@
+namespace Client.Data {
+	/// <summary>
+	/// A commander item held or equipped: {"id": "3", "level": 2}. id names the codex's ItemInfo
+	/// and the item's sprite.
+	/// </summary>
+	public class InventoryItem : IJSONEntity, IJSONEncodable {
+		public string id;
+		public int level;
+
+		public void PopulateFromJSON(JSONWrapper json) {
+			json.Get("id", ref id);
+			json.Get("level", ref level);
+		}
+
+		public string ConvertToJSON() {
+			JSONWrapper json = new JSONWrapper();
+			json.Put("id", id);
+			json.Put("level", level);
+			return json.ConvertToJSON();
+		}
+
+		public override string ToString() {
+			return string.Format("[InventoryItem {0} level:{1}]", id, level);
+		}
+	}
+}
