@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Client;
+using UnityEngine;
+using Xunit;
+
+public class SyncTests {
+	static List<MongoDate> Pings() {
+		return (List<MongoDate>)typeof(ClientManager).GetField("pings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+	}
+
+	static int Count(GameFixture game, string command) {
+		int n = 0;
+		foreach (var r in game.server.requests) if (r.command == command) n++;
+		return n;
+	}
+
+	[Fact]
+	public void PingsOnStartAndWhenAScheduledPingComesDue() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			Object.Destroy(GameObject.Find("ClientManager"));
+			ClientManager.Init(game.NewClient());
+			EngineLoop.RunFrame();
+			Assert.True(EngineLoop.RunUntil(() => Count(game, "game.outpost") == 1, 5));
+
+			ClientManager.SchedulePing(MongoDate.NowUTC.AddSeconds(1));
+			Assert.True(EngineLoop.RunUntil(() => Count(game, "game.outpost") == 2, 5));
+		}
+	}
+
+	[Fact]
+	public void SchedulePingMergesCloseDatesAndIgnoresPastOnes() {
+		using (var game = new GameFixture()) {
+			Pings().Clear();
+			var now = MongoDate.NowUTC;
+			ClientManager.SchedulePing(now.AddSeconds(100));
+			ClientManager.SchedulePing(now.AddSeconds(101));
+			ClientManager.SchedulePing(now.AddSeconds(-5));
+			Assert.Equal(new[] { now.sec + 101 }, Pings().ConvertAll(p => p.sec));
+
+			ClientManager.SchedulePing(now.AddSeconds(103));
+			Assert.Equal(2, Pings().Count);
+			Pings().Clear();
+		}
+	}
+
+	[Fact]
+	public void FleetsOfflineAndOutOfDateReplies() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			Pings().Clear();
+			int end = MongoDate.NowUTC.sec + 300;
+			game.server.SetReply("game.outpost", "{\"outpost\":{\"inbound\":{\"a\":{\"end\":{\"sec\":" + end + ",\"usec\":0}}},"
+				+ "\"outbound\":{\"end\":{\"sec\":" + (end + 100) + ",\"usec\":0},\"to\":\"b\"}}}");
+			game.Send(new OutpostRequest());
+			Assert.Contains(end + 2, Pings().ConvertAll(p => p.sec));
+			Assert.Contains(end + 102, Pings().ConvertAll(p => p.sec));
+
+			string offline = null;
+			game.client.OnServerOffline += reason => offline = reason;
+			game.server.SetReply("game.outpost", "{\"error\":{\"code\":503,\"desc\":\"Maintenance\"}}");
+			game.Send(new OutpostRequest());
+			Assert.Equal("Maintenance", offline);
+			Assert.Contains(Pings(), p => System.Math.Abs(p.sec - (MongoDate.NowUTC.sec + 20)) <= 1);
+			Pings().Clear();
+
+			// A client of its own, since ClientManager leaves the scene when told it is out of date.
+			var other = game.NewClient();
+			string outOfDate = null;
+			other.OnClientOutOfDate += message => outOfDate = message;
+			game.server.SetReply("game.outpost", "{\"error\":{\"code\":426,\"desc\":\"Update the game\"}}");
+			other.Send(new OutpostRequest());
+			Assert.True(EngineLoop.RunUntil(() => outOfDate != null, 10));
+			Assert.Equal("Update the game", outOfDate);
+		}
+	}
+}
