@@ -1,11 +1,8 @@
 using UnityEngine;
-using ValdazoUI;
 using Client.Data;
-using Client.Requests.User;
 using Client;
 using Windows;
 using Client.Data.CodexData;
-using Client.Requests.Items;
 
 [RequireComponent(typeof(GeekSprite))]
 public class BattlePackSprite : MonoBehaviour

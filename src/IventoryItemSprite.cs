@@ -1,9 +1,6 @@
 using UnityEngine;
-using ValdazoUI;
-using Client.Requests.Items;
 using Client.Data;
 using Client.Data.CodexData;
-using Client.Requests.User;
 using Client;
 using Windows;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
-using ValdazoUI;
 using Client.Data;
 using Client.Data.CodexData;
-using Client.Requests.User;
 using Client;
 using Windows;
 

@@ -29,7 +29,7 @@ namespace Windows {
 			if (battleEffect != null) {
 				// Only particle effects send a missile, and only after the delay. Other effect
 				// types fire immediately and ignore the target.
-				if (battleEffect.fireType == BattleEffectType.Particle) {
+				if (battleEffect.fireType == UnitBattleEffect.FireType.Missle) {
 					Delay(() => {
 						battleEffect.Fire();
 						Missle(transform.position, target.transform.position, duration);

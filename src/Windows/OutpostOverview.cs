@@ -1,5 +1,6 @@
 using System;
 using Client.Data;
+using Client.Data.CodexData;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -25,7 +25,7 @@ namespace Windows
 			
 			// Recharge ends a codex shield cooldown in seconds after the shield end time, so both
 			// countdowns share the same base time.
-			shieldRechargeLeft.CountTo(ClientManager.client.outpost.shield.AddSeconds(CodexData.Codex.instance.shieldCooldown));
+			shieldRechargeLeft.CountTo(ClientManager.client.outpost.shield.AddSeconds(Client.Data.CodexData.Codex.instance.shieldCooldown));
 			shieldTimeLeft.CountTo(ClientManager.client.outpost.shield);
 		}
 	}

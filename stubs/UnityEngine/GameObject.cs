@@ -41,6 +41,9 @@ namespace UnityEngine {
 		}
 
 		public Component AddComponent(Type type) {
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true)) {
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);

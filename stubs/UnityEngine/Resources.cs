@@ -5,5 +5,9 @@ namespace UnityEngine {
 			Debug.Log("Resource " + path + " is not on this machine");
 			return null;
 		}
+
+		public static T Load<T>(string path) where T : Object {
+			return Load(path) as T;
+		}
 	}
 }

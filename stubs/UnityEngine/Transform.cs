@@ -69,7 +69,10 @@ namespace UnityEngine {
 			set { localRotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 forward {
+			get { return rotation * Vector3.forward; }
+			set { rotation = Quaternion.LookRotation(value); }
+		}
 
 		public Vector3 TransformPoint(Vector3 p) {
 			return position + Vector3.Scale(lossyScale, p);

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine's Graphics; nothing is drawn.
+namespace UnityEngine {
+	public static class Graphics {
+		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) {
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's Ray.
+namespace UnityEngine {
+	public struct Ray {
+		public Vector3 origin;
+		public Vector3 direction;
+
+		public Ray(Vector3 origin, Vector3 direction) {
+			this.origin = origin;
+			this.direction = direction / direction.magnitude;
+		}
+
+		public Vector3 GetPoint(float distance) {
+			return origin + direction * distance;
+		}
+	}
+}
