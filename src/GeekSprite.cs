@@ -5,13 +5,13 @@ using UnityEngine;
 /// units, centred on the object. The engine stand-in draws nothing; the sprite, its config and the
 /// mesh are kept.
 /// </summary>
+[RequireComponent(typeof(Renderer))]
 public class GeekSprite : MonoBehaviour {
 	public GeekSpriteReference sprite;
 	public GeekSpriteConfig config = new GeekSpriteConfig();
 	public Mesh mesh { get; private set; } = new Mesh();
 
 	void Awake() {
-		if (GetComponent<Renderer>() == null) gameObject.AddComponent<Renderer>();
 		RegenerateMesh();
 	}
 

@@ -1,0 +1,91 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ToolkitTests {
+	[Fact]
+	public void TweensRunAfterTheirDelayThroughTheEasedMidpointAndCompleteOnce() {
+		var go = new GameObject("Tweened");
+		var move = go.AddComponent<DMoveTween>();
+		move.moveTo(new Vector3(10, 0, 0));
+		move.easing = DTween.Easing.EASEOUTSINE;
+		move.delay = 0.5f;
+		move.duration = 1f;
+		var scale = go.AddComponent<DScaleTween>();
+		scale.scaleTo(new Vector3(3, 3, 3));
+		scale.easing = DTween.Easing.EASEOUTBACK;
+		scale.delay = 0.5f;
+		scale.duration = 1f;
+		int moved = 0, scaled = 0;
+		move.onComplete += () => moved++;
+		scale.onComplete += () => scaled++;
+
+		EngineLoop.RunFrame(0.25f);
+		EngineLoop.RunFrame(0.25f);
+		Assert.Equal(0f, go.transform.localPosition.x);
+		Assert.Equal(1f, go.transform.localScale.x);
+
+		EngineLoop.RunFrame(0.25f);
+		EngineLoop.RunFrame(0.25f);
+		Assert.Equal(10 * Math.Sin(Math.PI / 4), go.transform.localPosition.x, 3);
+		Assert.Equal(1 + 2 * 1.0877, go.transform.localScale.x, 3);
+		Assert.Equal(0, moved + scaled);
+
+		EngineLoop.RunFrame(0.25f);
+		EngineLoop.RunFrame(0.25f);
+		EngineLoop.RunFrame(0.25f);
+		Assert.Equal(new Vector3(10, 0, 0), go.transform.localPosition);
+		Assert.Equal(new Vector3(3, 3, 3), go.transform.localScale);
+		Assert.Equal(1, moved);
+		Assert.Equal(1, scaled);
+		Assert.Null(go.GetComponent<DTween>());
+		UnityEngine.Object.Destroy(go);
+	}
+
+	[Fact]
+	public void AConcaveSpriteMeshCoversItsOutlineExactlyOnce() {
+		// A U: two arms over a notch from x 0.4 to 0.6 down to y 0.3.
+		var data = new ComplexSpriteData();
+		data.texture = new Texture2D(100, 100);
+		data.points = new[] {
+			new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0.6f, 1),
+			new Vector2(0.6f, 0.3f), new Vector2(0.4f, 0.3f), new Vector2(0.4f, 1), new Vector2(0, 1)
+		};
+		var mesh = data.Generate();
+		var v = mesh.vertices;
+		var t = mesh.triangles;
+		Assert.Equal((data.points.Length - 2) * 3, t.Length);
+
+		for (int i = 0; i < 40; i++) {
+			for (int j = 0; j < 40; j++) {
+				// Points of the mesh, 0.12 units a side, off any edge or diagonal of the outline.
+				var p = new Vector2(((i + 0.31f) / 40 - 0.5f) * 0.12f, ((j + 0.67f) / 40 - 0.5f) * 0.12f);
+				int covered = 0;
+				for (int k = 0; k < t.Length; k += 3) {
+					if (Inside(p, v[t[k]], v[t[k + 1]], v[t[k + 2]])) covered++;
+				}
+				Assert.Equal(InOutline(p, v) ? 1 : 0, covered);
+			}
+		}
+	}
+
+	static float Cross(Vector2 a, Vector2 b, Vector2 p) {
+		return (b.x - a.x) * (p.y - a.y) - (b.y - a.y) * (p.x - a.x);
+	}
+
+	static bool Inside(Vector2 p, Vector2 a, Vector2 b, Vector2 c) {
+		float x = Cross(a, b, p), y = Cross(b, c, p), z = Cross(c, a, p);
+		return (x > 0 && y > 0 && z > 0) || (x < 0 && y < 0 && z < 0);
+	}
+
+	static bool InOutline(Vector2 p, Vector3[] outline) {
+		bool inside = false;
+		for (int i = 0, j = outline.Length - 1; i < outline.Length; j = i++) {
+			if ((outline[i].y > p.y) != (outline[j].y > p.y)
+				&& p.x < outline[j].x + (p.y - outline[j].y) * (outline[i].x - outline[j].x) / (outline[i].y - outline[j].y)) {
+				inside = !inside;
+			}
+		}
+		return inside;
+	}
+}
