@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using DravaRel;
 using UnityEngine;
 using Client.Data;
-using Callbacks;
-using Phoenix.ClientPlugin;
 
 /// <summary>
 /// Holds the sound setting and reminder notifications; every login or new session reschedules all

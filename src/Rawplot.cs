@@ -9,14 +9,16 @@ public static class Rawplot {
 	}
 
 	public static void Track(RawplotItem item) {
-		Debug.Log("Rawplot: " + item.intParamOne + ", " + item.stringParamTwo);
+		Debug.Log("Rawplot: " + item.name + " " + item.intParamOne + ", " + item.stringParamTwo);
 	}
 
 	/// <summary>
-	/// The events by name come with the game settings, which are not here yet, so only the name is
-	/// logged.
+	/// Tracks the settings' item of that name; an event the settings do not name is not tracked.
 	/// </summary>
 	public static void FindAndTrack(string name) {
-		Debug.Log("Rawplot: " + name);
+		RawplotItem item = null;
+		if (GameSettings.instance.definition.GetRawplotItem(ref item, name)) {
+			Track(item);
+		}
 	}
 }

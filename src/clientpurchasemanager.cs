@@ -139,7 +139,7 @@ public class ClientPurchaseManager : StaticScript
 
 
 				RawplotItem rawplotItem = new RawplotItem();
-				if (GameSettings.instance.definition.GetRawplotItem(out rawplotItem, "Purchase"))
+				if (GameSettings.instance.definition.GetRawplotItem(ref rawplotItem, "Purchase"))
 				{
 					rawplotItem.stringParamTwo = info.type;
 					Rawplot.Track(rawplotItem);

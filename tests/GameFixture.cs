@@ -51,6 +51,25 @@ public class GameFixture : IDisposable {
 		Send(new RegisterRequest("Commander", SessionHandler.clientId));
 	}
 
+	/// <summary>
+	/// Stands for a window's scene, which this machine has not: the window, with a new part for each
+	/// of its InputElement and TextMesh fields, set before it wakes.
+	/// </summary>
+	public static T LoadScene<T>() where T : Window {
+		var scene = new GameObject(typeof(T).Name);
+		scene.SetActive(false);
+		T window = scene.AddComponent<T>();
+		foreach (var field in typeof(T).GetFields()) {
+			if (field.FieldType == typeof(InputElement) || field.FieldType == typeof(TextMesh)) {
+				var part = new GameObject(field.Name);
+				part.transform.parent = scene.transform;
+				field.SetValue(window, part.AddComponent(field.FieldType));
+			}
+		}
+		scene.SetActive(true);
+		return window;
+	}
+
 	public void Dispose() {
 		UnityEngine.Object.Destroy(GameObject.Find("ClientManager"));
 		server.Dispose();

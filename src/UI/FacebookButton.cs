@@ -1,7 +1,6 @@
 using UnityEngine;
 using Facebook;
 using Client;
-using Client.Requests.Facebook;
 
 namespace UI
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Util
 {
-	public class LanmeLinCriteria : OperatorCriteria
+	public class LanmeLinCriteria : OperatorCriteria, ICriteria
 	{
 		private string type;
 		public int value = 1000;

@@ -2,6 +2,7 @@
 namespace UnityEngine {
 	public static class Application {
 		public static bool isPlaying { get { return true; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static void LoadLevel(string name) {
 			Debug.Log("Scene " + name + " is not on this machine");

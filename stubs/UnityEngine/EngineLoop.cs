@@ -73,6 +73,13 @@ namespace UnityEngine {
 			return true;
 		}
 
+		/// <summary>
+		/// Leaves a crash report, as a crash of an earlier run would, for CrashReport.reports.
+		/// </summary>
+		public static void AddCrashReport(string text) {
+			new CrashReport(text);
+		}
+
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
 			var c = new Coroutine(owner, routine);
 			coroutines.Add(c);

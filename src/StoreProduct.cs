@@ -1,0 +1,14 @@
+/// <summary>
+/// A product of the store; the description and price are the store's, empty until it gives them.
+/// </summary>
+public class StoreProduct {
+	public readonly string id;
+	public readonly StoreProductType type;
+	public string description = string.Empty;
+	public string formattedPrice = string.Empty;
+
+	public StoreProduct(string id, StoreProductType type) {
+		this.id = id;
+		this.type = type;
+	}
+}

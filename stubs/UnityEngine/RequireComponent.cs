@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine's RequireComponent attribute: names a component that the object needs.
+using System;
+
+namespace UnityEngine {
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public class RequireComponent : Attribute {
+		public readonly Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) {
+			m_Type0 = requiredComponent;
+		}
+	}
+}
