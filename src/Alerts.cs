@@ -26,10 +26,10 @@ public static class Alerts {
 		}
 		group.Call();
 		List<AlertDefinition> valid = group.GetValidAlerts();
-		IAlertHandler handler;
 		if (valid.Count == 0) {
 			return;
 		}
+		IAlertHandler handler;
 		if (handlers.TryGetValue(valid[0].type, out handler)) {
 			handler.HandleAlert(valid[0]);
 		} else {

@@ -6,14 +6,12 @@
 public class GameSettingsDefinition : IJSONEntity {
 	public DefaultedString crashLogURL = new DefaultedString(null);
 	public JSONWrapper data = new JSONWrapper();
-	JSONWrapper rawplot = new JSONWrapper();
 	JSONWrapper json = new JSONWrapper();
 
 	public void PopulateFromJSON(JSONWrapper json) {
 		this.json = json;
 		crashLogURL = new DefaultedString(json.GetString("crashLogURL", null));
 		json.Get("data", ref data);
-		json.Get("rawplot", ref rawplot);
 	}
 
 	/// <summary>
@@ -21,8 +19,8 @@ public class GameSettingsDefinition : IJSONEntity {
 	/// settings have no such event.
 	/// </summary>
 	public bool GetRawplotItem(ref RawplotItem item, string name) {
-		JSONWrapper found = null;
-		if (!rawplot.Get(name, ref found)) {
+		JSONWrapper items = json.Get<JSONWrapper>("rawplot"), found = null;
+		if (items == null || !items.Get(name, ref found)) {
 			return false;
 		}
 		if (item == null) {

@@ -4,10 +4,7 @@ using System;
 namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute {
-		public readonly Type m_Type0;
-
 		public RequireComponent(Type requiredComponent) {
-			m_Type0 = requiredComponent;
 		}
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		/// Null after a reply of status 200 to 399.
 		/// </summary>
 		public string error { get; private set; }
-		public bool isDone { get { return done; } }
 
 		public WWW(string url, WWWForm form) {
 			var content = new ByteArrayContent(form.data);
