@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using Windows;
 using Client;
-using Client.Requests.User;
-using Client.Requests.Alliances;
 using Client.Data;
 
 [RequireComponent(typeof(TextMesh))]

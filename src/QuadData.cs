@@ -10,7 +10,7 @@ public static class QuadData {
 	/// space, grown by padding on each side in x and y. With no quads the size is negative
 	/// infinity and the offset zero.
 	/// </summary>
-	public static void Bounds(Transform t, out Vector3 size, out Vector3 offset, float padding) {
+	public static void Bounds(Transform t, out Vector3 size, out Vector3 offset, float padding = 0) {
 		var min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
 		var max = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
 		foreach (var quad in t.GetComponentsInChildren<Renderer>()) {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Client;
-using Client.Requests.General;
 using Windows;
 
 namespace UI

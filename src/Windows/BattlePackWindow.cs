@@ -240,7 +240,7 @@ namespace Windows
 			public event System.Action<BattlePackClaimDisplay> OnRedeem;
 
 			public TextMesh countText;
-			public BattleWindow.CameraShake battlePack;
+			public global::BattleWindow.CameraShake battlePack;
 
 			int amount
 			{get{return ClientManager.client.outpost.BattlePackCount(level);}}

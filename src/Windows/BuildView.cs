@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
-using Facebook.MiniJSON;
-using UI.CommanderView.Inventory;
 using Client.Data.CodexData;
 using Client.Data;
 using Util;
-using BRINENEX.Utils;
 using Client;
 
 namespace Windows {

@@ -39,7 +39,7 @@ namespace Windows {
     /// <summary>
     /// One instance per window type, reused on later opens.
     /// </summary>
-    private Dictionary<Type, BaseWindow> windows = new Dictionary<Type, BaseWindow>();
+    private Dictionary<System.Type, BaseWindow> windows = new Dictionary<System.Type, BaseWindow>();
     public OutpostWindow outpostWindow;
     public RegionWindow regionWindow;
     public WorldWindow worldWindow;
@@ -66,7 +66,7 @@ namespace Windows {
     /// Type name of the window being swapped in; null means no swap is pending.
     /// </summary>
     private string isSwappingView = null;
-    public Type GetChildWindowType() {
+    public System.Type GetChildWindowType() {
       return childWindow == null ? null : childWindow.GetType();
     }
 

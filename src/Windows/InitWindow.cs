@@ -4,7 +4,6 @@ using Client;
 using Client.Data;
 using Client.Data.CodexData;
 using DravaRel;
-using Ionic.Zlib;
 using UnityEngine;
 using Util;
 using Facebook;

@@ -5,7 +5,6 @@ using Client.Data;
 using Client.Data.CodexData;
 using World;
 using TiledMap;
-using Ionic.Zlib;
 
 namespace Windows {
 	/// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Client.Data;
+using CodexData = Client.Data.CodexData;
 using Client;
 
 namespace Windows

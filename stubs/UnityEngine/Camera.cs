@@ -28,6 +28,21 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>
+		/// Viewport (0,0) to (1,1) spans the view in front of the camera, as an orthographic camera
+		/// sees it; z is the distance along the view.
+		/// </summary>
+		public Vector3 WorldToViewportPoint(Vector3 position) {
+			var d = position - transform.position;
+			float aspect = pixelWidth / pixelHeight;
+			return new Vector3(d.x / (2 * orthographicSize * aspect) + 0.5f, d.y / (2 * orthographicSize) + 0.5f, d.z);
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position) {
+			float aspect = pixelWidth / pixelHeight;
+			return transform.position + new Vector3((position.x - 0.5f) * 2 * orthographicSize * aspect, (position.y - 0.5f) * 2 * orthographicSize, position.z);
+		}
+
 		public Ray ScreenPointToRay(Vector3 position) {
 			float x = position.x / pixelWidth * 2f - 1f, y = position.y / pixelHeight * 2f - 1f;
 			float aspect = pixelWidth / pixelHeight;

@@ -2,5 +2,6 @@
 namespace UnityEngine {
 	public class Material : Object {
 		public Texture mainTexture;
+		public Vector2 mainTextureOffset;
 	}
 }

@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine's RaycastHit.
+namespace UnityEngine {
+	public struct RaycastHit {
+		public Collider collider;
+	}
+}
