@@ -108,11 +108,17 @@ namespace Windows {
             #region RemoteActionHandler
             // Create a remote hookup script.
             new GameObject("LanmeLinRemoteActionHandler").AddComponent<LanmeLinRemoteActionHandler>();
+            new GameObject("DefaultURLRemoteActionHandler").AddComponent<DefaultURLRemoteActionHandler>();
             #endregion
 
             #region Register Push and Local Notification providers
             Notifications.instance.Init();
             LocalNotifications.Init();
+            new GameObject("LanmeLinNotificationManager").AddComponent<LanmeLinNotificationManager>();
+            #endregion
+
+            #region Tapjoy
+            TapjoyHandler.Init();
             #endregion
 
             #region Store
