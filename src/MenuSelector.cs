@@ -103,8 +103,8 @@ public class MenuSelector : MonoBehaviour {
 		}
 		
 		
-		// The loop stops at i > 0, so the bottom menu at index 0 is never resumed here.
-		for(int i=currentMenus.Count-1; i>0; --i) {
+		// Down to index 0, so the bottom menu is resumed too.
+		for(int i=currentMenus.Count-1; i>=0; --i) {
 			if(!currentMenus[i].name.Contains("Gamenet")) {
 				currentMenus[i].Resume();
 				break;

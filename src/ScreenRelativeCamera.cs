@@ -81,16 +81,15 @@ public class ScreenRelativeCamera : MonoBehaviour {
 		
 		if (scaleCamera && runTime) {
 			var defRatio = ratioX / ratioY;
-			// pixelWidth and pixelHeight are ints, so this is integer division. For 1280x720 it
-			// gives 1, not 1.78.
-			var resRatio = (camera.pixelWidth / camera.pixelHeight);
+			// Divided as floats, so 1280x720 gives 1.78.
+			var resRatio = ((float)camera.pixelWidth / camera.pixelHeight);
 			var ratioScale = resRatio / defRatio;
 			// The size is mirrored around the default. With defRatio 1.5 and resRatio 1,
 			// ratioScale is 0.667 and the size becomes 6.666 + 2.222 = 8.888.
 			camera.orthographicSize = defaultOrthographicSize + (defaultOrthographicSize - (defaultOrthographicSize * ratioScale));
 		}
 
-		newWidth = (camera.orthographicSize * ((camera.pixelWidth / camera.pixelHeight) * ratioY));
+		newWidth = (camera.orthographicSize * (((float)camera.pixelWidth / camera.pixelHeight) * ratioY));
 		newHeight = newWidth * (1 / ratioX) * 2 ;
 		
 		float impOrthographicSize = camera.orthographicSize * 2;

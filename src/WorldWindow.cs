@@ -194,11 +194,11 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 	}
 	
 	/// <summary>
-	/// Tile to area index, with negative tiles floored: 7 gives 0, 8 gives 1, -1 gives -1, -9 gives
-	/// -2.
+	/// Tile to area index, with negative tiles floored: 7 gives 0, 8 gives 1, -1 and -8 give -1,
+	/// -9 gives -2.
 	/// </summary>
 	private int ToMajor(int i) {
-		return (Mathf.FloorToInt(Mathf.Abs(i) / AreaWidth) * (i < 0 ? -1 : 1)) - (i < 0 ? 1 : 0);
+		return Mathf.FloorToInt((float)i / AreaWidth);
 	}
 
 	private void HandleViewButtonAction(InputElement element, InputElement.InputAction action, IInput input) {

@@ -6,6 +6,7 @@ using Client;
 using DravaRel;
 using GameServer;
 using UnityEngine;
+using Windows;
 using Xunit;
 
 /// <summary>
@@ -52,22 +53,42 @@ public class GameFixture : IDisposable {
 	}
 
 	/// <summary>
-	/// Stands for a window's scene, which this machine has not: the window, with a new part for each
-	/// of its InputElement and TextMesh fields, set before it wakes.
+	/// Stands for the scene of a window (or of a part of one), which this machine has not: T, with a
+	/// new part for each of its InputElement and TextMesh fields and each field of a type in parts,
+	/// filled in turn, all set before it wakes. A SubWindow part starts hidden, as a view does until
+	/// it is shown.
 	/// </summary>
-	public static T LoadScene<T>() where T : Window {
+	public static T LoadScene<T>(params Type[] parts) where T : Component {
 		var scene = new GameObject(typeof(T).Name);
 		scene.SetActive(false);
 		T window = scene.AddComponent<T>();
-		foreach (var field in typeof(T).GetFields()) {
-			if (field.FieldType == typeof(InputElement) || field.FieldType == typeof(TextMesh)) {
-				var part = new GameObject(field.Name);
-				part.transform.parent = scene.transform;
-				field.SetValue(window, part.AddComponent(field.FieldType));
-			}
-		}
+		Fill(window, parts);
 		scene.SetActive(true);
 		return window;
+	}
+
+	static void Fill(Component owner, Type[] parts) {
+		foreach (var field in owner.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)) {
+			var type = field.FieldType;
+			if (type != typeof(InputElement) && type != typeof(TextMesh) && !parts.Contains(type)) continue;
+			var part = new GameObject(field.Name);
+			part.transform.parent = owner.transform;
+			if (type == typeof(GameObject)) {
+				field.SetValue(owner, part);
+				continue;
+			}
+			part.SetActive(!typeof(SubWindow).IsAssignableFrom(type));
+			var component = part.AddComponent(type);
+			Fill(component, parts);
+			field.SetValue(owner, component);
+		}
+	}
+
+	/// <summary>
+	/// A press released where it began, as a tap on a button.
+	/// </summary>
+	public static void Tap(InputElement button) {
+		button.OnInputUp(new MouseInput(0, null));
 	}
 
 	public void Dispose() {

@@ -83,4 +83,25 @@ public class OutpostTests {
 			Assert.Equal(1, updates);
 		}
 	}
+
+	[Fact]
+	public void ResourcesAndShieldsRunOnTheServersClock() {
+		using (var game = Game()) {
+			// The device's clock is 10 minutes fast: 100 s of production at 6 a second, not 700 s.
+			int server = MongoDate.NowUTC.sec - 600;
+			game.server.SetReply("game.outpost", "{\"time\":" + server + "}");
+			game.Send(new OutpostRequest());
+			var resources = Snapshot("\"lastUpdate\":" + (server - 100) + ",\"resources\":{\"power\":0}").resources;
+			Assert.InRange(resources.power, 6 * 99, 6 * 102);
+
+			// Shields: active until their end, then recharging for the cooldown of 3600 s.
+			Codex.instance.PopulateFromJSON(new JSONWrapper("{\"shieldCooldown\":3600}"));
+			Assert.Equal(Outpost.ShieldState.Active, Snapshot("\"shield\":" + (server + 60)).HasShield());
+			Assert.Equal(Outpost.ShieldState.Recharging, Snapshot("\"shield\":" + (server - 600)).HasShield());
+			Assert.Equal(Outpost.ShieldState.NotActive, Snapshot("\"shield\":" + (server - 4000)).HasShield());
+
+			game.server.SetReply("game.outpost", "{\"time\":" + MongoDate.NowUTC.sec + "}");
+			game.Send(new OutpostRequest());
+		}
+	}
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Client;
 using UnityEngine;
+using Windows;
 using Xunit;
 
 public class SyncTests {
@@ -73,6 +74,26 @@ public class SyncTests {
 			other.Send(new OutpostRequest());
 			Assert.True(EngineLoop.RunUntil(() => outOfDate != null, 10));
 			Assert.Equal("Update the game", outOfDate);
+		}
+	}
+
+	[Fact]
+	public void OfflineShowsTheWaitingWindowUntilTheOutpostComesBack() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			game.server.SetReply("game.outpost", "{\"error\":{\"code\":503,\"desc\":\"Back soon\"}}");
+			game.Send(new OutpostRequest());
+			var waiting = GameFixture.LoadScene<WaitingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => waiting.messageText.text == "Back soon", 5));
+
+			game.server.SetReply("game.outpost", "{\"error\":{\"code\":503,\"desc\":\"Still down\"}}");
+			game.Send(new OutpostRequest());
+			Assert.Equal("Still down", waiting.messageText.text);
+
+			game.server.SetReply("game.outpost", "{\"outpost\":{\"syncId\":2}}");
+			game.Send(new OutpostRequest());
+			Assert.False(waiting);
+			Pings().Clear();
 		}
 	}
 }

@@ -21,8 +21,8 @@ namespace Windows {
 			{
 				result += "\nATTACKING!";
 			} else {
-				// Only minutes and seconds are shown, so hours are dropped from the ETA.
-				result += "\nINCOMING e.t.a: " + time.Minutes.ToString().ZeroPadLeft(2).SetOrange() + ":".SetOrange() + time.Seconds.ToString().ZeroPadLeft(2).SetOrange();
+				// Whole hours are folded into the minutes: 1 h 05 min shows as 65:00.
+				result += "\nINCOMING e.t.a: " + ((int)time.TotalMinutes).ToString().ZeroPadLeft(2).SetOrange() + ":".SetOrange() + time.Seconds.ToString().ZeroPadLeft(2).SetOrange();
 			}
 			
 

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Windows {
 	/// <summary>
 	/// Shown while the server is offline, with the reason the server gave. A second Show while it
-	/// is open only changes the reason.
+	/// is open only changes the reason; the window closes once a reply brings the outpost again.
 	/// </summary>
 	public class WaitingWindow : Window {
 		public TextMesh messageText;
@@ -18,6 +18,14 @@ namespace Windows {
 			WindowManager.defaultManager.LoadWindow<WaitingWindow>("WaitingWindow", (window) => {
 				window.messageText.text = reason.Wrap(30);
 			});
+		}
+
+		void OnEnable() {
+			Client.ClientManager.client.OnOutpostUpdated += Close;
+		}
+
+		void OnDisable() {
+			Client.ClientManager.client.OnOutpostUpdated -= Close;
 		}
 	}
 }

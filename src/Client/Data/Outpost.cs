@@ -210,13 +210,14 @@ namespace Client.Data
         }
 
         /// <summary>
-        /// Projects metal and power from the snapshot: stored + rate × seconds since lastUpdate.
+        /// Projects metal and power from the snapshot: stored + rate × seconds since lastUpdate, on
+        /// the server's clock.
         /// Example: metal 100, rate 2/s, 30 s, cap 150 gives 160, which is capped to 150.
         /// </summary>
         public OutpostResourceCollection GetCappedResources()
         {
             OutpostResourceCollection outpostResourceCollection = new OutpostResourceCollection();
-            float num = (float)(DateTime.UtcNow - (DateTime)lastUpdate).TotalSeconds;
+            float num = -ClientManager.client.SecondsUntil(lastUpdate);
 
             outpostResourceCollection.metal = _resources.metal;
 

@@ -1,0 +1,73 @@
+using System.Linq;
+using System.Reflection;
+using Client;
+using Client.Data;
+using UnityEngine;
+using Windows;
+using Xunit;
+
+/// <summary>
+/// The world map, incoming attacks and the battle replay.
+/// </summary>
+public class WorldTests {
+	[Fact]
+	public void AWorldAreaIsAskedForOnceThenServedFromTheCache() {
+		using (var game = new GameFixture()) {
+			// The map's camera and no area displays: its scene's parts that the scan reaches.
+			var camera = new GameObject("Camera");
+			camera.SetActive(false);
+			camera.AddComponent<Camera>();
+			var scene = new GameObject("WorldWindow");
+			scene.SetActive(false);
+			var world = scene.AddComponent<WorldWindow>();
+			world.isoCamera = camera.AddComponent<IsoCamera>();
+			world.areas = new WorldAreaDisplay[0];
+			var scan = typeof(WorldWindow).GetMethod("ScanArea", BindingFlags.NonPublic | BindingFlags.Instance);
+
+			// Tiles -8 to -1 make area -1, -16 to -9 area -2.
+			scan.Invoke(world, new object[] { -8, -16 });
+			Assert.True(EngineLoop.RunUntil(() => CacheManager.GetWorldArea(-1, -2) != null, 10));
+			Assert.Equal(("-8", "-16"), (game.Last("game.world.scan").fields["x"], game.Last("game.world.scan").fields["y"]));
+			scan.Invoke(world, new object[] { -1, -9 });
+			EngineLoop.RunFrame();
+			Assert.Single(game.server.requests, r => r.command == "game.world.scan");
+			UnityEngine.Object.Destroy(scene);
+			UnityEngine.Object.Destroy(camera);
+		}
+	}
+
+	[Fact]
+	public void AnIncomingAttackShowsItsETAUntilItArrives() {
+		using (var game = new GameFixture()) {
+			int now = game.client.serverAdjustedUTC.sec;
+			game.server.SetReply("game.outpost", "{\"outpost\":{\"inbound\":{\"a\":{\"from\":\"Rival\",\"end\":" + (now + 3905)
+				+ "},\"b\":{\"from\":\"_Raiders\",\"end\":" + (now - 5) + "}}}}");
+			game.Send(new OutpostRequest());
+			var soon = GameFixture.LoadScene<InboundUnitItem>();
+			var arrived = GameFixture.LoadScene<InboundUnitItem>();
+			soon.SetFleet(game.client.outpost.inbound["a"]);
+			arrived.SetFleet(game.client.outpost.inbound["b"]);
+			EngineLoop.RunFrame();
+			// 1 h 05 min shows as 65 minutes.
+			Assert.Contains("Rival", soon.infoText.text);
+			Assert.Contains(">65<", soon.infoText.text);
+			Assert.EndsWith("ATTACKING!", arrived.infoText.text);
+			UnityEngine.Object.Destroy(soon.gameObject);
+			UnityEngine.Object.Destroy(arrived.gameObject);
+		}
+	}
+
+	[Fact]
+	public void TheBattleBarFollowsTheUnitsLeftAtTheFirstAndTheLastTurn() {
+		var mail = new Mail();
+		mail.PopulateFromJSON(new JSONWrapper(("{'battlePack':2,'report':{'victor':'Commander','attackerInfo':{'username':'Commander','units':{'LightTier1':100}},"
+			+ "'defenderInfo':{'username':'_Raiders','units':{'HeavyTier1':60,'AirTier1':40}},'turns':[{'ak':20,'dk':10},{'ak':30,'dk':40}]}}").Replace('\'', '"')));
+		var report = mail.report;
+		// First turn: the defender has 90 of 100 left, the attacker all (0.999); the gap is 0.099.
+		Assert.Equal(0.901, report.GetProgressFor("Commander", 0), 3);
+		Assert.Equal(0.099, report.GetProgressFor("_Raiders", 0), 3);
+		// Last turn: the defender has 50 left, the attacker 80 (the kills before this turn).
+		Assert.Equal(0.625, report.GetProgressFor("Commander", 1), 3);
+		Assert.Equal(0.375, report.GetProgressFor("_Raiders", 1), 3);
+	}
+}
