@@ -88,4 +88,13 @@ public class ToolkitTests {
 		}
 		return inside;
 	}
+
+	[Fact]
+	public void TheCameraFitsTheScreenRatio() {
+		var go = new GameObject("Camera");
+		go.AddComponent<Camera>().orthographic = true;
+		var fit = go.AddComponent<ScreenRelativeCamera>();
+		Assert.Equal(960f / 640 * 2 * fit.defaultOrthographicSize, fit.newWidth, 3);
+		UnityEngine.Object.Destroy(go);
+	}
 }

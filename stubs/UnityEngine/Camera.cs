@@ -10,8 +10,8 @@ namespace UnityEngine {
 		public bool orthographic;
 		public float orthographicSize = 5f;
 
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
 
 		/// <summary>
 		/// The camera rendering now; nothing renders here.
@@ -34,18 +34,18 @@ namespace UnityEngine {
 		/// </summary>
 		public Vector3 WorldToViewportPoint(Vector3 position) {
 			var d = position - transform.position;
-			float aspect = pixelWidth / pixelHeight;
+			float aspect = (float)pixelWidth / pixelHeight;
 			return new Vector3(d.x / (2 * orthographicSize * aspect) + 0.5f, d.y / (2 * orthographicSize) + 0.5f, d.z);
 		}
 
 		public Vector3 ViewportToWorldPoint(Vector3 position) {
-			float aspect = pixelWidth / pixelHeight;
+			float aspect = (float)pixelWidth / pixelHeight;
 			return transform.position + new Vector3((position.x - 0.5f) * 2 * orthographicSize * aspect, (position.y - 0.5f) * 2 * orthographicSize, position.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 position) {
 			float x = position.x / pixelWidth * 2f - 1f, y = position.y / pixelHeight * 2f - 1f;
-			float aspect = pixelWidth / pixelHeight;
+			float aspect = (float)pixelWidth / pixelHeight;
 			Quaternion r = transform.rotation;
 			Vector3 right = r * new Vector3(1, 0, 0), up = r * Vector3.up, forward = r * Vector3.forward;
 			if (orthographic) {
