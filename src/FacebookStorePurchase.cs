@@ -29,8 +29,7 @@ public class FacebookStorePurchase : IJSONEncodable, IJSONEntity, StorePurchase
     {
         get
         {
-            // FB would only be able to return the product ID, not a full product
-            return null;
+            return StoreManager.instance.GetProduct(product_id);
         }
     }
 

@@ -58,9 +58,10 @@ public class FileKeyStore {
 	}
 
 	/// <summary>
-	/// Removes the stored copy; the values in hand stay until Clear.
+	/// Removes the stored copy and the values in hand.
 	/// </summary>
 	public void Delete() {
+		values.Clear();
 		UnityEngine.PlayerPrefs.DeleteKey(prefKey);
 	}
 

@@ -107,6 +107,14 @@ public class ClientPurchaseManager : StaticScript
 
 	public static bool Purchase(string type)
 	{
+		// The Facebook store pays through the canvas, which first needs the server's id of a pending purchase.
+		if (StoreManager.instance is StoreManagerFacebook) {
+			if (isGeneratingID) return false;
+			isGeneratingID = true;
+			Client.ClientManager.client.Send<Client.GeneratePendingIAPRequest>(new Client.GeneratePendingIAPRequest(type), HandlePurchaseIdGenerated);
+			return true;
+		}
+
 		bool request = false;
 		request = StoreManager.instance.MakePurchase(type);
 

@@ -52,22 +52,36 @@ public class GameFixture : IDisposable {
 	}
 
 	/// <summary>
-	/// Stands for a window's scene, which this machine has not: the window, with a new part for each
-	/// of its InputElement and TextMesh fields, set before it wakes.
+	/// Stands for the scene of a window or view, which this machine has not: the component, with a
+	/// new part for each of its fields of the types in Parts, and setup's own parts, set before it
+	/// wakes.
 	/// </summary>
-	public static T LoadScene<T>() where T : Window {
+	public static T LoadScene<T>(Action<T> setup = null) where T : MonoBehaviour {
 		var scene = new GameObject(typeof(T).Name);
 		scene.SetActive(false);
 		T window = scene.AddComponent<T>();
 		foreach (var field in typeof(T).GetFields()) {
-			if (field.FieldType == typeof(InputElement) || field.FieldType == typeof(TextMesh)) {
+			if (Parts.Contains(field.FieldType)) {
 				var part = new GameObject(field.Name);
 				part.transform.parent = scene.transform;
-				field.SetValue(window, part.AddComponent(field.FieldType));
+				field.SetValue(window, field.FieldType == typeof(GameObject) ? part : part.AddComponent(field.FieldType));
 			}
+		}
+		if (setup != null) {
+			setup(window);
 		}
 		scene.SetActive(true);
 		return window;
+	}
+
+	static readonly Type[] Parts = { typeof(GameObject), typeof(InputElement), typeof(TextMesh), typeof(GeekSprite),
+		typeof(MainNavTab), typeof(BattlePackSprite), typeof(IventoryItemSprite), typeof(UI.CountDownText) };
+
+	/// <summary>
+	/// A tap on the button: down and up at one place.
+	/// </summary>
+	public static void Click(InputElement button) {
+		button.OnInputUp(new MouseInput(0, null));
 	}
 
 	public void Dispose() {

@@ -68,6 +68,26 @@ public class ServiceTests {
 	}
 
 	[Fact]
+	public void AnAlertButtonHandsItsRemoteActionOn() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var alert = new AlertDefinition();
+			alert.PopulateFromJSON(new JSONWrapper("{\"body\":\"Our terms have changed.\",\"buttons\":[{\"text\":\"Later\"},"
+				+ "{\"text\":\"Read\",\"action\":{\"type\":\"external\",\"payload\":\"http://www.game-site.example/termsofuse\"}}]}"));
+			RemoteAction asked = null;
+			Action<RemoteAction> onAction = a => asked = a;
+			RemoteActionManager.onRemoteAction += onAction;
+			Assert.True(AlertWindow.Show(alert));
+			var window = GameFixture.LoadScene<AlertWindow>();
+			Assert.True(EngineLoop.RunUntil(() => window.yesButtonText.text == "Read", 5));
+			GameFixture.Click(window.yesButton);
+			RemoteActionManager.onRemoteAction -= onAction;
+			Assert.Equal(("external", "http://www.game-site.example/termsofuse"), (asked.type, asked.payload));
+			Assert.Null(WindowManager.defaultManager.getWindowOfType<AlertWindow>());
+		}
+	}
+
+	[Fact]
 	public void RemoteActionsOpenAddressesAndPostInTheBackground() {
 		using (var game = new GameFixture()) {
 			GameSettings.Init();
@@ -121,6 +141,29 @@ public class ServiceTests {
 			EngineLoop.RunUntil(() => paidAt.Elapsed.TotalSeconds > 8.9, 10);
 			int before = pings();
 			Assert.True(EngineLoop.RunUntil(() => pings() > before, 3));
+		}
+	}
+
+	[Fact]
+	public void TheFacebookPaymentAnsweredUnpaidLeavesNoPendingReceipt() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			GameSettings.Init();
+			ClientPurchaseManager.Init();
+			string gold = PurchaseInfo.ProductID(PurchaseInfo.Type.small_gold);
+			var store = new GameObject("StoreManagerFacebook").AddComponent<StoreManagerFacebook>();
+			store.Init(new List<StoreProduct> { new StoreProduct(gold, StoreProductType.CONSUMABLE) });
+			game.server.SetReply("common.iap.pending", "{\"requestID\":\"p1\"}");
+			StorePurchase failed = null;
+			Action<StorePurchase, string> onFailed = (p, reason) => failed = p;
+			StoreManager.OnPurchaseFailed += onFailed;
+			Assert.True(ClientPurchaseManager.Purchase(gold));
+			Assert.True(EngineLoop.RunUntil(() => failed != null, 10));
+			StoreManager.OnPurchaseFailed -= onFailed;
+			Assert.Equal(gold, game.Last("common.iap.pending").fields["productId"]);
+			Assert.Equal(gold, failed.product.id);
+			Assert.DoesNotContain(Reloaded(), p => p.type == gold);
+			UnityEngine.Object.Destroy(store.gameObject);
 		}
 	}
 

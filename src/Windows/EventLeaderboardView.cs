@@ -21,8 +21,9 @@ namespace Windows
         {
             maxPages = 49;
 
-            // paginationActive works as a re-entry guard: it is cleared here and set again only
-            // when Load runs, so a missing event blocks later reloads.
+            // paginationActive works as a re-entry guard: it is cleared here and set again when
+            // Load runs, or at once while the event details have not come, so a later Reload
+            // tries again.
             if(!paginationActive)
                 return;
 
@@ -35,6 +36,7 @@ namespace Windows
             {
                 Load(details.entrys);
             }
+            else paginationActive = true;
 
         }
 

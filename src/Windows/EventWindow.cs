@@ -42,10 +42,9 @@ namespace Windows
             // sees the same end time.
             var ts = (DateTime)eventInfo.currentEvent.endDate - (DateTime)Client.ClientManager.client.serverAdjustedUTC;
 
-            // Only the Hours, Minutes and Seconds components are used, so days are dropped.
-            // Example: 1 day 2 h 5 m left shows "02h:05m:00s". A past end date gives negative
-            // parts.
-            var timeString = ts.Hours.ToString().ZeroPadLeft(2) + "h" + SpaceStringExtensions.SetBlack(":");
+            // Whole hours, days included, then the Minutes and Seconds components. Example: 1 day
+            // 2 h 5 m left shows "26h:05m:00s". A past end date gives negative parts.
+            var timeString = ((int)ts.TotalHours).ToString().ZeroPadLeft(2) + "h" + SpaceStringExtensions.SetBlack(":");
             timeString += ts.Minutes.ToString().ZeroPadLeft(2) + "m" + SpaceStringExtensions.SetBlack(":");
             timeString += ts.Seconds.ToString().ZeroPadLeft(2) + "s";
 

@@ -138,8 +138,7 @@ namespace Client.Data
 
             if (type == "build")
             {
-                // Reads the buildings of the client's own outpost, not this instance's.
-                foreach (Building item in ClientManager.client.outpost.buildings)
+                foreach (Building item in this.buildings)
                 {
                     // Complete once any building whose type name equals mod reaches the target
                     // level.

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Client;
+using Client.Data;
+using MissionsWindow;
+using UnityEngine;
+using Xunit;
+
+public class RewardTests {
+	[Fact]
+	public void AMissionShowsTheRewardOfItsLevelAndIsRedeemedOnceComplete() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			GameSettings.Init();
+			game.server.SetReply("game.outpost", "{\"outpost\":{\"missions\":{\"kill\":{\"current\":10,\"target\":10,\"level\":7}}}}");
+			game.Send(new OutpostRequest());
+
+			// A build mission is complete by the buildings of its own outpost: here a rival's level 3
+			// arms factory, while the player has none.
+			var rival = new Outpost();
+			rival.PopulateFromJSON(new JSONWrapper("{\"buildings\":{\"ArmsFactory\":{\"level\":3}},"
+				+ "\"missions\":{\"build\":{\"current\":1,\"target\":3,\"mod\":\"ArmsFactory\"}}}"));
+			Assert.True(rival.IsMissionComplete("build"));
+
+			// The missions window fills its display from the player's missions; level 7 takes the
+			// reward the codex gives from level 5 (and up to 9), two Gold packs.
+			var display = GameFixture.LoadScene<MissionDisplay>(d => d.progressBar.transform.parent = new GameObject("Bar").transform);
+			var window = GameFixture.LoadScene<Windows.MissionsWindow>(w => w.missionDisplay = new List<MissionDisplay> { display });
+			EngineLoop.RunFrame();
+			Assert.Equal(("x2", BattlePackSprite.PackType.Gold), (display.packWinCount.text, display.battlePack.currentType));
+			Assert.Equal("MISSION COMPLETE", display.counter.text);
+
+			var log = new StringWriter();
+			var console = Console.Out;
+			Console.SetOut(log);
+			GameFixture.Click(display.completeButton);
+			Assert.False(display.completeButton.gameObject.activeSelf);
+			Assert.True(EngineLoop.RunUntil(() => log.ToString().Contains("Rawplot: CompleteMission"), 10));
+			Console.SetOut(console);
+			Assert.Equal("kill", game.Last("game.rewards.mission").fields["mission"]);
+			Assert.Contains("Rawplot: CompleteMission 7, kill", log.ToString());
+			window.Close();
+			UnityEngine.Object.Destroy(display.gameObject);
+		}
+	}
+}
