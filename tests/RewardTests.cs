@@ -5,6 +5,7 @@ using Client;
 using Client.Data;
 using MissionsWindow;
 using UnityEngine;
+using Windows;
 using Xunit;
 
 public class RewardTests {
@@ -42,6 +43,40 @@ public class RewardTests {
 			Assert.Contains("Rawplot: CompleteMission 7, kill", log.ToString());
 			window.Close();
 			UnityEngine.Object.Destroy(display.gameObject);
+		}
+	}
+
+	[Fact]
+	public void TheDailyRewardRevealsItsPack() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var window = GameFixture.LoadScene<DailyRewardWindow>();
+			EngineLoop.RunFrame();
+			Assert.Equal(("DAY 2", "???"), (window.dayText.text, window.battlePackText.text));
+			game.server.SetReply("game.rewards.dailyReward", "{\"battlePack\":2}");
+			GameFixture.Click(window.collectButton);
+			Assert.True(EngineLoop.RunUntil(() => window.battlePackText.text == "REWARD!", 10));
+			Assert.Equal(BattlePackSprite.PackType.Gold, window.battlePack.currentType);
+			window.Close();
+		}
+	}
+
+	[Fact]
+	public void APromoCodeIsSentOnceTypedAndTheServersMessageShown() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var view = GameFixture.LoadScene<ShopCodesView>(v => v.codeInput = new GameObject("code").AddComponent<TextInputElement>());
+			GameFixture.Click(view.submitButton);
+			Assert.False(WindowManager.defaultManager.isLoading);
+
+			view.codeInput.SetText("SPRING");
+			game.server.SetReply("game.rewards.promoCode", "{\"redeemMessage\":\"Enjoy 100 gold\"}");
+			GameFixture.Click(view.submitButton);
+			var loading = GameFixture.LoadScene<LoadingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => loading.messageText.text == "Enjoy 100 gold", 10));
+			Assert.Equal("SPRING", game.Last("game.rewards.promoCode").fields["promoCode"]);
+			LoadingWindow.Hide();
+			UnityEngine.Object.Destroy(view.gameObject);
 		}
 	}
 }
