@@ -54,23 +54,39 @@ public class GameFixture : IDisposable {
 
 	/// <summary>
 	/// Stands for the scene of a window (or of a part of one), which this machine has not: T, with a
-	/// new part for each of its InputElement and TextMesh fields and each field of a type in parts,
-	/// filled in turn, all set before it wakes. A SubWindow part starts hidden, as a view does until
-	/// it is shown.
+	/// new part for each of its fields of the types in Parts or in parts, filled in turn, and setup's
+	/// own parts, all set before it wakes. A SubWindow part starts hidden, as a view does until it is
+	/// shown.
 	/// </summary>
 	public static T LoadScene<T>(params Type[] parts) where T : Component {
+		return LoadScene<T>(null, parts);
+	}
+
+	public static T LoadScene<T>(Action<T> setup, params Type[] parts) where T : Component {
 		var scene = new GameObject(typeof(T).Name);
+		scenes.Add(scene);
 		scene.SetActive(false);
 		T window = scene.AddComponent<T>();
 		Fill(window, parts);
+		if (setup != null) {
+			setup(window);
+		}
 		scene.SetActive(true);
 		return window;
 	}
 
+	/// <summary>
+	/// The scenes loaded since the last fixture went; it unloads them, as the next scene would.
+	/// </summary>
+	static readonly List<GameObject> scenes = new List<GameObject>();
+
+	static readonly Type[] Parts = { typeof(GameObject), typeof(InputElement), typeof(TextMesh), typeof(GeekSprite),
+		typeof(MainNavTab), typeof(BattlePackSprite), typeof(IventoryItemSprite), typeof(UI.CountDownText) };
+
 	static void Fill(Component owner, Type[] parts) {
 		foreach (var field in owner.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)) {
 			var type = field.FieldType;
-			if (type != typeof(InputElement) && type != typeof(TextMesh) && !parts.Contains(type)) continue;
+			if (!Parts.Contains(type) && !parts.Contains(type)) continue;
 			var part = new GameObject(field.Name);
 			part.transform.parent = owner.transform;
 			if (type == typeof(GameObject)) {
@@ -79,6 +95,9 @@ public class GameFixture : IDisposable {
 			}
 			part.SetActive(!typeof(SubWindow).IsAssignableFrom(type));
 			var component = part.AddComponent(type);
+			if (component is GeekSprite) {
+				((GeekSprite)component).sprite = new GeekSpriteReference("", "");
+			}
 			Fill(component, parts);
 			field.SetValue(owner, component);
 		}
@@ -92,6 +111,9 @@ public class GameFixture : IDisposable {
 	}
 
 	public void Dispose() {
+		scenes.ForEach(UnityEngine.Object.Destroy);
+		scenes.Clear();
+		WindowManager.defaultManager.windows.RemoveAll(w => w == null);
 		UnityEngine.Object.Destroy(GameObject.Find("ClientManager"));
 		server.Dispose();
 	}

@@ -124,6 +124,29 @@ public class ServiceTests {
 		}
 	}
 
+	[Fact]
+	public void TheFacebookPaymentAnsweredUnpaidLeavesNoPendingReceipt() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			GameSettings.Init();
+			ClientPurchaseManager.Init();
+			string gold = PurchaseInfo.ProductID(PurchaseInfo.Type.small_gold);
+			var store = new GameObject("StoreManagerFacebook").AddComponent<StoreManagerFacebook>();
+			store.Init(new List<StoreProduct> { new StoreProduct(gold, StoreProductType.CONSUMABLE) });
+			game.server.SetReply("common.iap.pending", "{\"requestID\":\"p1\"}");
+			StorePurchase failed = null;
+			Action<StorePurchase, string> onFailed = (p, reason) => failed = p;
+			StoreManager.OnPurchaseFailed += onFailed;
+			Assert.True(ClientPurchaseManager.Purchase(gold));
+			Assert.True(EngineLoop.RunUntil(() => failed != null, 10));
+			StoreManager.OnPurchaseFailed -= onFailed;
+			Assert.Equal(gold, game.Last("common.iap.pending").fields["productId"]);
+			Assert.Equal(gold, failed.product.id);
+			Assert.DoesNotContain(Reloaded(), p => p.type == gold);
+			UnityEngine.Object.Destroy(store.gameObject);
+		}
+	}
+
 	/// <summary>
 	/// The purchase log as a new ClientPurchaseManager loads it.
 	/// </summary>
