@@ -57,8 +57,8 @@ public class AllianceLeaderboardView : PaginatedWindow {
                 paginationActive = true;
                 if (result.error == null) {
                     CacheManager.SaveAllianceLeaderboardPage(request.leaderboard, request.page);
-                    // Update the max shown pages.
-                    maxPages = _maxPages.current = Mathf.FloorToInt((request.max - 1) / (float) PAGE_SIZE) - 1;
+                    // The last page index: 14 alliances give 1, 5 give 0.
+                    maxPages = _maxPages.current = Mathf.FloorToInt((request.max - 1) / (float) PAGE_SIZE);
                 }
 
                 // This applies even when the request failed, so the page matches the data the

@@ -1,6 +1,11 @@
+using System;
+using System.Linq;
+using System.Reflection;
 using Client;
 using Client.Data;
 using Client.Data.CodexData;
+using UnityEngine;
+using Windows;
 using Xunit;
 
 public class AllianceTests {
@@ -45,6 +50,67 @@ public class AllianceTests {
 
 			Assert.False(alliance.Update());
 			Assert.Equal(7, alliance.victoryPoints);
+
+			// Two periods take two points, across entries.
+			alliance.PopulateFromJSON(new JSONWrapper("{\"victory\":[5,1],\"lastUpdated\":" + (start - 3600) + "}"));
+			Assert.True(alliance.Update());
+			Assert.Equal(new[] { 4, 0 }, alliance.victory.GetRange(0, 2));
+		}
+	}
+
+	/// <summary>
+	/// Stands for the main scene's GameWindow, its outpost view loaded, as the manager holds it.
+	/// </summary>
+	static GameWindow MainScene() {
+		var scene = new GameObject("GameWindow");
+		scene.SetActive(false);
+		var main = scene.AddComponent<GameWindow>();
+		main.outpostWindow = scene.AddComponent<OutpostWindow>();
+		WindowManager.defaultManager.openWindow(main);
+		return main;
+	}
+
+	[Fact]
+	public void LeavingTakesTheAllianceOutOfTheCache() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			Reply(game, "\"outpost\":{\"_id\":\"Commander\",\"alliance\":\"Wolves\"},\"alliance\":{\"_id\":\"w1\",\"name\":\"Wolves\"}");
+			CacheManager.SaveAlliance(AllianceWindow.viewing = game.client.alliance);
+			var main = MainScene();
+			var view = GameFixture.LoadScene<AllianceDetailView>();
+			game.server.SetReply("game.alliance.leave", "{\"outpost\":{\"_id\":\"Commander\"}}");
+			GameFixture.Tap(view.leaveButton);
+			GameFixture.LoadScene<LoadingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => !game.client.IsInAlliance, 10));
+			Assert.Null(CacheManager.GetAlliance("Wolves"));
+			WindowManager.defaultManager.closeWindow(main);
+			UnityEngine.Object.Destroy(main.gameObject);
+			UnityEngine.Object.Destroy(view.gameObject);
+		}
+	}
+
+	[Fact]
+	public void OneTapOfTheOwnerApprovesOnceHoweverOftenTheMembersReload() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			AllianceWindow.viewing = new Alliance();
+			AllianceWindow.viewing.PopulateFromJSON(new JSONWrapper("{\"name\":\"Wolves\",\"owner\":\"Commander\",\"members\":{\"Rookie\":{\"status\":\"pending\"}}}"));
+			var view = GameFixture.LoadScene<AllianceMembersView>(v => v.memberPrefab = GameFixture.LoadScene<AllianceMemberItem>().gameObject);
+			view.Refresh();
+			view.Refresh();
+			var item = view.GetComponentsInChildren<AllianceMemberItem>().Single();
+			var handlers = (Delegate)typeof(AllianceMemberItem).GetField("OnLeftButtonAction", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			Assert.Single(handlers.GetInvocationList());
+			int taps = 0;
+			item.OnLeftButtonAction += (member, label) => taps++;
+
+			game.server.SetReply("game.alliance.approve", "{}");
+			GameFixture.Tap(item.leftButton);
+			Assert.Equal(1, taps);
+			var loading = GameFixture.LoadScene<LoadingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => loading == null, 10));
+			Assert.Equal("Rookie", game.Last("game.alliance.approve").fields["name"]);
+			UnityEngine.Object.Destroy(view.gameObject);
 		}
 	}
 }

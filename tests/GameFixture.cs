@@ -52,22 +52,43 @@ public class GameFixture : IDisposable {
 	}
 
 	/// <summary>
-	/// Stands for a window's scene, which this machine has not: the window, with a new part for each
-	/// of its InputElement and TextMesh fields, set before it wakes.
+	/// Stands for a scene, which this machine has not: a T with a new part for each of its empty
+	/// fields that holds a GameObject, a transform or a component other than a window (two levels
+	/// deep; arrays of them empty), then setup, all before it wakes.
 	/// </summary>
-	public static T LoadScene<T>() where T : Window {
+	public static T LoadScene<T>(Action<T> setup = null) where T : Component {
 		var scene = new GameObject(typeof(T).Name);
 		scene.SetActive(false);
-		T window = scene.AddComponent<T>();
-		foreach (var field in typeof(T).GetFields()) {
-			if (field.FieldType == typeof(InputElement) || field.FieldType == typeof(TextMesh)) {
+		T root = scene.AddComponent<T>();
+		Fill(root, 2);
+		setup?.Invoke(root);
+		scene.SetActive(true);
+		return root;
+	}
+
+	static void Fill(Component owner, int depth) {
+		foreach (var field in owner.GetType().GetFields()) {
+			Type type = field.FieldType;
+			if (field.IsStatic || field.IsInitOnly || field.GetValue(owner) is object) continue;
+			if (type.IsArray && typeof(Component).IsAssignableFrom(type.GetElementType())) {
+				field.SetValue(owner, Array.CreateInstance(type.GetElementType(), 0));
+			} else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Window).IsAssignableFrom(type)) {
 				var part = new GameObject(field.Name);
-				part.transform.parent = scene.transform;
-				field.SetValue(window, part.AddComponent(field.FieldType));
+				part.transform.parent = owner.transform;
+				Component c = type == typeof(GameObject) || type == typeof(Transform) ? null : part.AddComponent(type);
+				field.SetValue(owner, type == typeof(GameObject) ? part : c ?? (object)part.transform);
+				if (c != null && depth > 1) Fill(c, depth - 1);
 			}
 		}
-		scene.SetActive(true);
-		return window;
+	}
+
+	/// <summary>
+	/// A finger going down on the button and up where it went down.
+	/// </summary>
+	public static void Tap(InputElement button) {
+		var finger = new MouseInput(0, null);
+		button.OnNewInput(finger);
+		button.OnInputUp(finger);
 	}
 
 	public void Dispose() {

@@ -128,8 +128,8 @@ namespace Windows
 							GameWindow.gameWindow.ShowPlanetView ();
 							
 							// The cached alliance is removed only after the server confirms the
-							// leave.
-							CacheManager.RemoveAlliance(AllianceWindow.viewing._id);
+							// leave; the cache is keyed by name.
+							CacheManager.RemoveAlliance(AllianceWindow.viewing.name);
 						}
 					});
 				});

@@ -70,9 +70,7 @@ namespace Windows
 		
 		private void HandleModButtonAction (InputElement element, InputElement.InputAction action, IInput input)
 		{
-			// This passes unless both checks fail, so a non-CLICK action that counts as a click
-			// still gets through.
-			if(action != InputElement.InputAction.CLICK && !input.IsConsideredClick())
+			if(action != InputElement.InputAction.CLICK || !input.IsConsideredClick())
 			{
 				return;
 			}

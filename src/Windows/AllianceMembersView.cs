@@ -36,8 +36,9 @@ namespace Windows
 				spawned.status.text = item.Value.status == "admin" ? "Leader" : item.Value.status;
 				spawned.rating.text = item.Value.rating.ThousandSeperate();
 
-				// Reused items get these handlers added again on every Reload, so one press can
-				// fire the handler more than once.
+				// A reused item already has these handlers; removing them first keeps one each.
+				spawned.OnLeftButtonAction -= HandleButtonAction;
+				spawned.OnRightButtonAction -= HandleButtonAction;
 				spawned.OnLeftButtonAction += HandleButtonAction;
 				spawned.OnRightButtonAction += HandleButtonAction;
 

@@ -40,8 +40,8 @@ namespace Windows{
 
 		void HandleAttackButtonAction (InputElement element, InputElement.InputAction action, IInput input)
 		{
-			// Acts only when the press ends, or on a press that already counts as a click.
-			if(action != InputElement.InputAction.End && !input.IsConsideredClick()) return;
+			// Acts only when the press ends as a click.
+			if(action != InputElement.InputAction.End || !input.IsConsideredClick()) return;
 
 			// Stays inert until LoadUser's callback has stored an outpost.
 			if(outpost == null) return;
@@ -49,7 +49,7 @@ namespace Windows{
 		}
 
 		void HandleMailButtonAction(InputElement element, InputElement.InputAction action, IInput input){
-			if(action != InputElement.InputAction.End && !input.IsConsideredClick()) return;
+			if(action != InputElement.InputAction.End || !input.IsConsideredClick()) return;
 
 			if(outpost == null) return;
 			GameWindow.gameWindow.ShowCommsWindow(outpost._id);

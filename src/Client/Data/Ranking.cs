@@ -39,7 +39,7 @@ namespace Client.Data
 		}
 		private bool IsPositionValid()
 		{
-		    return ClientManager.client.SecondsUntil(this.lastPositionUpdate) < 86400f && this.heldPosition != -1;
+		    return -ClientManager.client.SecondsUntil(this.lastPositionUpdate) < 86400f && this.heldPosition != -1;
 		}
 		/// <summary>
 		/// Positive means the player climbed. Example: last position 10, now 7, gives 3. A

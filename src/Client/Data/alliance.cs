@@ -126,7 +126,7 @@ namespace Client.Data
 			for (int i = victory.Count - 1; i >= 0 && cut > 0; --i)
 			{
 				// An entry never drops below zero; any remaining cut moves on to earlier entries.
-				int cutAmount = (victory[i] < multiplier ? victory[i] : multiplier);
+				int cutAmount = (victory[i] < cut ? victory[i] : cut);
 				victory[i] -=  cutAmount;
 				cut -= cutAmount;
 			}

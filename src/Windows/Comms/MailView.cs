@@ -99,8 +99,8 @@ namespace Windows.Comms
 
         protected override void Reload ()
         {
-            // Integer division: 10 mails gives 2 max pages.
-            maxPages = Mathf.FloorToInt(ClientManager.client.User.mailBox.totalMail/PageSize);
+            // The last page index: 10 mails give 2, 8 mails give 1.
+            maxPages = Mathf.FloorToInt((ClientManager.client.User.mailBox.totalMail - 1)/PageSize);
             if(!paginationActive) return;
             paginationActive = false;
             base.Reload ();

@@ -1,0 +1,103 @@
+using System.Linq;
+using Client;
+using Client.Data.CodexData;
+using UnityEngine;
+using Windows;
+using Windows.Comms;
+using Xunit;
+
+/// <summary>
+/// Mail, chat and announcements, through their views with the parts their scenes would hold.
+/// </summary>
+public class CommsTests {
+	/// <summary>
+	/// A reply of chat lines from..to, the newest first, one a second.
+	/// </summary>
+	static string Feed(int from, int to) {
+		var lines = Enumerable.Range(from, to - from + 1).Reverse().Select(i => "{'_type':'LanmeLin\\\\data\\\\feed\\\\ChatFeedItem','_id':'c" + i
+			+ "','user':'Rival','message':'Hi','dateAdded':{'sec':" + (MongoDate.NowUTC.sec - 100 + i) + "}}");
+		return ("{'feed':[" + string.Join(",", lines) + "]}").Replace('\'', '"');
+	}
+
+	static InputElement[] Tabs(int count) {
+		return Enumerable.Range(0, count).Select(i => new GameObject("Tab " + i).AddComponent<InputElement>()).ToArray();
+	}
+
+	static string Mails(int newest) {
+		var mails = Enumerable.Range(newest - 3, 4).Reverse().Select(i => "{\"sequence\":" + i + ",\"subject\":\"Raid " + i + "\"}");
+		return "{\"mail\":[" + string.Join(",", mails) + "]}";
+	}
+
+	[Fact]
+	public void MailPagesEndAtTheLastFullPageAndReadSeenPagesFromTheCache() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			CacheManager.ClearUserCaches();
+			PlayerPrefs.DeleteKey("lastCachedSequnce_");
+			game.client.User.mailBox.sequence = game.client.User.mailBox.totalMail = 8;
+			Assert.Equal(8, MailView.newMailCount);
+
+			game.server.SetReply("game.mail", Mails(8));
+			var row = GameFixture.LoadScene<MailMessage>(m => m.mailIcon.sprite = new GeekSpriteReference("UI", "Mail"));
+			row.gameObject.SetActive(false);
+			var view = GameFixture.LoadScene<MailView>(v => {
+				v.item = row.gameObject;
+				v.tabMenu.tabs = Tabs(2);
+			});
+			view.Show();
+			Assert.True(EngineLoop.RunUntil(() => MailView.newMailCount == 0, 10));
+			Assert.Equal("1/2", view.pageText.text);
+
+			game.server.SetReply("game.mail", Mails(4));
+			GameFixture.Tap(view.nextButton);
+			Assert.True(EngineLoop.RunUntil(() => CacheManager.GetMail(1) != null, 10));
+			Assert.Equal("1", game.Last("game.mail").fields["page"]);
+			EngineLoop.RunFrame();
+			GameFixture.Tap(view.nextButton);
+			Assert.Equal("2/2", view.pageText.text);
+
+			GameFixture.Tap(view.backButton);
+			Assert.Equal("1/2", view.pageText.text);
+			Assert.Equal(2, game.server.requests.Count(r => r.command == "game.mail"));
+			Object.Destroy(view.gameObject);
+		}
+	}
+
+	[Fact]
+	public void ChatKeepsTheNewest20LinesOnceAndTheEliteChannelForPremium() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			GameSettings.Init();
+			game.server.SetReply("game.feed", Feed(1, 15));
+			var view = GameFixture.LoadScene<ChatView>(v => v.chatMenu.tabs = Tabs(3));
+			Assert.True(EngineLoop.RunUntil(() => view.currentlyDisplayed.Count == 16, 10));
+			Assert.Equal("_system", ((Client.Data.ChatFeedItem)view.currentlyDisplayed[15].item).user);
+
+			game.server.SetReply("game.feed", Feed(11, 20));
+			view.inputText.SetText("Hello");
+			view.sendButton.OnInputUp(new MouseInput(0, null));
+			Assert.True(EngineLoop.RunUntil(() => view.currentlyDisplayed.Any(m => m.item._id == "c20"), 10));
+			Assert.Equal("Hello", game.Last("game.feed").fields["msg"]);
+			var ids = view.currentlyDisplayed.Select(m => m.item._id).ToList();
+			Assert.Equal(20, ids.Distinct().Count());
+			Assert.Equal(new[] { "c2", "c15", null, "c16" }, new[] { ids[0], ids[13], ids[14], ids[15] });
+
+			view.chatMenu.SwapTab(1);
+			Assert.True(view.eliteOnly.activeSelf);
+			Assert.False(view.scrollArea.gameObject.activeSelf);
+			Object.Destroy(view.gameObject);
+		}
+	}
+
+	[Fact]
+	public void AnnouncementsClearTheirBadgeOnceFetched() {
+		using (var game = new GameFixture()) {
+			Codex.instance.PopulateFromJSON(new JSONWrapper("{\"announcementVersion\":3}"));
+			Assert.True(AnnouncementsView.HasNew);
+			game.server.SetReply("game.annoucements", "{\"annoucements\":[]}");
+			var view = GameFixture.LoadScene<AnnouncementsView>();
+			Assert.True(EngineLoop.RunUntil(() => !AnnouncementsView.HasNew, 10));
+			Object.Destroy(view.gameObject);
+		}
+	}
+}

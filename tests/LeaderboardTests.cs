@@ -1,0 +1,55 @@
+using System.Linq;
+using Client;
+using UnityEngine;
+using Windows.Leaderboard.User;
+using Xunit;
+
+/// <summary>
+/// The league overview and the leaderboards, through their views with the parts their scenes would hold.
+/// </summary>
+public class LeaderboardTests {
+	[Fact]
+	public void AHeldPositionShowsItsLeagueForADayAndTheStatsComeOnce() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			int now = MongoDate.NowUTC.sec;
+			game.server.SetReply("game.outpost", "{\"time\":" + now + ",\"outpost\":{\"rank\":{\"heldPosition\":15,\"lastPositionUpdate\":" + (now - 2 * 86400) + "}}}");
+			game.Send(new OutpostRequest());
+			game.server.SetReply("game.leaderboard.leagueStats", "{\"ranks\":[2000,1500]}");
+			var view = GameFixture.LoadScene<LeaguesInfoView>(v => v.smallLoader.SetActive(false));
+			view.Show();
+			Assert.True(EngineLoop.RunUntil(() => !view.smallLoader.activeSelf, 10));
+			Assert.True(view.noLeagueContainer.activeSelf);
+
+			game.server.SetReply("game.outpost", "{\"time\":" + now + ",\"outpost\":{\"rank\":{\"heldPosition\":15,\"lastPositionUpdate\":" + (now - 3600) + "}}}");
+			game.Send(new OutpostRequest());
+			view.Refresh();
+			Assert.True(view.yourLeagueContainer.activeSelf);
+			Assert.Contains("Platinum", view.yourLeagueText.text);
+			Assert.Single(game.server.requests, r => r.command == "game.leaderboard.leagueStats");
+			Object.Destroy(view.gameObject);
+		}
+	}
+
+	[Fact]
+	public void TheAllianceLeaderboardReachesItsLastPage() {
+		using (var game = new GameFixture()) {
+			game.server.SetReply("game.leaderboard.alliance", "{\"leaderboard\":[{\"name\":\"Wolves\"}],\"leaderboardMax\":14}");
+			var row = GameFixture.LoadScene<UserLeaderboardItem>();
+			var view = GameFixture.LoadScene<AllianceLeaderboardView>(v => v.item = row.gameObject);
+			view.Show();
+			Assert.True(EngineLoop.RunUntil(() => !view.smallLoader.activeSelf, 10));
+			Assert.Equal("1/2", view.pageText.text);
+
+			GameFixture.Tap(view.nextButton);
+			Assert.Equal("2/2", view.pageText.text);
+			Assert.True(EngineLoop.RunUntil(() => CacheManager.GetAllianceLeaderboardPage(1) != null, 10));
+			Assert.Equal(new[] { "1", "7" }, new[] { game.Last("game.leaderboard.alliance").fields["page"], game.Last("game.leaderboard.alliance").fields["count"] });
+			Assert.Equal("8", row.rankText.text);
+
+			GameFixture.Tap(view.backButton);
+			Assert.Equal(2, game.server.requests.Count(r => r.command == "game.leaderboard.alliance"));
+			Object.Destroy(view.gameObject);
+		}
+	}
+}
