@@ -64,6 +64,28 @@ public class CommsTests {
 	}
 
 	[Fact]
+	public void MailGoesAsTypedAndTheFormStartsOver() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var form = GameFixture.LoadScene<SendMailForm>();
+			GameFixture.Tap(form.sendButton);
+			Assert.False(WindowManager.defaultManager.isLoading);
+			form.to.SetText("Rival");
+			form.subject.SetText("Hi");
+			form.message.SetText("Body");
+			game.server.SetReply("game.mail.send", "{}");
+			GameFixture.Tap(form.sendButton);
+			var loading = GameFixture.LoadScene<LoadingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => loading.messageText.text == "Message sent!", 10));
+			var sent = game.Last("game.mail.send").fields;
+			Assert.Equal("Rival Hi Body", sent["toUser"] + " " + sent["subject"] + " " + sent["message"]);
+			Assert.Equal("Username..", form.to.GetText());
+			LoadingWindow.Hide();
+			Object.Destroy(form.gameObject);
+		}
+	}
+
+	[Fact]
 	public void ChatKeepsTheNewest20LinesOnceAndTheEliteChannelForPremium() {
 		using (var game = new GameFixture()) {
 			game.Register();

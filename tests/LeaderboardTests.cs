@@ -1,6 +1,7 @@
 using System.Linq;
 using Client;
 using UnityEngine;
+using Windows;
 using Windows.Leaderboard.User;
 using Xunit;
 
@@ -50,6 +51,31 @@ public class LeaderboardTests {
 			GameFixture.Tap(view.backButton);
 			Assert.Equal(2, game.server.requests.Count(r => r.command == "game.leaderboard.alliance"));
 			Object.Destroy(view.gameObject);
+		}
+	}
+
+	[Fact]
+	public void ALeagueButtonOpensThatLeaguesFirstPageOnce() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var rows = Enumerable.Range(31, 10).Select(i => "{\"_id\":\"P" + i + "\",\"rank\":{\"currentRating\":" + (2000 - i) + "}}");
+			game.server.SetReply("game.leaderboard.league", "{\"leaderboard\":[" + string.Join(",", rows) + "]}");
+			var row = GameFixture.LoadScene<UserLeaderboardItem>();
+			var window = GameFixture.LoadScene<LeaderboardWindow>(w => {
+				w.userView.item = row.gameObject;
+				row.transform.parent = w.userView.transform;
+				row.gameObject.SetActive(false);
+				w.infoView.smallLoader.SetActive(false);
+				new SubWindow[] { w.userView, w.allianceView, w.infoView }.ToList().ForEach(v => v.gameObject.SetActive(false));
+			});
+			EngineLoop.RunFrame();
+			window.ShowUserLeaderboard(3);
+			Assert.True(EngineLoop.RunUntil(() => !window.userView.loader.activeSelf, 10));
+			Assert.Equal("3", Assert.Single(game.server.requests, r => r.command == "game.leaderboard.league").fields["page"]);
+			Assert.Equal("Gold Division 1 1,960+", window.userView.currentLeagueName.text + " " + window.userView.divisionName.text + " " + window.userView.minRatingText.text);
+			Assert.Equal(10, window.userView.GetComponentsInChildren<UserLeaderboardItem>().Length);
+			Assert.Equal("40", row.rankText.text);
+			window.Close();
 		}
 	}
 }

@@ -23,11 +23,11 @@ namespace Windows.Leaderboard {
 
         public override void Refresh() {
     		base.Refresh();
-            maxPages = Leagues.TotalLeaguePages();
             Reload();
         }
 
     	protected override void Reload() {
+            maxPages = Leagues.TotalLeaguePages();
     		base.Reload();
 
             List<Client.Data.Outpost> data = CacheManager.GetUserLeaderboardPage(page);
@@ -36,6 +36,8 @@ namespace Windows.Leaderboard {
     			Load(data);
     		}
             else {
+                // A request already in flight brings this page's rows; a second would add them twice.
+                if (!paginationActive) return;
                 loader.SetActive(true);
 
                 Clear();
