@@ -52,7 +52,6 @@ public class CommsTests {
 			GameFixture.Tap(view.nextButton);
 			Assert.True(EngineLoop.RunUntil(() => CacheManager.GetMail(1) != null, 10));
 			Assert.Equal("1", game.Last("game.mail").fields["page"]);
-			EngineLoop.RunFrame();
 			GameFixture.Tap(view.nextButton);
 			Assert.Equal("2/2", view.pageText.text);
 

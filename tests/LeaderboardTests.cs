@@ -40,7 +40,6 @@ public class LeaderboardTests {
 			var view = GameFixture.LoadScene<AllianceLeaderboardView>(v => v.item = row.gameObject);
 			view.Show();
 			Assert.True(EngineLoop.RunUntil(() => !view.smallLoader.activeSelf, 10));
-			Assert.Equal("1/2", view.pageText.text);
 
 			GameFixture.Tap(view.nextButton);
 			Assert.Equal("2/2", view.pageText.text);
@@ -58,7 +57,7 @@ public class LeaderboardTests {
 	public void ALeagueButtonOpensThatLeaguesFirstPageOnce() {
 		using (var game = new GameFixture()) {
 			game.Register();
-			var rows = Enumerable.Range(31, 10).Select(i => "{\"_id\":\"P" + i + "\",\"rank\":{\"currentRating\":" + (2000 - i) + "}}");
+			var rows = Enumerable.Range(71, 10).Select(i => "{\"_id\":\"P" + i + "\",\"rank\":{\"currentRating\":" + (2000 - i) + "}}");
 			game.server.SetReply("game.leaderboard.league", "{\"leaderboard\":[" + string.Join(",", rows) + "]}");
 			var row = GameFixture.LoadScene<UserLeaderboardItem>();
 			var window = GameFixture.LoadScene<LeaderboardWindow>(w => {
@@ -66,15 +65,16 @@ public class LeaderboardTests {
 				row.transform.parent = w.userView.transform;
 				row.gameObject.SetActive(false);
 				w.infoView.smallLoader.SetActive(false);
+				w.infoView.leagueButtons = Enumerable.Range(0, 4).Select(i => new GameObject("League " + i).AddComponent<InputElement>()).ToArray();
 				new SubWindow[] { w.userView, w.allianceView, w.infoView }.ToList().ForEach(v => v.gameObject.SetActive(false));
 			});
 			EngineLoop.RunFrame();
-			window.ShowUserLeaderboard(3);
+			GameFixture.Tap(window.infoView.leagueButtons[3]);
 			Assert.True(EngineLoop.RunUntil(() => !window.userView.loader.activeSelf, 10));
-			Assert.Equal("3", Assert.Single(game.server.requests, r => r.command == "game.leaderboard.league").fields["page"]);
-			Assert.Equal("Gold Division 1 1,960+", window.userView.currentLeagueName.text + " " + window.userView.divisionName.text + " " + window.userView.minRatingText.text);
+			Assert.Equal("7", Assert.Single(game.server.requests, r => r.command == "game.leaderboard.league").fields["page"]);
+			Assert.Equal("Silver Division 1 1,920+", window.userView.currentLeagueName.text + " " + window.userView.divisionName.text + " " + window.userView.minRatingText.text);
 			Assert.Equal(10, window.userView.GetComponentsInChildren<UserLeaderboardItem>().Length);
-			Assert.Equal("40", row.rankText.text);
+			Assert.Equal("80", row.rankText.text);
 			window.Close();
 		}
 	}

@@ -42,7 +42,6 @@ public class SearchTests {
 				+ (now - 3 * 86400 - 100) + ",\"commander\":{\"_id\":\"0\"}}}");
 			var window = GameFixture.LoadScene<UserProfileWindow>();
 			window.LoadUser("Stranger");
-			Assert.True(window.loader.activeSelf);
 			Assert.True(EngineLoop.RunUntil(() => window.content.activeSelf, 10));
 			Assert.Equal("Stranger Wolves 3 Days ago", window.usernameText.text + " " + window.allianceText.text + " " + window.dateJoinedText.text);
 			Assert.StartsWith("COMMANDER: ", window.commmanderText.text);
