@@ -54,9 +54,10 @@ public class GameFixture : IDisposable {
 
 	/// <summary>
 	/// Stands for the scene of a window (or of a part of one), which this machine has not: T, with a
-	/// new part for each of its fields of the types in Parts or in parts, filled in turn, and setup's
-	/// own parts, all set before it wakes. A SubWindow part starts hidden, as a view does until it is
-	/// shown.
+	/// new part for each of its empty fields that holds a GameObject, a transform or a component
+	/// other than a window (two levels deep, and at any depth for the types in Parts or in parts;
+	/// arrays of them empty), then setup, all before it wakes. A SubWindow part starts hidden, as a
+	/// view does until it is shown.
 	/// </summary>
 	public static T LoadScene<T>(params Type[] parts) where T : Component {
 		return LoadScene<T>(null, parts);
@@ -66,13 +67,13 @@ public class GameFixture : IDisposable {
 		var scene = new GameObject(typeof(T).Name);
 		scenes.Add(scene);
 		scene.SetActive(false);
-		T window = scene.AddComponent<T>();
-		Fill(window, parts);
+		T root = scene.AddComponent<T>();
+		Fill(root, 2, parts);
 		if (setup != null) {
-			setup(window);
+			setup(root);
 		}
 		scene.SetActive(true);
-		return window;
+		return root;
 	}
 
 	/// <summary>
@@ -80,17 +81,24 @@ public class GameFixture : IDisposable {
 	/// </summary>
 	static readonly List<GameObject> scenes = new List<GameObject>();
 
-	static readonly Type[] Parts = { typeof(GameObject), typeof(InputElement), typeof(TextMesh), typeof(GeekSprite),
+	static readonly Type[] Parts = { typeof(InputElement), typeof(TextMesh), typeof(GeekSprite),
 		typeof(MainNavTab), typeof(BattlePackSprite), typeof(IventoryItemSprite), typeof(UI.CountDownText) };
 
-	static void Fill(Component owner, Type[] parts) {
-		foreach (var field in owner.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)) {
-			var type = field.FieldType;
-			if (!Parts.Contains(type) && !parts.Contains(type)) continue;
+	static void Fill(Component owner, int depth, Type[] parts) {
+		foreach (var field in owner.GetType().GetFields()) {
+			Type type = field.FieldType;
+			if (field.IsStatic || field.IsInitOnly || field.GetValue(owner) is object) continue;
+			if (type.IsArray && typeof(Component).IsAssignableFrom(type.GetElementType())) {
+				field.SetValue(owner, Array.CreateInstance(type.GetElementType(), 0));
+				continue;
+			}
+			bool listed = Parts.Contains(type) || parts.Contains(type);
+			if (type != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+				&& !typeof(Window).IsAssignableFrom(type) && (depth > 0 || listed))) continue;
 			var part = new GameObject(field.Name);
 			part.transform.parent = owner.transform;
-			if (type == typeof(GameObject)) {
-				field.SetValue(owner, part);
+			if (type == typeof(GameObject) || type == typeof(Transform)) {
+				field.SetValue(owner, type == typeof(GameObject) ? part : (object)part.transform);
 				continue;
 			}
 			part.SetActive(!typeof(SubWindow).IsAssignableFrom(type));
@@ -98,16 +106,18 @@ public class GameFixture : IDisposable {
 			if (component is GeekSprite) {
 				((GeekSprite)component).sprite = new GeekSpriteReference("", "");
 			}
-			Fill(component, parts);
 			field.SetValue(owner, component);
+			Fill(component, depth - 1, parts);
 		}
 	}
 
 	/// <summary>
-	/// A press released where it began, as a tap on a button.
+	/// A finger going down on the button and up where it went down.
 	/// </summary>
 	public static void Tap(InputElement button) {
-		button.OnInputUp(new MouseInput(0, null));
+		var finger = new MouseInput(0, null);
+		button.OnNewInput(finger);
+		button.OnInputUp(finger);
 	}
 
 	public void Dispose() {
