@@ -87,10 +87,6 @@ namespace UnityEngine {
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) {
-			foreach (var c in coroutines) if (c.owner == (object)owner) c.done = true;
-		}
-
 		static void Resume(bool endOfFrame) {
 			foreach (var c in coroutines.ToArray()) {
 				if (c.done) continue;

@@ -10,10 +10,6 @@ namespace UnityEngine {
 			return EngineLoop.StartCoroutine(this, routine);
 		}
 
-		public void StopAllCoroutines() {
-			EngineLoop.StopCoroutines(this);
-		}
-
 		public void Invoke(string methodName, float time) {
 			StartCoroutine(InvokeLater(methodName, time));
 		}
@@ -21,10 +17,6 @@ namespace UnityEngine {
 		IEnumerator InvokeLater(string methodName, float time) {
 			yield return new WaitForSeconds(time);
 			Messages.Send(this, methodName);
-		}
-
-		public static void print(object message) {
-			Debug.Log(message);
 		}
 	}
 }

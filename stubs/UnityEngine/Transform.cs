@@ -26,7 +26,6 @@ namespace UnityEngine {
 		}
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild(int index) {
 			return children[index];
@@ -64,11 +63,6 @@ namespace UnityEngine {
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 forward {
 			get { return rotation * Vector3.forward; }
 			set { rotation = Quaternion.LookRotation(value); }
@@ -82,10 +76,6 @@ namespace UnityEngine {
 			var s = lossyScale;
 			var d = p - position;
 			return new Vector3(s.x != 0 ? d.x / s.x : 0, s.y != 0 ? d.y / s.y : 0, s.z != 0 ? d.z / s.z : 0);
-		}
-
-		public void Translate(Vector3 v) {
-			localPosition += v;
 		}
 
 		public void LookAt(Transform target, Vector3 worldUp) {
