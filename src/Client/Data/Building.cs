@@ -4,11 +4,11 @@ using Client.Data.CodexData;
 
 namespace Client.Data {
 	/// <summary>
-	/// One building of an outpost: {"type": "ArmsFactory", "level": 2, "status": {"start": date,
-	/// "end": date}}, status left out (or null) while no upgrade runs. Its level's definition comes
+	/// One building of an outpost: {"level": 2, "status": {"start": date, "end": date}} under its
+	/// type's name, status left out (or null) while no upgrade runs. Its level's definition comes
 	/// from the codex.
 	/// </summary>
-	public class Building : IJSONEntity, IJSONEncodable {
+	public class Building : IJSONEntity {
 		/// <summary>
 		/// Sent to the server and read from it by member name.
 		/// </summary>
@@ -46,22 +46,8 @@ namespace Client.Data {
 		public Level nextLevelInfo { get { return Codex.instance.GetLevel(type, level + 1); } }
 
 		public void PopulateFromJSON(JSONWrapper json) {
-			json.Get("type", ref type);
 			json.Get("level", ref level);
 			status = json.Get<TimedStatus>("status");
-		}
-
-		public string ConvertToJSON() {
-			JSONWrapper json = new JSONWrapper();
-			json.Put("type", type.ToString());
-			json.Put("level", level);
-			if (status != null) {
-				JSONWrapper s = new JSONWrapper();
-				s.Put("start", status.start);
-				s.Put("end", status.end);
-				json.Put("status", s);
-			}
-			return json.ConvertToJSON();
 		}
 
 		/// <summary>
@@ -76,16 +62,14 @@ namespace Client.Data {
 		}
 
 		/// <summary>
-		/// Reads the buildings at key: an object keyed by type name ({"Headquarters": {"level": 3},
-		/// ...}, listed in enum order) or an array of buildings with their "type". Types the enum
-		/// lacks are skipped; empty when the key is missing.
+		/// Reads the buildings at key, an object keyed by type name ({"Headquarters": {"level": 3},
+		/// ...}), listed in enum order. Types the enum lacks are skipped; empty when the key is
+		/// missing.
 		/// </summary>
 		public static List<Building> ParseListFromJSON(string key, JSONWrapper json) {
 			List<Building> list = new List<Building>();
 			JSONWrapper byType = null;
 			if (!json.Get(key, ref byType)) {
-				list = json.GetList<Building>(key);
-				list.RemoveAll(b => b.type == Type.None);
 				return list;
 			}
 			foreach (Type t in Enum.GetValues(typeof(Type))) {

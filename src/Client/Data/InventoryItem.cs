@@ -3,20 +3,13 @@ namespace Client.Data {
 	/// A commander item held or equipped: {"id": "3", "level": 2}. id names the codex's ItemInfo
 	/// and the item's sprite.
 	/// </summary>
-	public class InventoryItem : IJSONEntity, IJSONEncodable {
+	public class InventoryItem : IJSONEntity {
 		public string id;
 		public int level;
 
 		public void PopulateFromJSON(JSONWrapper json) {
 			json.Get("id", ref id);
 			json.Get("level", ref level);
-		}
-
-		public string ConvertToJSON() {
-			JSONWrapper json = new JSONWrapper();
-			json.Put("id", id);
-			json.Put("level", level);
-			return json.ConvertToJSON();
 		}
 
 		public override string ToString() {
