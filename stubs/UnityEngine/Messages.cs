@@ -5,10 +5,10 @@ using System.Reflection;
 
 namespace UnityEngine {
 	internal static class Messages {
-		static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
 
 		internal static MethodInfo Find(Type type, string name) {
-			string key = type.FullName + "." + name;
+			var key = (type, name);
 			MethodInfo method;
 			if (cache.TryGetValue(key, out method)) return method;
 			for (var t = type; t != null && method == null; t = t.BaseType) {
@@ -18,10 +18,6 @@ namespace UnityEngine {
 			}
 			cache[key] = method;
 			return method;
-		}
-
-		internal static bool Has(Component c, string name) {
-			return Find(c.GetType(), name) != null;
 		}
 
 		/// <summary>
