@@ -162,6 +162,7 @@ public class ServiceTests {
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			game.server.SetReply("game.events.list", "{\"events\":[{\"x\":1,\"startDate\":" + (now - 7200) + ",\"endDate\":" + (now - 3600) +
 				"},{\"x\":2,\"startDate\":" + (now - 60) + ",\"endDate\":" + (now + 3600) + "}]}");
+			EventsManager.events.Clear();
 			EventsManager.Init();
 			EngineLoop.RunFrame();
 			Assert.Null(game.Last("game.events.list"));
