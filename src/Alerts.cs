@@ -39,9 +39,13 @@ public static class Alerts {
 
 	/// <summary>
 	/// Told by the handler when the alert goes, with the text of the button pressed (empty when
-	/// none was).
+	/// none was); the remote action of the button pressed, if it has one, is handed on.
 	/// </summary>
 	public static void CloseAlert(AlertDefinition definition, string button) {
 		Debug.Log("Alert closed (" + button + "): " + definition.body);
+		AlertButton pressed = definition.buttons.Find(b => b.text == button);
+		if (pressed != null && pressed.action != null) {
+			RemoteActionManager.HandleRemoteAction(pressed.action);
+		}
 	}
 }

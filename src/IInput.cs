@@ -14,8 +14,6 @@ public interface IInput {
 	/// </summary>
 	bool IsConsideredClick();
 
-	int getId();
-
 	/// <summary>
 	/// The handler that follows this pointer.
 	/// </summary>

@@ -166,9 +166,7 @@ public class LeaguesInfoView : Windows.SubWindow {
         }
 
         for(int i = 0; i < items.Length; i++) {
-            // Buttons are checked in reverse order against the league indices: button 0 maps to
-            // league items.Length-1.
-            bool v = Leagues.IsLeagueViewEnabled(page, items.Length - 1 - i);
+            bool v = Leagues.IsLeagueViewEnabled(page, i);
             Debug.Log("Can view league: " + i + " " + v + " my League: " + page);
             leagueButtons[i].gameObject.SetActive(v);
         }

@@ -3,12 +3,10 @@
 /// </summary>
 public class StoreProduct {
 	public readonly string id;
-	public readonly StoreProductType type;
 	public string description = string.Empty;
 	public string formattedPrice = string.Empty;
 
 	public StoreProduct(string id, StoreProductType type) {
 		this.id = id;
-		this.type = type;
 	}
 }

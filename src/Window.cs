@@ -9,8 +9,7 @@ public class Window : MonoBehaviour {
 	/// A window of any type but none closes the open windows of its type when it opens.
 	/// </summary>
 	public enum Type {
-		none,
-		main,
+		none
 	}
 
 	public Type windowType = Type.none;

@@ -58,7 +58,7 @@ public class ClientPurchaseManager : StaticScript
 	{
 		AddToCache(new Client.PurchaseRequest.PurchaseInfo(purchase.product.id, purchase.rawReceipt) {receipt = string.IsNullOrEmpty(purchase.rawReceipt) ? "NoReceipt" : purchase.rawReceipt});
 
-		MongoDate scheduledDate = MongoDate.Now + new MongoDate(10);
+		MongoDate scheduledDate = Client.ClientManager.client.serverAdjustedUTC + new MongoDate(10);
 		Client.ClientManager.SchedulePing(scheduledDate);
 	}
 

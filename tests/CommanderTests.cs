@@ -1,5 +1,6 @@
 using System.Linq;
 using Client;
+using Client.Data.CodexData;
 using UnityEngine;
 using Windows;
 using Xunit;
@@ -31,7 +32,12 @@ public class CommanderTests {
 
 	[Fact]
 	public void TheProfileShowsACommandersAttributesWithTheEquippedItemsAndMakesItActive() {
-		using (var game = Game("\"inventoryEquipped\":[{\"id\":\"0\",\"level\":5},{\"id\":\"1\",\"level\":2},{\"id\":\"9\",\"level\":1}]")) {
+		using (var game = new GameFixture()) {
+			// The register reply carries the outpost before the codex: the level follows the codex.
+			Codex.instance.commanderLevels.Clear();
+			game.Register();
+			Assert.Equal(2, game.client.outpost.commander.currentLevel);
+			SetOutpost(game, "\"inventoryEquipped\":[{\"id\":\"0\",\"level\":5},{\"id\":\"1\",\"level\":2},{\"id\":\"9\",\"level\":1}]");
 			var view = GameFixture.LoadScene<CommanderProfileView>();
 
 			// The active commander, level 2 by exp 150: 6, 12, 6 and 2; item 0 at level 5 adds attack 6,

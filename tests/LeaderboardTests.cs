@@ -17,16 +17,22 @@ public class LeaderboardTests {
 			game.server.SetReply("game.outpost", "{\"time\":" + now + ",\"outpost\":{\"rank\":{\"heldPosition\":15,\"lastPositionUpdate\":" + (now - 2 * 86400) + "}}}");
 			game.Send(new OutpostRequest());
 			game.server.SetReply("game.leaderboard.leagueStats", "{\"ranks\":[2000,1500]}");
-			var view = GameFixture.LoadScene<LeaguesInfoView>(v => v.smallLoader.SetActive(false));
+			var view = GameFixture.LoadScene<LeaguesInfoView>(v => {
+				v.smallLoader.SetActive(false);
+				v.items = Enumerable.Range(0, 5).Select(i => GameFixture.LoadScene<LeagueOverviewItem>()).ToArray();
+				v.leagueButtons = Enumerable.Range(0, 5).Select(i => new GameObject("League " + i).AddComponent<InputElement>()).ToArray();
+			});
 			view.Show();
 			Assert.True(EngineLoop.RunUntil(() => !view.smallLoader.activeSelf, 10));
 			Assert.True(view.noLeagueContainer.activeSelf);
 
-			game.server.SetReply("game.outpost", "{\"time\":" + now + ",\"outpost\":{\"rank\":{\"heldPosition\":15,\"lastPositionUpdate\":" + (now - 3600) + "}}}");
+			game.server.SetReply("game.outpost", "{\"time\":" + now + ",\"outpost\":{\"rank\":{\"heldPosition\":200,\"lastPositionUpdate\":" + (now - 3600) + "}}}");
 			game.Send(new OutpostRequest());
 			view.Refresh();
 			Assert.True(view.yourLeagueContainer.activeSelf);
-			Assert.Contains("Platinum", view.yourLeagueText.text);
+			Assert.Contains("Bronze", view.yourLeagueText.text);
+			// A Bronze player may open Bronze and Silver, the league above.
+			Assert.Equal(new[] { false, false, false, true, true }, view.leagueButtons.Select(b => b.gameObject.activeSelf));
 			Assert.Single(game.server.requests, r => r.command == "game.leaderboard.leagueStats");
 			Object.Destroy(view.gameObject);
 		}

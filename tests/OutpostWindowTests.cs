@@ -99,6 +99,19 @@ public class OutpostWindowTests {
 	}
 
 	[Fact]
+	public void TheQueuesCancelButtonCancelsTheArmsFactorysProduction() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var view = GameFixture.LoadScene<BuildingView>();
+			GameFixture.Tap(view.cancelButton);
+			GameFixture.LoadScene<LoadingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => game.Last("game.cancelProduction") != null, 10));
+			Assert.Equal("ArmsFactory", game.Last("game.cancelProduction").fields["buildingType"]);
+			UnityEngine.Object.Destroy(view.gameObject);
+		}
+	}
+
+	[Fact]
 	public void TradeGivesEachPairsValueForTheInputCappedAtTheStock() {
 		using (var game = new GameFixture()) {
 			game.Register();

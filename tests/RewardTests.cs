@@ -50,10 +50,12 @@ public class RewardTests {
 	public void TheDailyRewardRevealsItsPack() {
 		using (var game = new GameFixture()) {
 			game.Register();
+			GameSettings.Init();
 			var window = GameFixture.LoadScene<DailyRewardWindow>();
 			EngineLoop.RunFrame();
 			Assert.Equal(("DAY 2", "???"), (window.dayText.text, window.battlePackText.text));
-			game.server.SetReply("game.rewards.dailyReward", "{\"battlePack\":2}");
+			// The reply's outpost refreshes the window before the pack is revealed.
+			game.server.SetReply("game.rewards.dailyReward", "{\"battlePack\":2,\"outpost\":{\"syncId\":2}}");
 			GameFixture.Tap(window.collectButton);
 			Assert.True(EngineLoop.RunUntil(() => window.battlePackText.text == "REWARD!", 10));
 			Assert.Equal(BattlePackSprite.PackType.Gold, window.battlePack.currentType);

@@ -45,7 +45,7 @@ public class ServiceTests {
 			Criteria.AddCriteria("elite", () => new LanmeLinEliteCriteria());
 			Alerts.Init();
 			Alerts.AddHandler("internal", new GameObject().AddComponent<LanmeLinAlertHandler>());
-			AlertGroupDefinition shop = null, outpost = null;
+			AlertGroupDefinition shop = null, profile = null;
 			Assert.True(GameSettings.instance.definition.GetAlert(ref shop, "ShopWindow"));
 
 			// The shop's offer waits for its third impression.
@@ -59,11 +59,31 @@ public class ServiceTests {
 			Assert.True(EngineLoop.RunUntil(() => window.messageText.text.StartsWith("Have a look"), 5));
 
 			// A player without email, HQ level 2, is asked for one.
-			Assert.True(GameSettings.instance.definition.GetAlert(ref outpost, "OutpostWindow"));
-			Alerts.TryTriggerAlert(outpost);
+			Assert.True(GameSettings.instance.definition.GetAlert(ref profile, "MyProfileWindow"));
+			Alerts.TryTriggerAlert(profile);
 			Assert.StartsWith("Commander, keep", window.messageText.text);
 			window.Close();
 			GlobalCameraInputHandler.SetEnabled(true);
+		}
+	}
+
+	[Fact]
+	public void AnAlertButtonHandsItsRemoteActionOn() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var alert = new AlertDefinition();
+			alert.PopulateFromJSON(new JSONWrapper("{\"body\":\"Our terms have changed.\",\"buttons\":[{\"text\":\"Later\"},"
+				+ "{\"text\":\"Read\",\"action\":{\"type\":\"external\",\"payload\":\"http://www.game-site.example/termsofuse\"}}]}"));
+			RemoteAction asked = null;
+			Action<RemoteAction> onAction = a => asked = a;
+			RemoteActionManager.onRemoteAction += onAction;
+			Assert.True(AlertWindow.Show(alert));
+			var window = GameFixture.LoadScene<AlertWindow>();
+			Assert.True(EngineLoop.RunUntil(() => window.yesButtonText.text == "Read", 5));
+			GameFixture.Tap(window.yesButton);
+			RemoteActionManager.onRemoteAction -= onAction;
+			Assert.Equal(("external", "http://www.game-site.example/termsofuse"), (asked.type, asked.payload));
+			Assert.Null(WindowManager.defaultManager.getWindowOfType<AlertWindow>());
 		}
 	}
 

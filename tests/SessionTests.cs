@@ -38,18 +38,6 @@ public class SessionTests {
 	}
 
 	[Fact]
-	public void LoginErrorLeavesTheClientLoggedOut() {
-		using (var game = new GameFixture()) {
-			game.server.SetReply("guest.login", "{\"error\":{\"code\":7,\"desc\":\"Wrong password\"}}");
-			var result = game.Send(new LoginRequest("Commander", "bad"));
-			Assert.Equal("bad", game.Last("guest.login").fields["loginPassword"]);
-			Assert.Equal("Commander", game.Last("guest.login").fields["loginUsername"]);
-			Assert.Equal("Wrong password", result.error.desc);
-			Assert.False(game.client.isLoggedIn);
-		}
-	}
-
-	[Fact]
 	public void UsernameWindowLogsInOrRegistersAndOpensItsLinks() {
 		using (var game = new GameFixture()) {
 			GameSettings.Init();
@@ -73,8 +61,10 @@ public class SessionTests {
 			GameFixture.Tap(window.playButton);
 			var loading = GameFixture.LoadScene<LoadingWindow>();
 			Assert.True(EngineLoop.RunUntil(() => loading.messageText.text == "Wrong password", 10));
-			Assert.Equal("Commander", game.Last("guest.login").fields["loginUsername"]);
+			var sent = game.Last("guest.login").fields;
+			Assert.Equal(("Commander", "bad"), (sent["loginUsername"], sent["loginPassword"]));
 			Assert.True(window && loading.closeButton.gameObject.activeSelf);
+			Assert.False(game.client.isLoggedIn);
 			LoadingWindow.Hide();
 
 			window.loginView.SetActive(false);

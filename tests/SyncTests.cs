@@ -47,7 +47,7 @@ public class SyncTests {
 	}
 
 	[Fact]
-	public void FleetsOfflineAndOutOfDateReplies() {
+	public void FleetsAndOutOfDateReplies() {
 		using (var game = new GameFixture()) {
 			game.Register();
 			Pings().Clear();
@@ -58,12 +58,6 @@ public class SyncTests {
 			Assert.Contains(end + 2, Pings().ConvertAll(p => p.sec));
 			Assert.Contains(end + 102, Pings().ConvertAll(p => p.sec));
 
-			string offline = null;
-			game.client.OnServerOffline += reason => offline = reason;
-			game.server.SetReply("game.outpost", "{\"error\":{\"code\":503,\"desc\":\"Maintenance\"}}");
-			game.Send(new OutpostRequest());
-			Assert.Equal("Maintenance", offline);
-			Assert.Contains(Pings(), p => System.Math.Abs(p.sec - (MongoDate.NowUTC.sec + 20)) <= 1);
 			Pings().Clear();
 
 			// A client of its own, since ClientManager leaves the scene when told it is out of date.
@@ -81,16 +75,20 @@ public class SyncTests {
 	public void OfflineShowsTheWaitingWindowUntilTheOutpostComesBack() {
 		using (var game = new GameFixture()) {
 			game.Register();
-			game.server.SetReply("game.outpost", "{\"error\":{\"code\":503,\"desc\":\"Back soon\"}}");
+			Pings().Clear();
+			int now = MongoDate.NowUTC.sec;
+			game.server.SetReply("game.outpost", "{\"time\":" + (now + 120) + ",\"error\":{\"code\":503,\"desc\":\"Back soon\"}}");
 			game.Send(new OutpostRequest());
 			var waiting = GameFixture.LoadScene<WaitingWindow>();
 			Assert.True(EngineLoop.RunUntil(() => waiting.messageText.text == "Back soon", 5));
+			// The retry 20 s on, by the server's clock.
+			Assert.Contains(Pings(), p => System.Math.Abs(p.sec - (now + 140)) <= 1);
 
 			game.server.SetReply("game.outpost", "{\"error\":{\"code\":503,\"desc\":\"Still down\"}}");
 			game.Send(new OutpostRequest());
 			Assert.Equal("Still down", waiting.messageText.text);
 
-			game.server.SetReply("game.outpost", "{\"outpost\":{\"syncId\":2}}");
+			game.server.SetReply("game.outpost", "{\"time\":" + MongoDate.NowUTC.sec + ",\"outpost\":{\"syncId\":2}}");
 			game.Send(new OutpostRequest());
 			Assert.False(waiting);
 			Pings().Clear();

@@ -59,7 +59,7 @@ namespace Client
 			Windows.LoadingWindow.Hide();
 			Windows.WaitingWindow.Show(reason);
 			
-			SchedulePing(MongoDate.NowUTC.AddSeconds(20));
+			SchedulePing(client.serverAdjustedUTC.AddSeconds(20));
 		}
 		
 		/// <summary>

@@ -5,8 +5,8 @@ namespace DravaRel {
 	/// <summary>
 	/// The game server's client. Each request is posted through AuthWWW to serverAddress: form "cmd"
 	/// is the request's command, then its own fields, and "key" the logged-in user's auth key (empty
-	/// when logged out). A reply goes to the request's OnResult, then to the caller's callback, then
-	/// to ProcessResult, which reads:
+	/// when logged out). A reply goes to the request's OnResult, then to ProcessResult, then to the
+	/// caller's callback, so the callback sees the reply fully processed. ProcessResult reads:
 	/// - "time": the server's clock in seconds since 1970 UTC (serverAdjustedUTC, SecondsUntil);
 	/// - "user": the player, which logs the client in (kept in storage, so a new client starts
 	///   logged in);
@@ -94,10 +94,10 @@ namespace DravaRel {
 			// Posted only now, so the fields that an override of Send(AuthWWW) adds go with it.
 			www.Send(result => {
 				r.OnResult(result);
+				ProcessResult(result, requestStartTime);
 				if (onComplete != null) {
 					onComplete(r, result);
 				}
-				ProcessResult(result, requestStartTime);
 			});
 		}
 

@@ -27,7 +27,7 @@ namespace Windows {
 
 		public void FireAt (BattleUnit target, float delay, float duration) {
 			if (battleEffect != null) {
-				// Only particle effects send a missile, and only after the delay. Other effect
+				// Only missile effects send a missile, and only after the delay. Other effect
 				// types fire immediately and ignore the target.
 				if (battleEffect.fireType == UnitBattleEffect.FireType.Missle) {
 					Delay(() => {

@@ -72,8 +72,15 @@ namespace Windows {
 				return;
 			}
 
+			Send(new CreateCollectRequest(true));
+		}
+
+		/// <summary>
+		/// Sends the request behind the loading window, which shows the error if there is one.
+		/// </summary>
+		void Send<R>(R r) where R : LanmeLinRequest {
 			LoadingWindow.Show("Loading..", () => {
-				ClientManager.client.Send<CreateCollectRequest>(new CreateCollectRequest(true) , (request, result) => {
+				ClientManager.client.Send<R>(r , (request, result) => {
 					if (result.error == null) {
 						LoadingWindow.Hide();
 					} else {
@@ -86,7 +93,8 @@ namespace Windows {
 
 		void HandleCancelButtonAction (InputElement element, InputElement.InputAction action, IInput input) {
 			if (action != InputElement.InputAction.UP) { return; }
-			AlertWindow.Show("@TODO Cancel");
+			// The queue is the Arms Factory's, which builds the units.
+			Send(new CancelProductionRequest(Building.Type.ArmsFactory));
 		}
 	}
 }

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace Client.Data.CodexData {
 	/// <summary>
 	/// A gold pack sold in the store: {"type": "tiny_gold", "gold": 500, "description": "...",
-	/// "formattedPrice": "$0.99"}. The shown price is the store's when it has one.
+	/// "formattedPrice": "$0.99"}, or the Elite membership ("elite"). The shown price is the
+	/// store's when it has one.
 	/// </summary>
 	public class PurchaseInfo : IJSONEntity {
 		public enum Type {
@@ -13,7 +14,8 @@ namespace Client.Data.CodexData {
 			medium_gold,
 			large_gold,
 			huge_gold,
-			massive_gold
+			massive_gold,
+			elite
 		}
 
 		const string ProductPrefix = "game.";
@@ -31,7 +33,7 @@ namespace Client.Data.CodexData {
 		}
 
 		/// <summary>
-		/// The store product id of a pack, e.g. "game.tiny_gold".
+		/// The store product id of a pack, e.g. "game.tiny_gold", or "game.elite".
 		/// </summary>
 		public static string ProductID(Type t) {
 			return ProductPrefix + t;
