@@ -58,25 +58,13 @@ public class AllianceTests {
 		}
 	}
 
-	/// <summary>
-	/// Stands for the main scene's GameWindow, its outpost view loaded, as the manager holds it.
-	/// </summary>
-	static GameWindow MainScene() {
-		var scene = new GameObject("GameWindow");
-		scene.SetActive(false);
-		var main = scene.AddComponent<GameWindow>();
-		main.outpostWindow = scene.AddComponent<OutpostWindow>();
-		WindowManager.defaultManager.openWindow(main);
-		return main;
-	}
-
 	[Fact]
 	public void LeavingTakesTheAllianceOutOfTheCache() {
 		using (var game = new GameFixture()) {
 			game.Register();
 			Reply(game, "\"outpost\":{\"_id\":\"Commander\",\"alliance\":\"Wolves\"},\"alliance\":{\"_id\":\"w1\",\"name\":\"Wolves\"}");
 			CacheManager.SaveAlliance(AllianceWindow.viewing = game.client.alliance);
-			var main = MainScene();
+			var main = GameFixture.MainScene();
 			var view = GameFixture.LoadScene<AllianceDetailView>();
 			game.server.SetReply("game.alliance.leave", "{\"outpost\":{\"_id\":\"Commander\"}}");
 			GameFixture.Tap(view.leaveButton);
@@ -94,11 +82,11 @@ public class AllianceTests {
 		using (var game = new GameFixture()) {
 			game.Register();
 			AllianceWindow.viewing = new Alliance();
-			AllianceWindow.viewing.PopulateFromJSON(new JSONWrapper("{\"name\":\"Wolves\",\"owner\":\"Commander\",\"members\":{\"Rookie\":{\"status\":\"pending\"}}}"));
+			AllianceWindow.viewing.PopulateFromJSON(new JSONWrapper("{\"name\":\"Wolves\",\"owner\":\"Commander\",\"members\":{\"Rookie\":{\"status\":\"pending\"},\"Newbie\":{\"status\":\"pending\"}}}"));
 			var view = GameFixture.LoadScene<AllianceMembersView>(v => v.memberPrefab = GameFixture.LoadScene<AllianceMemberItem>().gameObject);
 			view.Refresh();
 			view.Refresh();
-			var item = view.GetComponentsInChildren<AllianceMemberItem>().Single();
+			var item = view.GetComponentsInChildren<AllianceMemberItem>().Single(i => i.username.text == "Rookie");
 			var handlers = (Delegate)typeof(AllianceMemberItem).GetField("OnLeftButtonAction", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
 			Assert.Single(handlers.GetInvocationList());
 			int taps = 0;

@@ -42,11 +42,18 @@ public class CommsTests {
 			row.gameObject.SetActive(false);
 			var view = GameFixture.LoadScene<MailView>(v => {
 				v.item = row.gameObject;
+				row.transform.parent = v.transform;
 				v.tabMenu.tabs = Tabs(2);
 			});
+			var main = GameFixture.MainScene();
+			var opened = GameFixture.LoadScene<ViewMailWindow>();
 			view.Show();
 			Assert.True(EngineLoop.RunUntil(() => MailView.newMailCount == 0, 10));
 			Assert.Equal("1/2", view.pageText.text);
+			var rows = view.GetComponentsInChildren<MailMessage>();
+			Assert.Equal("Raid 8 Raid 7", rows[0].subjectText.text + " " + rows[1].subjectText.text);
+			GameFixture.Tap(rows[1].viewButton);
+			Assert.Contains("Raid 7", opened.subjectText.text);
 
 			game.server.SetReply("game.mail", Mails(4));
 			GameFixture.Tap(view.nextButton);
@@ -58,6 +65,8 @@ public class CommsTests {
 			GameFixture.Tap(view.backButton);
 			Assert.Equal("1/2", view.pageText.text);
 			Assert.Equal(2, game.server.requests.Count(r => r.command == "game.mail"));
+			WindowManager.defaultManager.closeWindow(main);
+			Object.Destroy(main.gameObject);
 			Object.Destroy(view.gameObject);
 		}
 	}

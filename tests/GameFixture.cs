@@ -112,6 +112,20 @@ public class GameFixture : IDisposable {
 	}
 
 	/// <summary>
+	/// Stands for the main scene's GameWindow, its outpost view loaded, as the manager holds it
+	/// once it started.
+	/// </summary>
+	public static GameWindow MainScene() {
+		var scene = new GameObject("GameWindow");
+		scene.SetActive(false);
+		var main = scene.AddComponent<GameWindow>();
+		main.outpostWindow = scene.AddComponent<OutpostWindow>();
+		WindowManager.defaultManager.openWindow(main);
+		typeof(Window).GetProperty("myManager").SetValue(main, WindowManager.defaultManager);
+		return main;
+	}
+
+	/// <summary>
 	/// A finger going down on the button and up where it went down.
 	/// </summary>
 	public static void Tap(InputElement button) {

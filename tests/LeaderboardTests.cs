@@ -37,7 +37,10 @@ public class LeaderboardTests {
 		using (var game = new GameFixture()) {
 			game.server.SetReply("game.leaderboard.alliance", "{\"leaderboard\":[{\"name\":\"Wolves\"}],\"leaderboardMax\":14}");
 			var row = GameFixture.LoadScene<UserLeaderboardItem>();
-			var view = GameFixture.LoadScene<AllianceLeaderboardView>(v => v.item = row.gameObject);
+			var view = GameFixture.LoadScene<AllianceLeaderboardView>(v => {
+				v.item = row.gameObject;
+				row.transform.parent = v.transform;
+			});
 			view.Show();
 			Assert.True(EngineLoop.RunUntil(() => !view.smallLoader.activeSelf, 10));
 
@@ -45,7 +48,7 @@ public class LeaderboardTests {
 			Assert.Equal("2/2", view.pageText.text);
 			Assert.True(EngineLoop.RunUntil(() => CacheManager.GetAllianceLeaderboardPage(1) != null, 10));
 			Assert.Equal(new[] { "1", "7" }, new[] { game.Last("game.leaderboard.alliance").fields["page"], game.Last("game.leaderboard.alliance").fields["count"] });
-			Assert.Equal("8", row.rankText.text);
+			Assert.Equal("8", view.GetComponentsInChildren<UserLeaderboardItem>().Last().rankText.text);
 
 			GameFixture.Tap(view.backButton);
 			Assert.Equal(2, game.server.requests.Count(r => r.command == "game.leaderboard.alliance"));
@@ -73,8 +76,9 @@ public class LeaderboardTests {
 			Assert.True(EngineLoop.RunUntil(() => !window.userView.loader.activeSelf, 10));
 			Assert.Equal("7", Assert.Single(game.server.requests, r => r.command == "game.leaderboard.league").fields["page"]);
 			Assert.Equal("Silver Division 1 1,920+", window.userView.currentLeagueName.text + " " + window.userView.divisionName.text + " " + window.userView.minRatingText.text);
-			Assert.Equal(10, window.userView.GetComponentsInChildren<UserLeaderboardItem>().Length);
-			Assert.Equal("80", row.rankText.text);
+			var shown = window.userView.GetComponentsInChildren<UserLeaderboardItem>();
+			Assert.Equal(10, shown.Length);
+			Assert.Equal(new[] { "71", "80" }, new[] { shown[0].rankText.text, shown[9].rankText.text });
 			window.Close();
 		}
 	}

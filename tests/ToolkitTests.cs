@@ -69,11 +69,11 @@ public class ToolkitTests {
 		}
 	}
 
-	static float Cross(Vector2 a, Vector2 b, Vector2 p) {
+	static float Cross(Vector3 a, Vector3 b, Vector3 p) {
 		return (b.x - a.x) * (p.y - a.y) - (b.y - a.y) * (p.x - a.x);
 	}
 
-	static bool Inside(Vector2 p, Vector2 a, Vector2 b, Vector2 c) {
+	static bool Inside(Vector3 p, Vector3 a, Vector3 b, Vector3 c) {
 		float x = Cross(a, b, p), y = Cross(b, c, p), z = Cross(c, a, p);
 		return (x > 0 && y > 0 && z > 0) || (x < 0 && y < 0 && z < 0);
 	}

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's AsyncOperation: this machine loads no scenes, so it is done at once.
 namespace UnityEngine {
 	public class AsyncOperation : YieldInstruction {
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1; } }
 	}
 }

@@ -1,4 +1,4 @@
 // Stand-in for the Unity engine's FilterMode.
 namespace UnityEngine {
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Point }
 }

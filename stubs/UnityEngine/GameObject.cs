@@ -77,11 +77,6 @@ namespace UnityEngine {
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() where T : class {
-			var all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : class {
 			return GetComponentsInChildren<T>(false);
 		}
@@ -128,10 +123,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void SendMessage(string methodName) {
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
 		public static GameObject Find(string name) {
 			foreach (var go in all) if (go.name == name && go.activeInHierarchy) return go;
 			return null;
@@ -150,6 +141,8 @@ namespace UnityEngine {
 
 		internal void DestroyNow() {
 			if (destroyed) return;
+			// Every behaviour below gets OnDisable while all the parts are still on, then OnDestroy.
+			Activate(false);
 			foreach (Transform child in transform) child.gameObject.DestroyNow();
 			foreach (var c in components.ToArray()) {
 				if (!(c is Transform)) RemoveComponent(c);
@@ -160,8 +153,24 @@ namespace UnityEngine {
 			all.Remove(this);
 		}
 
-		internal GameObject Clone(Transform parent) {
+		/// <summary>
+		/// Copies this object with its children and gives the copy of original (this object or one of its
+		/// components). The copies' fields that point inside the copied hierarchy point at the copies.
+		/// </summary>
+		internal Object Clone(Object original) {
+			var copies = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+			var copy = Copy(null, copies);
+			foreach (var c in copies.Values) {
+				if (c is Component && !(c is Transform)) ((Component)c).Remap(copies);
+			}
+			if (copy.activeInHierarchy) copy.Activate(true);
+			return (Object)copies[original];
+		}
+
+		GameObject Copy(Transform parent, Dictionary<object, object> copies) {
 			var copy = new GameObject(name);
+			copies[this] = copy;
+			copies[transform] = copy.transform;
 			copy._active = _active;
 			copy.layer = layer;
 			copy.tag = tag;
@@ -174,11 +183,11 @@ namespace UnityEngine {
 				if (c is Transform || c.destroyed) continue;
 				var cc = c.Copy();
 				cc.gameObject = copy;
-				if (cc is Behaviour) ((Behaviour)cc).awoken = false;
+				if (cc is Behaviour) ((Behaviour)cc).awoken = ((Behaviour)cc).running = false;
+				copies[c] = cc;
 				copy.components.Add(cc);
 			}
-			foreach (Transform child in transform) child.gameObject.Clone(t);
-			if (parent == null && copy.activeInHierarchy) copy.Activate(true);
+			foreach (Transform child in transform) child.gameObject.Copy(t, copies);
 			return copy;
 		}
 	}

@@ -9,14 +9,5 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			return EngineLoop.StartCoroutine(this, routine);
 		}
-
-		public void Invoke(string methodName, float time) {
-			StartCoroutine(InvokeLater(methodName, time));
-		}
-
-		IEnumerator InvokeLater(string methodName, float time) {
-			yield return new WaitForSeconds(time);
-			Messages.Send(this, methodName);
-		}
 	}
 }

@@ -49,8 +49,8 @@ namespace UnityEngine {
 		}
 
 		public static Object Instantiate(Object original) {
-			if (original is GameObject) return ((GameObject)original).Clone(null);
-			if (original is Component) return ((Component)original).gameObject.Clone(null).GetComponent(original.GetType());
+			if (original is GameObject) return ((GameObject)original).Clone(original);
+			if (original is Component) return ((Component)original).gameObject.Clone(original);
 			return original;
 		}
 

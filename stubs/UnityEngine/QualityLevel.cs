@@ -1,11 +1,6 @@
 // Stand-in for the Unity engine's QualityLevel.
 namespace UnityEngine {
 	public enum QualityLevel {
-		Fastest,
-		Fast,
-		Simple,
-		Good,
-		Beautiful,
-		Fantastic
+		Good
 	}
 }

@@ -25,8 +25,6 @@ namespace UnityEngine {
 			if (p != null) p.children.Add(this);
 		}
 
-		public Transform root { get { return _parent == null ? this : _parent.root; } }
-
 		public Transform GetChild(int index) {
 			return children[index];
 		}
@@ -56,11 +54,6 @@ namespace UnityEngine {
 		public Quaternion rotation {
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = value; }
-		}
-
-		public Vector3 eulerAngles {
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 forward {

@@ -9,14 +9,10 @@ namespace UnityEngine {
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 
-		public float sqrMagnitude { get { return x * x + y * y; } }
-
-
 		public static bool operator ==(Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 
 		public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 }

@@ -4,7 +4,7 @@ using System;
 using System.Net.Http;
 
 namespace UnityEngine {
-	public class WWW : YieldInstruction, IDisposable {
+	public class WWW : YieldInstruction {
 		static readonly HttpClient client = new HttpClient();
 		volatile bool done;
 
@@ -31,8 +31,5 @@ namespace UnityEngine {
 		}
 
 		internal override bool keepWaiting { get { return !done; } }
-
-		public void Dispose() {
-		}
 	}
 }

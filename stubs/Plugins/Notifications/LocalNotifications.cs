@@ -1,3 +1,4 @@
+// Stand-in for the device's local notifications.
 using System;
 using System.Collections.Generic;
 

@@ -1,3 +1,4 @@
+// Stand-in for the device's push notifications.
 using System;
 
 /// <summary>
