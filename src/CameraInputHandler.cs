@@ -9,7 +9,6 @@ public class CameraInputHandler : MonoBehaviour {
 	}
 
 	protected virtual void OnDestroy() {
-		ClearInputs();
 	}
 
 	/// <summary>
