@@ -73,7 +73,9 @@ public class OutpostWindowTests {
 			game.Register();
 			GameSettings.Init();
 			Codex.instance.PopulateFromJSON(new JSONWrapper("{\"defaultOilProduction\":2000}"));
-			var build = GameFixture.LoadScene<BuildView>(typeof(GeekSprite));
+			var units = GameFixture.LoadScene<BuildUnitsWindow>();
+			EngineLoop.RunFrame();
+			var build = units.buildView;
 			build.selectedType = Unit.Type.JunkTier1;
 			build.buildCount = 500;
 			GameFixture.Tap(build.buildButton);
@@ -88,13 +90,17 @@ public class OutpostWindowTests {
 			build.buildCount = 25;
 			GameFixture.Tap(build.buildButton);
 			Assert.Equal(("10", true), (window.goldRequiredText.text, window.convertGoldContainer.activeSelf));
+			game.server.SetReply("game.create", "{\"outpost\":{\"queueStart\":" + MongoDate.NowUTC.sec + ",\"queue\":[{\"type\":\"LightTier1\",\"amount\":25,\"duration\":30}]}}");
 			GameFixture.Tap(window.convertButton);
-			GameFixture.LoadScene<LoadingWindow>();
+			var loading = GameFixture.LoadScene<LoadingWindow>();
 			Assert.True(EngineLoop.RunUntil(() => game.Last("game.create") != null, 10));
 			var sent = game.Last("game.create").fields;
 			Assert.Equal(("LightTier1", "25", "1"), (sent["unitType"], sent["amount"], sent["useGold"]));
 			Assert.False(window);
-			UnityEngine.Object.Destroy(build.gameObject);
+			// The reply's queue shows the production view with the unit's model; the loading window closes.
+			Assert.True(EngineLoop.RunUntil(() => !loading, 10));
+			Assert.Equal((false, true), (build.gameObject.activeSelf, units.buildingView.gameObject.activeSelf));
+			Assert.Equal("LightTier1", units.buildingView.modelContainer.GetChild(0).name);
 		}
 	}
 
