@@ -126,6 +126,29 @@ public class GameFixture : IDisposable {
 	}
 
 	/// <summary>
+	/// Stands for a window's camera, through which the device's pointers reach the elements under
+	/// them: orthographic, at z = -10 looking along z, 5 units from the middle of the screen to its
+	/// top, so 64 pixels make a unit; with a global input handler, and the dispatcher that InitWindow
+	/// starts.
+	/// </summary>
+	public static Camera InputCamera() {
+		LoadScene<OrderedCameraDispatcher>();
+		return LoadScene<Camera>(camera => {
+			camera.orthographic = true;
+			camera.transform.position = new Vector3(0, 0, -10);
+			camera.gameObject.AddComponent<GlobalCameraInputHandler>();
+		});
+	}
+
+	/// <summary>
+	/// The mouse where the user puts it, its button pressed or not, for the next frame, which runs.
+	/// </summary>
+	public static void Mouse(Vector3 position, bool pressed) {
+		Input.SetMouse(position, pressed);
+		EngineLoop.RunFrame();
+	}
+
+	/// <summary>
 	/// A finger going down on the button and up where it went down.
 	/// </summary>
 	public static void Tap(InputElement button) {

@@ -104,6 +104,83 @@ public class OutpostWindowTests {
 		}
 	}
 
+	/// <summary>
+	/// The unit cards, 14 units apart, page under a scroll area 20 units wide in the input camera's view.
+	/// </summary>
+	[Fact]
+	public void AFingerSwipedAcrossTheUnitCardsPicksTheNextType() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			GameFixture.InputCamera();
+			var scroller = GameFixture.LoadScene<BuildUnitScoller>(s => {
+				var content = new GameObject("content").transform;
+				content.parent = s.transform;
+				s.target.transform.parent = content;
+				s.area.target = content;
+				s.area.pageWidth = 14;
+				s.area.boundExtents = s.area.contentExtents = new Rect(-7, -5, 14, 10);
+				s.area.gameObject.AddComponent<BoxCollider>().size = new Vector3(20, 10, 0);
+				s.area.gameObject.AddComponent<InputElement>();
+			});
+			IInput last = null;
+			scroller.area.GetComponent<InputElement>().inputAction += (element, action, input) => last = input;
+
+			// 600 pixels to the left are 9.4 units, past half a page.
+			Finger(new Vector2(800, 320), TouchPhase.Began);
+			Finger(new Vector2(200, 320), TouchPhase.Moved);
+			Finger(new Vector2(200, 320), TouchPhase.Ended);
+			EngineLoop.RunFrame();
+			Assert.Equal((1, new Vector2(200, 320)), (scroller.area.pageX, last.GetPosition()));
+			Assert.IsType<TouchInput>(last);
+			Assert.Equal(UnitInfo.GetList()[1].type, scroller.window.selectedType);
+		}
+	}
+
+	/// <summary>
+	/// The outpost's camera looks straight down from 10 units over the middle of the map, its input
+	/// catching the whole view; the Metal Mine's box stands there, 2 units wide.
+	/// </summary>
+	[Fact]
+	public void ATapOnABuildingOpensItsInfoAndOneOnTheGroundNothing() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var main = GameFixture.MainScene();
+			GameFixture.LoadScene<OrderedCameraDispatcher>();
+			GameFixture.LoadScene<OutpostWindow>(outpost => {
+				var iso = outpost.isoCamera;
+				iso.target = null;
+				iso.gameObject.AddComponent<Camera>();
+				iso.gameObject.AddComponent<GlobalCameraInputHandler>();
+				iso.transform.position = new Vector3(0, 10, 0);
+				iso.transform.rotation = Quaternion.Euler(90, 0, 0);
+				iso.primaryInput.transform.localPosition = new Vector3(0, -1, 0);
+				iso.primaryInput.gameObject.AddComponent<BoxCollider>().size = new Vector3(100, 100, 0);
+				var mine = new GameObject("MetalMine").AddComponent<BuildingSelection>();
+				mine.buildingType = Building.Type.MetalMine;
+				mine.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+				mine.transform.parent = outpost.transform;
+			});
+			BuildingInfoWindow.type = Building.Type.Headquarters;
+
+			// 200 pixels to the right is 3.6 units off the middle.
+			GameFixture.Mouse(new Vector3(680, 320, 0), true);
+			GameFixture.Mouse(new Vector3(680, 320, 0), false);
+			Assert.False(WindowManager.defaultManager.isLoading);
+			GameFixture.Mouse(new Vector3(480, 320, 0), true);
+			GameFixture.Mouse(new Vector3(480, 320, 0), false);
+			Assert.Equal((Building.Type.MetalMine, true), (BuildingInfoWindow.type, WindowManager.defaultManager.isLoading));
+			GameFixture.LoadScene<BuildingInfoWindow>(typeof(BuildingInfoUpgrade), typeof(BuildingInfoUpgrading), typeof(BuildingInfoMaxLevel), typeof(GeekSprite));
+			Assert.True(EngineLoop.RunUntil(() => !WindowManager.defaultManager.isLoading, 5));
+			WindowManager.defaultManager.closeWindow(main);
+			UnityEngine.Object.Destroy(main.gameObject);
+		}
+	}
+
+	static void Finger(Vector2 position, TouchPhase phase) {
+		Input.SetTouches(new Touch { fingerId = 3, position = position, phase = phase });
+		EngineLoop.RunFrame();
+	}
+
 	[Fact]
 	public void TheQueuesCancelButtonCancelsTheArmsFactorysProduction() {
 		using (var game = new GameFixture()) {

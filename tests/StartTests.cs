@@ -21,6 +21,8 @@ public class StartTests {
 				Assert.NotNull(StoreManager.instance.GetProduct(id));
 			}
 			Assert.Equal("0", ReflectiveStrings.Replace("[[gold]]"));
+			var dispatcher = (OrderedCameraDispatcher)UnityEngine.Object.FindObjectOfType(typeof(OrderedCameraDispatcher));
+			Assert.NotNull(dispatcher);
 			var hq = new Criteria();
 			hq.PopulateFromJSON(new JSONWrapper("{\"criteria\":[{\"type\":\"hqlevel\",\"operator\":\">=\",\"value\":2}]}"));
 			Assert.False(hq.IsMet());
@@ -32,6 +34,7 @@ public class StartTests {
 			Assert.True(hq.IsMet());
 
 			UnityEngine.Object.Destroy(scene);
+			UnityEngine.Object.Destroy(dispatcher.gameObject);
 			UnityEngine.Object.Destroy(GameObject.Find("ClientManager"));
 		}
 	}

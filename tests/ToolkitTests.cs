@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using Windows;
 using Xunit;
 
 public class ToolkitTests {
@@ -87,6 +90,46 @@ public class ToolkitTests {
 			}
 		}
 		return inside;
+	}
+
+	/// <summary>
+	/// A button 2 units square, 128 pixels, in the middle of the input camera's view.
+	/// </summary>
+	[Fact]
+	public void TheMouseClicksTheButtonUnderItUnlessDraggedOrCancelled() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var camera = GameFixture.InputCamera();
+			var button = new GameObject("button").AddComponent<InputElement>();
+			button.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0);
+			button.transform.parent = camera.transform;
+			var actions = new List<InputElement.InputAction>();
+			int clicks = 0;
+			button.inputAction += (element, action, input) => actions.Add(action);
+			button.clickAction += (element, input) => clicks++;
+			var middle = new Vector3(480, 320, 0);
+
+			GameFixture.Mouse(middle, true);
+			GameFixture.Mouse(middle, false);
+			Assert.Equal(1, clicks);
+			Assert.Equal(new[] { InputElement.InputAction.DOWN, InputElement.InputAction.MOVE, InputElement.InputAction.UP }, actions);
+
+			// 40 pixels is past the click distance, though still over the button.
+			GameFixture.Mouse(middle, true);
+			GameFixture.Mouse(middle + new Vector3(40, 0, 0), true);
+			GameFixture.Mouse(middle + new Vector3(40, 0, 0), false);
+			Assert.Equal((1, InputElement.InputAction.UP), (clicks, actions.Last()));
+
+			bool loaded = false;
+			GameFixture.Mouse(middle, true);
+			LoadingWindow.Show(() => loaded = true);
+			Assert.Equal(InputElement.InputAction.CANCELLED, actions.Last());
+			GameFixture.Mouse(middle, false);
+			Assert.Equal((1, InputElement.InputAction.CANCELLED), (clicks, actions.Last()));
+			GameFixture.LoadScene<LoadingWindow>();
+			Assert.True(EngineLoop.RunUntil(() => loaded, 5));
+			LoadingWindow.Hide();
+		}
 	}
 
 	[Fact]

@@ -111,6 +111,11 @@ namespace Windows {
             new GameObject("DefaultURLRemoteActionHandler").AddComponent<DefaultURLRemoteActionHandler>();
             #endregion
 
+            #region Input
+            // Hands the global camera handlers' held pointers on, once a frame after every Update.
+            new GameObject("OrderedCameraDispatcher").AddComponent<OrderedCameraDispatcher>();
+            #endregion
+
             #region Register Push and Local Notification providers
             Notifications.instance.Init();
             LocalNotifications.Init();

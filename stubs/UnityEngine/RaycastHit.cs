@@ -2,5 +2,6 @@
 namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
+		public float distance;
 	}
 }

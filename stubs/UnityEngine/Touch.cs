@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's Touch: one finger on the screen. No touch screen sends any here.
+// Stand-in for the Unity engine's Touch: one finger on the screen, as Input reports it.
 namespace UnityEngine {
 	public struct Touch {
 		public int fingerId;
 		public Vector2 position;
+		public TouchPhase phase;
 	}
 }
