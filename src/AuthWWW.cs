@@ -36,6 +36,7 @@ public class AuthWWW {
     public void Send(Action<Result> onComplete) {
         // Each Send adds the key again.
         form.AddAuthKey(key);
+        result = null;
         SendThreaded();
         io.StartCoroutine(WaitForThreadResult(onComplete));
     }

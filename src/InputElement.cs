@@ -62,7 +62,7 @@ public class InputElement : MonoBehaviour {
 		// before any click listener runs.
 		SendAction(InputAction.UP, input);
 		
-		if(input.IsConsideredClick()) {
+		if(isAlive && input.IsConsideredClick()) {
 			if(clickAction != null) {
 				clickAction(this, input);
 			}

@@ -48,7 +48,7 @@ public class LeagueOverviewItem : MonoBehaviour {
         ratingText.transform.localPosition = new Vector3(0, 2, ratingText.transform.localPosition.z);
 
         DMoveTween tween2 = ratingText.gameObject.AddComponent<DMoveTween>();
-        tween2.moveTo(new Vector3(0, 2, icon.transform.localPosition.z));
+        tween2.moveTo(new Vector3(0, 2, ratingText.transform.localPosition.z));
         tween2.easing = DTween.Easing.EASEOUTSINE;
         tween2.delay = 0.6f + (height * 0.1f);
         tween2.duration = 1;

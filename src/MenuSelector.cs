@@ -152,6 +152,9 @@ public class MenuSelector : MonoBehaviour {
 			}
 			
 			if(rightPointerArrow != null) {
+				if(currentPoint.type == MenuSelectorPointType.RIGHT || currentPoint.type == MenuSelectorPointType.BOTH) {
+					rightPointerArrow.layer = activeLayer;
+				}
 			}
 		}
 	}

@@ -126,9 +126,9 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 		}
 		RefreshFog();
 
-		// Buildings outside one area width around the centre area's corner are removed, which
+		// Buildings outside the 3 by 3 block of areas around the centre area are removed, which
 		// bounds how many stay alive.
-		TiledMap.MapRectangle cameraRect = new TiledMap.MapRectangle(position - TiledMap.SubMapPosition.FromMap(AreaWidth, AreaWidth), position + TiledMap.SubMapPosition.FromMap(AreaWidth, AreaWidth));
+		TiledMap.MapRectangle cameraRect = new TiledMap.MapRectangle((position - TiledMap.SubMapPosition.FromMap(1, 1)) * AreaWidth, (position + TiledMap.SubMapPosition.FromMap(2, 2)) * AreaWidth);
 
 		this.buildings.FindAll(obj => !obj.position.Intersects(cameraRect)).ForEach(this.RemoveBuilding);
 	}

@@ -36,6 +36,23 @@ public class AuthWWWTests {
 	}
 
 	[Fact]
+	public void ASecondSendGetsItsOwnReply() {
+		using (var server = new LoopbackServer()) {
+			AuthWWW.Result result = null;
+			var www = new AuthWWW(server.url, "userKey");
+			server.body = "{\"reply\":1}";
+			www.Send(r => result = r);
+			Assert.True(EngineLoop.RunUntil(() => result != null, 10));
+
+			result = null;
+			server.body = "{\"reply\":2}";
+			www.Send(r => result = r);
+			Assert.True(EngineLoop.RunUntil(() => result != null, 10));
+			Assert.Equal(2, result.json.GetInt("reply", 0));
+		}
+	}
+
+	[Fact]
 	public void SignedRepliesAreChecked() {
 		using (var server = new LoopbackServer()) {
 			string data = "{\"valid\":true}";

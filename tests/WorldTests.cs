@@ -36,6 +36,39 @@ public class WorldTests {
 		}
 	}
 
+	/// <summary>
+	/// The map's camera looks straight down from 10 units over tile (44, 44), in area (5, 5); the
+	/// world's building art carries its labels.
+	/// </summary>
+	[Fact]
+	public void BuildingsStayInTheAreasAroundTheCameraAndGoElsewhere() {
+		using (var game = new GameFixture()) {
+			var art = (GameObject)Resources.Load("World/WorldBuilding");
+			if (!art.GetComponent<World.WorldAreaBuilding>()) {
+				var labelled = art.AddComponent<World.WorldAreaBuilding>();
+				labelled.nameText = art.AddComponent<TextMesh>();
+				labelled.positionText = art.AddComponent<TextMesh>();
+			}
+			foreach (var area in new[] { "{'_id':'0_0','1_1':'Home'}", "{'_id':'5_5','42_43':'Rival'}", "{'_id':'6_5','50_41':'Wolves'}" }) {
+				var json = new WorldArea();
+				json.PopulateFromJSON(new JSONWrapper(area.Replace('\'', '"')));
+				CacheManager.Save(json);
+			}
+			var display = GameFixture.LoadScene<WorldAreaDisplay>(d => d.fog.fogMaterial = new Material());
+			var world = GameFixture.LoadScene<WorldWindow>(w => {
+				w.floorTiles = new[] { new GameObject("Floor") };
+				w.areaPrefab = display.gameObject;
+				w.isoCamera.target = null;
+				w.isoCamera.gameObject.AddComponent<Camera>();
+				w.isoCamera.transform.position = new Vector3(44.5f, 10, 44.5f);
+				w.isoCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
+			});
+			EngineLoop.RunFrame();
+			// Area (0, 0), where the map opened, lies outside areas (4, 4) to (6, 6).
+			Assert.Equal(new[] { "Rival", "Wolves" }, world.buildings.Select(b => b.nameText.text).OrderBy(n => n));
+		}
+	}
+
 	[Fact]
 	public void AnIncomingAttackShowsItsETAUntilItArrives() {
 		using (var game = new GameFixture()) {
