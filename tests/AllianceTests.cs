@@ -78,6 +78,34 @@ public class AllianceTests {
 	}
 
 	[Fact]
+	public void AMemberOfAnAllianceIsLedPastTheRegionTourStepThatAsksToJoinOne() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			Reply(game, "\"outpost\":{\"_id\":\"Commander\",\"alliance\":\"Wolves\"},\"alliance\":{\"_id\":\"w1\",\"name\":\"Wolves\"}");
+			TutorialWindow.ResourcesTourStage = 4;
+			TutorialWindow.HasSeenNewMailTutorial = TutorialWindow.HasSeenFinalMessageTutorial = true;
+			TutorialWindow.ArmyTourStage = 8;
+			TutorialWindow.RegionTourStage = 3;
+			// The region view in place of the outpost, with the empty slot of a member to come.
+			var main = GameFixture.MainScene();
+			main.outpostWindow = null;
+			main.regionWindow = main.gameObject.AddComponent<RegionWindow>();
+			main.regionWindow.isoCamera = main.gameObject.AddComponent<IsoCamera>();
+			GameFixture.LoadScene<Transform>(t => t.gameObject.name = "PlayerBuildingEmpty(Clone)");
+			var tutorial = GameFixture.LoadScene<TutorialWindow>(t => {
+				new GameObject("CenterAnchor").transform.parent = t.transform;
+				t.guiCamera.gameObject.AddComponent<Camera>();
+			});
+			EngineLoop.RunFrame();
+			Assert.Equal(4, TutorialWindow.RegionTourStage);
+			Assert.StartsWith("The players and friends in your alliance", tutorial.mainText.text);
+			TutorialWindow.ResetTutorial();
+			WindowManager.defaultManager.closeWindow(main);
+			UnityEngine.Object.Destroy(main.gameObject);
+		}
+	}
+
+	[Fact]
 	public void OneTapOfTheOwnerApprovesOnceHoweverOftenTheMembersReload() {
 		using (var game = new GameFixture()) {
 			game.Register();

@@ -72,6 +72,19 @@ public class CommsTests {
 	}
 
 	[Fact]
+	public void MailStampedAheadOfTheClockReadsAsSecondsOld() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var mail = new Client.Data.Mail();
+			mail.PopulateFromJSON(new JSONWrapper("{\"subject\":\"Raid\",\"dateAdded\":{\"sec\":" + (game.client.serverAdjustedUTC.sec + 5) + "}}"));
+			var row = GameFixture.LoadScene<MailMessage>(m => m.mailIcon.sprite = new GeekSpriteReference("UI", "Mail"));
+			row.SetMail(mail);
+			EngineLoop.RunFrame();
+			Assert.EndsWith(" second ago", row.dateText.text);
+		}
+	}
+
+	[Fact]
 	public void MailGoesAsTypedAndTheFormStartsOver() {
 		using (var game = new GameFixture()) {
 			game.Register();

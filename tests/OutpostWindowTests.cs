@@ -104,6 +104,25 @@ public class OutpostWindowTests {
 		}
 	}
 
+	[Fact]
+	public void AQueueSlotShowsTheModelOfTheUnitTypeNowInIt() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			string queue = "{\"outpost\":{\"queueStart\":" + MongoDate.NowUTC.sec + ",\"queue\":[";
+			game.server.SetReply("game.outpost", queue + "{\"type\":\"LightTier1\",\"amount\":3,\"duration\":30},{\"type\":\"JunkTier1\",\"amount\":5,\"duration\":30}]}}");
+			game.Send(new OutpostRequest());
+			var slot = GameFixture.LoadScene<BuildQueueDisplay>(s => s.model = null);
+			EngineLoop.RunFrame();
+			Assert.Equal("LightTier1", slot.model.name);
+
+			// The Scout Tanks are done; the Junk units move into the first slot.
+			game.server.SetReply("game.outpost", queue + "{\"type\":\"JunkTier1\",\"amount\":5,\"duration\":30}]}}");
+			game.Send(new OutpostRequest());
+			EngineLoop.RunFrame();
+			Assert.Equal(("5", "JunkTier1"), (slot.countText.text, slot.model.name));
+		}
+	}
+
 	/// <summary>
 	/// The unit cards, 14 units apart, page under a scroll area 20 units wide in the input camera's view.
 	/// </summary>

@@ -58,6 +58,26 @@ public class WorldTests {
 	}
 
 	[Fact]
+	public void TheReplayGoesOnThroughTurnsWhereOneSideHasNoUnits() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			var mail = new Mail();
+			mail.PopulateFromJSON(new JSONWrapper(("{'report':{'attackerInfo':{'username':'Commander'},'defenderInfo':{'username':'_Raiders'},"
+				+ "'turns':[{'at':'LightTier1','ac':3,'dt':'JunkTier1','dc':0},{'at':'LightTier1','ac':0,'dt':'JunkTier1','dc':2}]}}").Replace('\'', '"')));
+			var battle = GameFixture.LoadScene<Windows.BattleWindow>(b => {
+				b.attackerBackground = new Material();
+				b.defenderBackground = new Material();
+				b.scrollThis = new Material();
+			});
+			battle.ShowBattle(mail.report);
+			Assert.Equal((3, 0), (battle.attackerUnits.Count, battle.defenderUnits.Count));
+			// Each turn runs 8 s.
+			EngineLoop.RunFrame(8.5f);
+			Assert.Equal((0, 2), (battle.attackerUnits.Count, battle.defenderUnits.Count));
+		}
+	}
+
+	[Fact]
 	public void TheBattleBarFollowsTheUnitsLeftAtTheFirstAndTheLastTurn() {
 		var mail = new Mail();
 		mail.PopulateFromJSON(new JSONWrapper(("{'battlePack':2,'report':{'victor':'Commander','attackerInfo':{'username':'Commander','units':{'LightTier1':100}},"

@@ -120,10 +120,9 @@ namespace Windows
 				{
 					ClientManager.client.Send<AllianceLeaveRequest> (new AllianceLeaveRequest (), (request, result) => 
 					{
-						LoadingWindow.Hide();
-						
 						if (result.error == null)
 						{
+							LoadingWindow.Hide();
 							GameWindow.gameWindow.CloseView ();
 							GameWindow.gameWindow.ShowPlanetView ();
 							
@@ -131,6 +130,7 @@ namespace Windows
 							// leave; the cache is keyed by name.
 							CacheManager.RemoveAlliance(AllianceWindow.viewing.name);
 						}
+						else LoadingWindow.SetCloseMessage(result.error.desc);
 					});
 				});
 			}
@@ -149,11 +149,13 @@ namespace Windows
     			{
 					ClientManager.client.Send<AllianceJoinRequest> (new AllianceJoinRequest (AllianceWindow.viewing.name), (request, result) => 
 					{
-						// Refreshes whether or not the join succeeded; no error is shown to the
-						// player.
+						// Refreshes whether or not the join succeeded; an error stays on the
+						// loading window.
 						WindowManager.defaultManager.getWindowOfType<AllianceWindow>().Refresh();
 
-						LoadingWindow.Hide();
+						if (result.error == null)
+							LoadingWindow.Hide();
+						else LoadingWindow.SetCloseMessage(result.error.desc);
 					});
 
 				});

@@ -289,10 +289,10 @@ namespace Windows {
 			}
 
 			float firstFireDuration = 6f;
-			for(int i2 = 0; i2 < attackerUnits.Count; i2++) {
+			for(int i2 = 0; i2 < attackerUnits.Count && defenderUnits.Count > 0; i2++) {
 				BattleUnit unit = attackerUnits[i2];
-				// Targets are taken from the far end of the enemy list, wrapping with a modulo. An
-				// empty enemy list makes the modulo divide by zero.
+				// Targets are taken from the far end of the enemy list, wrapping with a modulo. With
+				// no enemy units left, no one fires.
 				BattleUnit destroyableUnit = GetDestroyable(defenderUnits, defenderUnits.Count - 1 - i2 % defenderUnits.Count);
 				float delay = 4.5f + Random.value * 1f;
 				// The shot starts 3 s before the hit time, so it lands roughly when DestroySoon
@@ -311,7 +311,7 @@ namespace Windows {
 				PlayBattleSound(turn.attackerType);
 			}, 0f);
 			firstFireDuration = 6f;
-			for(int i2 = 0; i2 < defenderUnits.Count; i2++) {
+			for(int i2 = 0; i2 < defenderUnits.Count && attackerUnits.Count > 0; i2++) {
 				BattleUnit unit = defenderUnits[i2];
 				BattleUnit destroyableUnit = GetDestroyable(attackerUnits, attackerUnits.Count - 1 - i2 % attackerUnits.Count);
 				float delay = 4.5f + Random.value * 1f;

@@ -9,6 +9,7 @@ namespace Windows {
 		public GameObject model;
 		public GameObject activeObject;
 		public GameObject inactiveObject;
+		Client.Data.Unit.Type modelType;
 		
 		void Update () {
 			// A slot whose index is beyond the queue shows as inactive.
@@ -25,15 +26,16 @@ namespace Windows {
 				inactiveObject.SetActive(false);
 			}
 
-			// The model is created once for each filled slot and is not rebuilt when the unit type
-			// in that slot changes. It is removed when the slot empties.
-			if(item == null && model != null) {
+			// The model is created for each filled slot and removed when the slot empties or its
+			// unit type changes; the next frame then creates the new type's model.
+			if(model != null && (item == null || item.type != modelType)) {
 				Destroy(model);
 				model = null;
 			}
 			else if (item != null && model == null) {
 				GameObject instance = Instantiate(Resources.Load<GameObject>(item.type.ToString())) as GameObject;
 				model = instance;
+				modelType = item.type;
 				model.transform.parent = container.transform;
 				model.transform.localPosition = Vector3.zero;
 				model.transform.localScale = Vector3.one;

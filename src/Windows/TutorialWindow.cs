@@ -944,7 +944,10 @@ namespace Windows
 			}
 			// Stage 4 is checked before stage 3. Stage 4 needs a cloned empty player building in
 			// the scene and alliance membership. Stage 3 is shown only to players outside an
-			// alliance.
+			// alliance; a player in one skips it.
+			if (TutorialWindow.RegionTourStage == 3 && Client.ClientManager.client.IsInAlliance) {
+				TutorialWindow.RegionTourStage++;
+			}
 			GameObject gameObject2 = GameObject.Find ("PlayerBuildingEmpty(Clone)");
 			if (TutorialWindow.RegionTourStage == 4 && gameObject2 != null && Client.ClientManager.client.IsInAlliance) {
 				regionWindow.isoCamera.target = gameObject2.transform.FindChild ("GeekSprite");

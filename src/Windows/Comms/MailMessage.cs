@@ -86,15 +86,15 @@ namespace Windows.Comms
             // = 1, hours = 3, shown as "1 day ago".
             TimeSpan ts = DateTime.Now - (DateTime)Client.ClientManager.client.ServerToLocal(mail.dateAdded);
 
-            // Each unit is floored and then subtracted, so hours and minutes hold only the
+            // Each unit is cut toward zero and then subtracted, so hours and minutes hold only the
             // remainder below the next larger unit.
-            int days = Mathf.FloorToInt((float)ts.TotalDays);
+            int days = (int)ts.TotalDays;
 			ts = ts.Subtract(TimeSpan.FromDays(days));
 
-			int hours = Mathf.FloorToInt((float)ts.TotalHours);
+			int hours = (int)ts.TotalHours;
 			ts = ts.Subtract(TimeSpan.FromHours(hours));
 
-			int minute = Mathf.FloorToInt((float)ts.TotalMinutes);
+			int minute = (int)ts.TotalMinutes;
 			ts = ts.Subtract(TimeSpan.FromMinutes(minute));
 
             if(days > 0)

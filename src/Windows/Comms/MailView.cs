@@ -24,7 +24,7 @@ namespace Windows.Comms
         {
             // Mail counts as new only when logged in, the mailbox is non-empty and its sequence is
             // past the highest sequence seen.
-            get{ return ClientManager.client.isLoggedIn ? (ClientManager.client.User.mailBox.sequence != cachedSequence && ClientManager.client.User.mailBox.totalMail > 0) : false; }
+            get{ return ClientManager.client.isLoggedIn ? (ClientManager.client.User.mailBox.sequence > cachedSequence && ClientManager.client.User.mailBox.totalMail > 0) : false; }
         }
 
         public static int newMailCount
