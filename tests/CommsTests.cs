@@ -103,11 +103,13 @@ public class CommsTests {
 			Assert.True(EngineLoop.RunUntil(() => view.currentlyDisplayed.Count == 16, 10));
 			Assert.Equal("_system", ((Client.Data.ChatFeedItem)view.currentlyDisplayed[15].item).user);
 
+			// The next request asks from the newest line of the server, not from the welcome notice.
+			string newest = view.currentlyDisplayed[14].item.dateAdded.sec.ToString();
 			game.server.SetReply("game.feed", Feed(11, 20));
 			view.inputText.SetText("Hello");
 			view.sendButton.OnInputUp(new MouseInput(0, null));
 			Assert.True(EngineLoop.RunUntil(() => view.currentlyDisplayed.Any(m => m.item._id == "c20"), 10));
-			Assert.Equal("Hello", game.Last("game.feed").fields["msg"]);
+			Assert.Equal(("Hello", newest), (game.Last("game.feed").fields["msg"], game.Last("game.feed").fields["dateHint"]));
 			var ids = view.currentlyDisplayed.Select(m => m.item._id).ToList();
 			Assert.Equal(20, ids.Distinct().Count());
 			Assert.Equal(new[] { "c2", "c15", null, "c16" }, new[] { ids[0], ids[13], ids[14], ids[15] });

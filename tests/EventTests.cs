@@ -47,4 +47,26 @@ public class EventTests {
 			Object.Destroy(button.gameObject);
 		}
 	}
+
+	[Fact]
+	public void AfterTheEventsEndTheWindowCountsZero() {
+		using (var game = new GameFixture()) {
+			// The details' event ended 90 s ago, while the listed one runs on.
+			int now = game.client.serverAdjustedUTC.sec;
+			game.server.SetReply("game.events.list", "{\"events\":[{\"startDate\":" + (now - 1000) + ",\"endDate\":" + (now + 3600) + "}]}");
+			game.server.SetReply("game.events.current", "{\"event\":{\"endDate\":" + (now - 90) + "},\"entrys\":[]}");
+			game.Register();
+			EventsManager.events.Clear();
+			EventsManager.Init();
+			Assert.True(EngineLoop.RunUntil(() => EventsManager.CurrentEvent() != null, 10));
+
+			var window = GameFixture.LoadScene<EventWindow>();
+			Assert.True(EngineLoop.RunUntil(() => EventsManager.GetEventDetails()?.currentEvent?.endDate.sec == now - 90, 10));
+			EngineLoop.RunFrame();
+			string colon = SpaceStringExtensions.SetBlack(":");
+			Assert.Equal("00h" + colon + "00m" + colon + "00s", window.timeLeft.text);
+			window.Close();
+			EventsManager.events.Clear();
+		}
+	}
 }

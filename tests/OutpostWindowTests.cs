@@ -42,6 +42,18 @@ public class OutpostWindowTests {
 	}
 
 	[Fact]
+	public void TheUpgradingPanelOfABuildingWithNoUpgradeUnderWayCostsNoGold() {
+		using (var game = new GameFixture()) {
+			game.Register();
+			BuildingInfoWindow.type = Building.Type.MetalMine;
+			var upgrading = GameFixture.LoadScene<BuildingInfoUpgrading>(typeof(GeekSprite));
+			EngineLoop.RunFrame();
+			Assert.Equal("0", upgrading.goldCostText.text);
+			UnityEngine.Object.Destroy(upgrading.gameObject);
+		}
+	}
+
+	[Fact]
 	public void BuildViewCapsTheCountAtTheOilLeftAnd500AndMarksCostsAboveTheStock() {
 		using (var game = new GameFixture()) {
 			game.Register();

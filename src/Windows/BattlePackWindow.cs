@@ -223,6 +223,8 @@ namespace Windows
 				itemBonusText.text = "+"+attributes.speed+"% Speed";
 			}else if(attributes.luck != 0){
 				itemBonusText.text = "+"+attributes.luck+"% Luck";
+			}else{
+				itemBonusText.text = string.Empty;
 			}
 
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Client.Data;
 using Client.Data.CodexData;
@@ -37,10 +38,10 @@ namespace Windows {
 		void HandleLockButtonAction (InputElement element, InputElement.InputAction action, IInput input) {
 			if (action != InputElement.InputAction.UP) { return; }
 			if (!input.IsConsideredClick()) { return; }
-			// Opens info for the first requirement naming a building; requirements without one are
-			// skipped.
+			// Opens info for the first unmet requirement naming a building; requirements without one
+			// are skipped.
 			foreach(Requirement requirement in Codex.instance.Get(type).requirements ) {
-				if (requirement.building != Building.Type.None) {
+				if (requirement.building != Building.Type.None && Client.ClientManager.client.outpost.HasRequirements(new List<Requirement> { requirement }) != null) {
 					BuildingInfoWindow.type = requirement.building;
 					GameWindow.gameWindow.SwapView<BuildingInfoWindow>("BuildingInfoWindow", (window) => {}, true);
 					break;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Client;
 using Client.Data;
@@ -70,11 +71,11 @@ namespace Windows {
 		}
 
 		void Build(bool useGold) {
-			// While locked, building jumps to the first required building's info window instead of
-			// sending a request.
+			// While locked, building jumps to the first missing required building's info window
+			// instead of sending a request.
 			if (HasRequirements() != null) {
 				foreach(Requirement requirement in BuildingInfoWindow.building.nextLevelInfo.requirements ) {
-					if (requirement.building != Building.Type.None) {
+					if (requirement.building != Building.Type.None && ClientManager.client.outpost.HasRequirements(new List<Requirement> { requirement }) != null) {
 						BuildingInfoWindow.type = requirement.building;
 						GameWindow.gameWindow.SwapView<BuildingInfoWindow>("BuildingInfoWindow", (window) => {}, true);
 						break;

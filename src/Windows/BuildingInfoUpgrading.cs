@@ -52,8 +52,9 @@ namespace Windows {
 
 		float TimeLeft() {
 			Building info = BuildingInfoWindow.building;
-			// No selected building gives zero time left and so the gold cost for zero seconds.
-			return info == null ? 0f : ClientManager.client.SecondsUntil(info.status.end);
+			// No selected building or no upgrade under way gives zero time left and so the gold cost
+			// for zero seconds.
+			return info == null || info.status == null ? 0f : ClientManager.client.SecondsUntil(info.status.end);
 		}
 		
 		void Update() {

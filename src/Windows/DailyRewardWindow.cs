@@ -69,6 +69,8 @@ namespace Windows
 
                     Rawplot.FindAndTrack("DailyBonus");
                 }
+                else if(result.error != null)
+                    AlertWindow.Show(result.error.desc);
                 // Runs on both success and error, so the window always closes three seconds after
                 // the response.
                 StartCoroutine(CloseSoon(request.mail));

@@ -27,7 +27,7 @@ namespace Windows {
         }
 
         void HandleSettingsButtonAction(InputElement element, InputElement.InputAction action, IInput input) {
-            if(action != InputElement.InputAction.Start || !input.IsConsideredClick()) return;
+            if(action != InputElement.InputAction.Click || !input.IsConsideredClick()) return;
             ViewSettings();
         }
 

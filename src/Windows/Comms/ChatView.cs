@@ -163,11 +163,12 @@ namespace Windows.Comms
 
         MongoDate LastUpdate(string type, string target)
         {
-            // Starts at time zero, so an empty cache asks for the full feed.
+            // Starts at time zero, so an empty cache asks for the full feed. Only the server's items
+            // (those with an id) count; the local welcome notice carries the client's clock.
             MongoDate last = new MongoDate(0);
             foreach(FeedItem feed in GetCached(type, target))
             {
-                if(feed.dateAdded.sec > last.sec) last = feed.dateAdded;
+                if(feed._id != null && feed.dateAdded.sec > last.sec) last = feed.dateAdded;
             }
             return last;
         }
@@ -200,7 +201,7 @@ namespace Windows.Comms
                     cached.Reverse();
                 }
             }
-            else cache.Add(key, items);
+            else cache.Add(key, items.GetRange(Math.Max(0, items.Count-MaxCache), Math.Min(items.Count, MaxCache)));
         }
 
         void HandleFeedUpdate (FeedRequest request, AuthWWW.Result result)
