@@ -26,7 +26,7 @@ public class AlertGroupDefinition : IJSONEntity {
 
         if (validDefinitions.Count > 0) {
             // Orders ascending, so the lowest priority value comes first.
-            validDefinitions.Sort((x, y) => (x.priority >= y.priority) ? 1 : -1);
+            validDefinitions.Sort((x, y) => x.priority.CompareTo(y.priority));
         }
 
         return validDefinitions;

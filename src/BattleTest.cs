@@ -101,7 +101,8 @@ public class BattleTest : MonoBehaviour {
 
     /// <summary>
     /// Single lets each stack fire once. MultiFire always picks the living unit with the earliest
-    /// next attack. UntilDeath cycles through the starting order until one side is gone.
+    /// next attack. UntilDeath cycles through the starting order until one side is gone. Both stop
+    /// early once no unit can change the battle any more.
     /// </summary>
     public enum TurnMode {
         Single,
@@ -183,13 +184,15 @@ public class BattleTest : MonoBehaviour {
                 return 0;
 
             if (x.nextAttack == y.nextAttack)
-                return x.isAttacker ? (defenderFaster ? 1 : -1) : (defenderFaster ? -1 : 1);
+                return x.isAttacker == y.isAttacker ? 0 : x.isAttacker ? (defenderFaster ? 1 : -1) : (defenderFaster ? -1 : 1);
             return x.nextAttack < y.nextAttack ? -1 : 1;
         });
 
         // Units are never removed from all, and dead ones stay with count 0, so the loop ends only
         // through one of the breaks.
         int i = -1;
+        // The units that fired since a turn last changed a count or carried damage.
+        var idle = new HashSet<UnitTest>();
         while (all.Count > 0) {
             i++;
 
@@ -201,15 +204,16 @@ public class BattleTest : MonoBehaviour {
                         return 0;
 
                     if (x.nextAttack == y.nextAttack)
-                        return x.isAttacker ? (defenderFaster ? 1 : -1) : (defenderFaster ? -1 : 1);
+                        return x.isAttacker == y.isAttacker ? 0 : x.isAttacker ? (defenderFaster ? 1 : -1) : (defenderFaster ? -1 : 1);
                     return x.nextAttack < y.nextAttack ? -1 : 1;
                 });
 
                 i = 0;
             }
 
-            // Single stops after one pass, while UntilDeath wraps round and keeps cycling.
-            if (i >= all.Count) {
+            // Single stops after one pass, while UntilDeath wraps round and keeps cycling, also when
+            // no unit from i on is alive.
+            if (i >= all.Count || turnMode == TurnMode.UntilDeath && all.FindIndex(i, obj => obj.count > 0) < 0) {
                 if (turnMode != TurnMode.UntilDeath && turnMode != TurnMode.MultiFire)
                     break;
 
@@ -227,6 +231,7 @@ public class BattleTest : MonoBehaviour {
                     }
                 } else {
                     attacker = all[k];
+                    i = k;
                     break;
                 }
             }
@@ -277,6 +282,7 @@ public class BattleTest : MonoBehaviour {
 
             int targetCountBefore = target.count;
             int attackerCountBefore = attacker.count;
+            int damageBefore = target.damageLeft + attacker.damageLeft;
 
             log += (attacker.isAttacker ? "attackers " : "defenders ") + attacker.type + "(" + attackerCountBefore + ") vs " + (target.isAttacker ? "attackers " : "defenders ") + target.type + "(" + targetCountBefore + ")";
 
@@ -286,9 +292,8 @@ public class BattleTest : MonoBehaviour {
             if (returnFireMode == ReturnFireMode.After) {
                 target.count -= kills;
             }
-            // This is called in every mode. With useRemainingDamage it adds to attacker.damageLeft
-            // even when None discards the kills.
-            int killsFromTarget = GetKills(target, attacker);
+            // With None the target does not fire back, so it carries no damage over to the attacker.
+            int killsFromTarget = returnFireMode != ReturnFireMode.None ? GetKills(target, attacker) : 0;
 
             log += "\n" + (attacker.isAttacker ? "attackers " : "defenders ") + attacker.type + " killed " + kills + "/" + targetCountBefore;
             if (returnFireMode != ReturnFireMode.None) {
@@ -301,6 +306,17 @@ public class BattleTest : MonoBehaviour {
 
             log += "\n";
             log += "\n";
+
+            // A turn that changes no count and no carried damage leaves the battle as it was. Once
+            // every living unit has had such a turn since the last change, the battle ends there.
+            if (target.count != targetCountBefore || attacker.count != attackerCountBefore || target.damageLeft + attacker.damageLeft != damageBefore)
+                idle.Clear();
+            else
+                idle.Add(attacker);
+            if (turnMode != TurnMode.Single && idle.Count == all.FindAll(obj => obj.count > 0).Count) {
+                log += "No unit can change the battle any more";
+                break;
+            }
         }
 
         defendersRemaininglog = "Defenders:\n";
@@ -330,12 +346,12 @@ public class BattleTest : MonoBehaviour {
         if (useRemainingDamage) {
             int remainingDamage = totalAttackPower - (kills * defenderEffectiveBonus);
             // Only damage that could still have killed within the caps carries over. One extra
-            // unit dies each time the carried damage reaches one defense value.
+            // unit dies each time the carried damage reaches one defense value, while one is left.
             int remainingKillCount = Mathf.Min(b.count - kills, totalMaxKills - kills);
 
             b.damageLeft += Mathf.Min(remainingKillCount * attackerEffectiveBonus, remainingDamage);
 
-            if (b.damageLeft >= defenderEffectiveBonus) {
+            if (b.damageLeft >= defenderEffectiveBonus && kills < b.count) {
                 log += "\n-- remaining damage killed extra unit";
                 kills++;
 
@@ -380,7 +396,7 @@ public class BattleTest : MonoBehaviour {
             if (x == y)
                 return 0;
 
-            return prefs[x.type] > prefs[y.type] ? 1 : -1;
+            return prefs[x.type].CompareTo(prefs[y.type]);
         });
 
         return list.Count > 0 ? list[0] : null;
@@ -405,7 +421,7 @@ public class BattleTest : MonoBehaviour {
             if (x == y)
                 return 0;
 
-            return prefs[x.type] > prefs[y.type] ? 1 : -1;
+            return prefs[x.type].CompareTo(prefs[y.type]);
         });
 
         return list.Count > 0 ? list[0] : null;
@@ -430,7 +446,7 @@ public class BattleTest : MonoBehaviour {
             if (x == y)
                 return 0;
 
-            return prefs[x.type] > prefs[y.type] ? 1 : -1;
+            return prefs[x.type].CompareTo(prefs[y.type]);
         });
 
         return list.Count > 0 ? list[0] : null;

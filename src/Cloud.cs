@@ -19,15 +19,16 @@ public class Cloud : MonoBehaviour {
 		position += speed * ((System.DateTime.UtcNow.Ticks - last) * 0.000001f);
 		// Wraps back to the start, carrying over the excess.
 		if(position >= 1){
-			position --;
+			position %= 1;
 		}
 		transform.localPosition = start + (end-start)*position;
 		last = System.DateTime.UtcNow.Ticks;
 	}
 
 	void OnEnable(){
-		// Starts somewhere random along the path; the stored position field is not changed here.
-		transform.localPosition = start + (end-start)* UnityEngine.Random.value;
+		// Starts somewhere random along the path.
+		position = UnityEngine.Random.value;
+		transform.localPosition = start + (end-start)* position;
 	}
 
 	void OnDisable(){

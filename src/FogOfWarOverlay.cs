@@ -75,4 +75,12 @@ public class FogOfWarOverlay : MonoBehaviour {
 	void Apply(){
 		alphaTexture.Apply();
 	}
+	
+	/// <summary>
+	/// The copy and the texture are this overlay's own, so they go with it.
+	/// </summary>
+	void OnDestroy(){
+		Destroy(fogMaterial);
+		Destroy(alphaTexture);
+	}
 }

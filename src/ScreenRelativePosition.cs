@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Marks an object to be shifted once in Start by the camera's lost edge amounts, according to its
-/// anchor.
+/// anchor. Only in play mode, as the editor would add the shift again each time Start runs there.
 /// </summary>
 [ExecuteInEditMode]
 public class ScreenRelativePosition : MonoBehaviour {
@@ -26,7 +26,7 @@ public class ScreenRelativePosition : MonoBehaviour {
 
 	
 	public void Start() {
-		ScreenRelativeCamera.RepositionNow(this);
+		if (Application.isPlaying) ScreenRelativeCamera.RepositionNow(this);
 	}
 
 	private Camera GetCamera() {

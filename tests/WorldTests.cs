@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Client;
 using Client.Data;
 using UnityEngine;
@@ -7,7 +9,7 @@ using Windows;
 using Xunit;
 
 /// <summary>
-/// The world map, incoming attacks and the battle replay.
+/// The world map, incoming attacks, the battle replay and the editor's battle simulator.
 /// </summary>
 public class WorldTests {
 	[Fact]
@@ -69,5 +71,90 @@ public class WorldTests {
 		// Last turn: the defender has 50 left, the attacker 80 (the kills before this turn).
 		Assert.Equal(0.625, report.GetProgressFor("Commander", 1), 3);
 		Assert.Equal(0.375, report.GetProgressFor("_Raiders", 1), 3);
+	}
+
+	[Fact]
+	public void AMissileFacesTheWayItFlies() {
+		// The missile's art: a body holding a light, which Missle points along the flight.
+		new GameObject("Light").transform.parent = ((GameObject)Resources.Load("Missle")).transform;
+		var shooter = new GameObject("Shooter").AddComponent<BattleUnit>();
+		shooter.battleEffect = shooter.gameObject.AddComponent<UnitBattleEffect>();
+		shooter.battleEffect.flashSprites = new List<GameObject>();
+		var target = new GameObject("Target").AddComponent<BattleUnit>();
+		target.startPosition = target.transform.position = new Vector3(100, 0, 0);
+		shooter.FireAt(target, 0, 2);
+		global::BattleWindow.Missle missile = null;
+		Assert.True(EngineLoop.RunUntil(() => (missile = (global::BattleWindow.Missle)UnityEngine.Object.FindObjectOfType(typeof(global::BattleWindow.Missle))) != null
+			&& missile.transform.parent.position.x > 20, 5));
+		Assert.True(missile.transform.forward.x > 0.5f);
+		UnityEngine.Object.Destroy(missile.transform.parent.gameObject);
+		UnityEngine.Object.Destroy(shooter.gameObject);
+		UnityEngine.Object.Destroy(target.gameObject);
+	}
+
+	/// <summary>
+	/// The simulator with the stats that Unity's Reset gives it, and each side's stacks as oil budgets.
+	/// </summary>
+	static BattleTest Simulator(BattleTest.TurnMode mode, BattleTest.UnitTest[] attackers, BattleTest.UnitTest[] defenders) {
+		var battle = new GameObject("BattleTest").AddComponent<BattleTest>();
+		typeof(BattleTest).GetMethod("Reset", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(battle, null);
+		battle.turnMode = mode;
+		battle.attackers.AddRange(attackers);
+		battle.defenders.AddRange(defenders);
+		return battle;
+	}
+
+	/// <summary>
+	/// Runs the battle as OnGUI does and gives the named text that it shows.
+	/// </summary>
+	static string Fight(BattleTest battle, string text) {
+		typeof(BattleTest).GetMethod("Process", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(battle, null);
+		return Text(battle, text);
+	}
+
+	static string Text(BattleTest battle, string text) {
+		return (string)typeof(BattleTest).GetField(text, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(battle);
+	}
+
+	static BattleTest.UnitTest Oil(BattleTest.UnitTest.Type type, int oil) {
+		return new BattleTest.UnitTest { type = type, count = oil };
+	}
+
+	[Fact]
+	public void ASimulatedBattleInWhichNoUnitCanKillEnds() {
+		// Three light units deal 30 against a defense of 40.
+		foreach (var mode in new[] { BattleTest.TurnMode.UntilDeath, BattleTest.TurnMode.MultiFire }) {
+			var battle = Simulator(mode, new[] { Oil(BattleTest.UnitTest.Type.LightTier1, 9) }, new[] { Oil(BattleTest.UnitTest.Type.LightTier1, 9) });
+			string left = null;
+			var fight = new Thread(() => left = Fight(battle, "attackersRemaininglog")) { IsBackground = true };
+			fight.Start();
+			Assert.True(fight.Join(5000));
+			Assert.EndsWith("LightTier1: 3\n", left);
+			UnityEngine.Object.Destroy(battle.gameObject);
+		}
+	}
+
+	[Fact]
+	public void UntilDeathFiresEachLivingStackOnceARoundUntilASideIsGone() {
+		// The fastest stack and the slowest, one unit each, fall to the return fire of their first turns.
+		var battle = Simulator(BattleTest.TurnMode.UntilDeath, new[] { Oil(BattleTest.UnitTest.Type.LightTier1, 900) },
+			new[] { Oil(BattleTest.UnitTest.Type.LightTier3, 7), Oil(BattleTest.UnitTest.Type.LightTier2, 1000), Oil(BattleTest.UnitTest.Type.HeavyTier1, 3) });
+		Assert.StartsWith("Turns:\n\ndefenders LightTier3\ndefenders LightTier2\nattackers LightTier1\ndefenders HeavyTier1\n"
+			+ "defenders LightTier2\nattackers LightTier1\ndefenders LightTier2\nattackers LightTier1\n", Fight(battle, "turns"));
+		Assert.EndsWith("LightTier1: 0\n", Text(battle, "attackersRemaininglog"));
+		UnityEngine.Object.Destroy(battle.gameObject);
+	}
+
+	[Fact]
+	public void CarriedDamageKillsNoMoreUnitsThanTheTargetHas() {
+		var battle = Simulator(BattleTest.TurnMode.Single, new BattleTest.UnitTest[0], new BattleTest.UnitTest[0]);
+		battle.useRemainingDamage = true;
+		battle.effectiveDefenseBonus = 2;
+		var heavy = new BattleTest.UnitTest { type = BattleTest.UnitTest.Type.HeavyTier1, count = 1 };
+		// A plane's 70 falls short of the heavy unit's doubled defense of 140 and is carried.
+		Assert.Equal(0, battle.GetKills(new BattleTest.UnitTest { type = BattleTest.UnitTest.Type.AirTier1, count = 1 }, heavy));
+		// Seven light units' 70 kill it outright; the carried 70 finds no unit left.
+		Assert.Equal(1, battle.GetKills(new BattleTest.UnitTest { type = BattleTest.UnitTest.Type.LightTier1, count = 7 }, heavy));
+		UnityEngine.Object.Destroy(battle.gameObject);
 	}
 }

@@ -16,7 +16,7 @@ namespace BattleWindow {
 
 			// Points the missile along its frame-to-frame motion. On the first frame lastPosition
 			// is zero, so the initial facing comes from the origin.
-			transform.forward = lastPosition - transform.position;
+			transform.forward = transform.position - lastPosition;
 			lastPosition = transform.position;
 
 		}
