@@ -51,7 +51,7 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original) {
 			if (original is GameObject) return ((GameObject)original).Clone(original);
 			if (original is Component) return ((Component)original).gameObject.Clone(original);
-			return original;
+			return (Object)original.MemberwiseClone();
 		}
 
 		public static T Instantiate<T>(T original) where T : Object {
