@@ -8,9 +8,9 @@ public class AlertButton : IJSONEntity {
 
 	public void PopulateFromJSON(JSONWrapper json) {
 		json.Get("text", ref text);
-		JSONWrapper read = null;
-		if (json.Get("action", ref read)) {
-			action = new RemoteAction { type = read.GetString("type", null), payload = read.GetString("payload", null) };
+		JSONWrapper actionJson = null;
+		if (json.Get("action", ref actionJson)) {
+			action = new RemoteAction { type = actionJson.GetString("type", null), payload = actionJson.GetString("payload", null) };
 		}
 	}
 }

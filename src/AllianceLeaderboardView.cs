@@ -72,20 +72,20 @@ public class AllianceLeaderboardView : PaginatedWindow {
     private void Load(IList<Alliance> data) {
         for (int i = 0; i < data.Count; i++) {
             Alliance alliance = data[i];
-            GameObject obj = (ReuseItem() ?? Instantiate(item) as GameObject);
-            obj.SetActive(true);
+            GameObject entryGameObject = (ReuseItem() ?? Instantiate(item) as GameObject);
+            entryGameObject.SetActive(true);
             
-            Windows.Leaderboard.User.UserLeaderboardItem leaderboardItemInfo = obj.GetComponent<Windows.Leaderboard.User.UserLeaderboardItem>();
+            Windows.Leaderboard.User.UserLeaderboardItem leaderboardItemInfo = entryGameObject.GetComponent<Windows.Leaderboard.User.UserLeaderboardItem>();
             leaderboardItemInfo.usernameText.text = alliance.name;
             leaderboardItemInfo.ratingText.text = alliance.rank.currentRating.ThousandSeperate();
             // Ranks are 1-based across pages. Page 2, row 0 shows as 2*7+0+1 = 15.
             leaderboardItemInfo.rankText.text = (page * PAGE_SIZE  + i + 1).ThousandSeperate();
             leaderboardItemInfo.Set(data[i].rank, page * PAGE_SIZE + i, false);
             
-            AddItem(obj, -2.1f);
+            AddItem(entryGameObject, -2.1f);
          	
             // resize scroll area
-            scrollArea.contentExtents.y = obj.transform.localPosition.y + -2.1f;
+            scrollArea.contentExtents.y = entryGameObject.transform.localPosition.y + -2.1f;
             scrollArea.contentExtents.height = Mathf.Abs(scrollArea.contentExtents.y);
         }
 

@@ -134,8 +134,8 @@ public class BattleTest : MonoBehaviour {
     /// </summary>
     void Log(List<UnitTest> units, ref string target) {
         int oilTotal = 0;
-        units.ForEach(obj => {
-            oilTotal += obj.count * Get(obj).oilCost;
+        units.ForEach(unit => {
+            oilTotal += unit.count * Get(unit).oilCost;
         });
 
         target += "OilCost: " + oilTotal + "\n\n";
@@ -159,23 +159,23 @@ public class BattleTest : MonoBehaviour {
         turns = "Turns:\n\n";
 
         // A unit first fires at 1/speed. Speed 40 fires at 0.025 and speed 80 at 0.0125.
-        attackers.ForEach(obj => all.Add(new UnitTest {
-            count = OilToCount(obj),
+        attackers.ForEach(unit => all.Add(new UnitTest {
+            count = OilToCount(unit),
             isAttacker = true,
-            type = obj.type,
-            nextAttack = 1 / (float)Get(obj).speed
+            type = unit.type,
+            nextAttack = 1 / (float)Get(unit).speed
         }));
-        defenders.ForEach(obj => all.Add(new UnitTest {
-            count = OilToCount(obj),
-            type = obj.type,
-            nextAttack = 1 / (float)Get(obj).speed
+        defenders.ForEach(unit => all.Add(new UnitTest {
+            count = OilToCount(unit),
+            type = unit.type,
+            nextAttack = 1 / (float)Get(unit).speed
         }));
 
         defenderslog = "Defenders:\n";
-        Log(all.FindAll(obj => !obj.isAttacker), ref defenderslog);
+        Log(all.FindAll(unit => !unit.isAttacker), ref defenderslog);
 
         attackerslog = "Attackers:\n";
-        Log(all.FindAll(obj => obj.isAttacker), ref attackerslog);
+        Log(all.FindAll(unit => unit.isAttacker), ref attackerslog);
 
         // Units are ordered by first shot time. On equal times, defenders go first only when
         // defenderFaster is set.
@@ -213,7 +213,7 @@ public class BattleTest : MonoBehaviour {
 
             // Single stops after one pass, while UntilDeath wraps round and keeps cycling, also when
             // no unit from i on is alive.
-            if (i >= all.Count || turnMode == TurnMode.UntilDeath && all.FindIndex(i, obj => obj.count > 0) < 0) {
+            if (i >= all.Count || turnMode == TurnMode.UntilDeath && all.FindIndex(i, unit => unit.count > 0) < 0) {
                 if (turnMode != TurnMode.UntilDeath && turnMode != TurnMode.MultiFire)
                     break;
 
@@ -250,7 +250,7 @@ public class BattleTest : MonoBehaviour {
 
             // FindAll returns a new list, so preference sorting reorders only this list. Without
             // preference, the first living enemy in all's order is chosen.
-            var list = all.FindAll((obj) => obj.isAttacker != attacker.isAttacker && obj.count > 0);
+            var list = all.FindAll((unit) => unit.isAttacker != attacker.isAttacker && unit.count > 0);
             UnitTest target = null;
 
             if (attacker.type == UnitTest.Type.AirTier1 || attacker.type == UnitTest.Type.AirTier2 || attacker.type == UnitTest.Type.AirTier3) {
@@ -313,17 +313,17 @@ public class BattleTest : MonoBehaviour {
                 idle.Clear();
             else
                 idle.Add(attacker);
-            if (turnMode != TurnMode.Single && idle.Count == all.FindAll(obj => obj.count > 0).Count) {
+            if (turnMode != TurnMode.Single && idle.Count == all.FindAll(unit => unit.count > 0).Count) {
                 log += "No unit can change the battle any more";
                 break;
             }
         }
 
         defendersRemaininglog = "Defenders:\n";
-        Log(all.FindAll(obj => !obj.isAttacker), ref defendersRemaininglog);
+        Log(all.FindAll(unit => !unit.isAttacker), ref defendersRemaininglog);
 
         attackersRemaininglog = "Attackers:\n";
-        Log(all.FindAll(obj => obj.isAttacker), ref attackersRemaininglog);
+        Log(all.FindAll(unit => unit.isAttacker), ref attackersRemaininglog);
     }
 
     /// <summary>
@@ -552,6 +552,6 @@ public class BattleTest : MonoBehaviour {
     /// Find returns null when a type has no settings entry, and callers dereference the result.
     /// </summary>
     UnitSettings Get(UnitTest t) {
-        return settings.Find(obj => obj.type == t.type);
+        return settings.Find(unitSettings => unitSettings.type == t.type);
     }
 }

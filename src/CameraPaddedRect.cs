@@ -17,8 +17,8 @@ public class CameraPaddedRect : PaddedRect {
 
     public float worldUnitsPerScreenPixel {
         get {
-            float orthographicSize = this.camera.orthographicSize * 2;
-            return orthographicSize / camera.pixelHeight;
+            float viewHeight = this.camera.orthographicSize * 2;
+            return viewHeight / camera.pixelHeight;
 		}
 	}
 	

@@ -26,7 +26,7 @@ public class DefaultURLRemoteActionHandler : StaticScript
 		{
             AuthWWW www = new AuthWWW(action.payload, GameSettings.instance.buildSettings.projectKey);
 
-            www.Send(obj => {
+            www.Send(result => {
             });
 		}
 	}

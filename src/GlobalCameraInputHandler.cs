@@ -21,7 +21,7 @@ public class GlobalCameraInputHandler : CameraInputHandler {
 
 	public static void SetEnabled(bool on) {
 		inputEnabled = on;
-		all.ForEach(obj => obj.enabled = on);
+		all.ForEach(handler => handler.enabled = on);
 	}
 
 	public static List<GlobalCameraInputHandler> FindAll(Predicate<GlobalCameraInputHandler> match) {
@@ -32,7 +32,7 @@ public class GlobalCameraInputHandler : CameraInputHandler {
 	/// Lets each enabled handler pass its held pointers on, in the order they were made.
 	/// </summary>
 	public static void UpdateNow() {
-		all.FindAll(obj => obj.enabled).ForEach(obj => obj.UpdateInputs());
+		all.FindAll(handler => handler.enabled).ForEach(handler => handler.UpdateInputs());
 	}
 
 	public bool HasTag(string tag) {
@@ -47,6 +47,6 @@ public class GlobalCameraInputHandler : CameraInputHandler {
 
 	protected override void OnDestroy() {
 		base.OnDestroy();
-		all.RemoveAll(obj => ReferenceEquals(obj, this));
+		all.RemoveAll(handler => ReferenceEquals(handler, this));
 	}
 }

@@ -33,25 +33,25 @@ public class LeagueOverviewItem : MonoBehaviour {
         icon.transform.localPosition = new Vector3(0, height - 1, icon.transform.localPosition.z);
 
 
-        DMoveTween tween = icon.gameObject.AddComponent<DMoveTween>();
-        tween.moveTo(new Vector3(0, height, icon.transform.localPosition.z));
-        tween.easing = DTween.Easing.EASEOUTSINE;
+        DMoveTween iconTween = icon.gameObject.AddComponent<DMoveTween>();
+        iconTween.moveTo(new Vector3(0, height, icon.transform.localPosition.z));
+        iconTween.easing = DTween.Easing.EASEOUTSINE;
         // The delay grows with height, so taller bars start later. Height 5 starts after 0.5 + 0.5
         // = 1.0 s.
-        tween.delay = 0.5f + (height * 0.1f);
-        tween.duration = 1;
+        iconTween.delay = 0.5f + (height * 0.1f);
+        iconTween.duration = 1;
         // Only the icon tween clears the flag, which stops Update from resizing the box.
-        tween.onComplete += () => {
+        iconTween.onComplete += () => {
             shouldScaleBox = false;
         };
 
         ratingText.transform.localPosition = new Vector3(0, 2, ratingText.transform.localPosition.z);
 
-        DMoveTween tween2 = ratingText.gameObject.AddComponent<DMoveTween>();
-        tween2.moveTo(new Vector3(0, 2, ratingText.transform.localPosition.z));
-        tween2.easing = DTween.Easing.EASEOUTSINE;
-        tween2.delay = 0.6f + (height * 0.1f);
-        tween2.duration = 1;
+        DMoveTween ratingTween = ratingText.gameObject.AddComponent<DMoveTween>();
+        ratingTween.moveTo(new Vector3(0, 2, ratingText.transform.localPosition.z));
+        ratingTween.easing = DTween.Easing.EASEOUTSINE;
+        ratingTween.delay = 0.6f + (height * 0.1f);
+        ratingTween.duration = 1;
     }
 
     private void Update() {
@@ -95,16 +95,16 @@ public class LeaguesInfoView : Windows.SubWindow {
 
     void OnEnable() {
         yourLeagueButton.inputAction += HandleYourLeagueButtonAction;
-        foreach (var v in leagueButtons) {
-            v.inputAction += HandleLeagueButtonAction;
+        foreach (var button in leagueButtons) {
+            button.inputAction += HandleLeagueButtonAction;
         }
         GameSettings.gameSettingsUpdated += HandleSettingsUpdated;
     }
 
     void OnDisable() {
         yourLeagueButton.inputAction -= HandleYourLeagueButtonAction;
-        foreach (var v in leagueButtons) {
-            v.inputAction -= HandleLeagueButtonAction;
+        foreach (var button in leagueButtons) {
+            button.inputAction -= HandleLeagueButtonAction;
         }
         GameSettings.gameSettingsUpdated -= HandleSettingsUpdated;
     }
@@ -117,14 +117,14 @@ public class LeaguesInfoView : Windows.SubWindow {
     void HandleLeagueButtonAction(InputElement element, InputElement.InputAction action, IInput input) {
         if (!input.IsConsideredClick() || action != InputElement.InputAction.Start) return;
         
-        int num = 0;
+        int league = 0;
         // The last button matching the element wins. A click from an unlisted element falls back
         // to league 0.
         for (int i = 0; i < leagueButtons.Length; i++) {
-            num = (leagueButtons[i] == element) ? i : num;
+            league = (leagueButtons[i] == element) ? i : league;
         }
         
-        WindowManager.defaultManager.getWindowOfType<LeaderboardWindow>().ShowUserLeaderboard(Leagues.LeagueToPage(num));
+        WindowManager.defaultManager.getWindowOfType<LeaderboardWindow>().ShowUserLeaderboard(Leagues.LeagueToPage(league));
     }
 
     public override void Refresh() {
@@ -137,9 +137,9 @@ public class LeaguesInfoView : Windows.SubWindow {
         noLeagueContainer.SetActive(false);
         yourLeagueContainer.SetActive(false);
 
-        TTLData<List<int>> kak = cache.Get("ranks");
-        if (kak != null) {
-            Load(kak.data);
+        TTLData<List<int>> cachedRanks = cache.Get("ranks");
+        if (cachedRanks != null) {
+            Load(cachedRanks.data);
         
         } else {
             ClientManager.client.Send(new PlanetLeagueStatsRequest(), (request, result) => {
@@ -166,9 +166,9 @@ public class LeaguesInfoView : Windows.SubWindow {
         }
 
         for(int i = 0; i < items.Length; i++) {
-            bool v = Leagues.IsLeagueViewEnabled(page, i);
-            Debug.Log("Can view league: " + i + " " + v + " my League: " + page);
-            leagueButtons[i].gameObject.SetActive(v);
+            bool canView = Leagues.IsLeagueViewEnabled(page, i);
+            Debug.Log("Can view league: " + i + " " + canView + " my League: " + page);
+            leagueButtons[i].gameObject.SetActive(canView);
         }
 
     }
@@ -178,9 +178,9 @@ public class LeaguesInfoView : Windows.SubWindow {
         for (int i = 0; i < items.Length; i++) {
             // When the server sends fewer ranks than there are items, the missing ones show 0.
             // This also pulls the minimum down to 0.
-            int r = (ranks.Count > i) ? ranks[i] : 0;
-            items[i].SetRank(r, Leagues.DivisionsInLeage(i));
-            min = Mathf.Min(r, min);
+            int rank = (ranks.Count > i) ? ranks[i] : 0;
+            items[i].SetRank(rank, Leagues.DivisionsInLeage(i));
+            min = Mathf.Min(rank, min);
         }
 
         int page = ClientManager.client.outpost.rank.GetLeaguePage();
