@@ -148,8 +148,7 @@ public class BattleTest : MonoBehaviour {
     /// With 100 oil at cost 3 this gives 33 units, and the remainder is dropped.
     /// </summary>
     int OilToCount(UnitTest unit) {
-        int count = Mathf.FloorToInt(unit.count / (float)Get(unit).oilCost);
-        return count;
+        return Mathf.FloorToInt(unit.count / (float)Get(unit).oilCost);
     }
 
     void Process() {

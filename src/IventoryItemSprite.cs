@@ -26,7 +26,7 @@ public class IventoryItemSprite : MonoBehaviour
 			id = "" + itemCount;
 		}
 		
-		sprite.SwapSprite(new GeekSpriteReference("ItemSprites", id.ToString()));
+		sprite.SwapSprite(new GeekSpriteReference("ItemSprites", id));
         sprite.RegenerateMesh();
 		
 		// At level 80 and above, the item uses the shine material.

@@ -188,8 +188,7 @@ public class LeaguesInfoView : Windows.SubWindow {
         noLeagueContainer.SetActive(page == -1);
 
         if (page != -1) {
-            string lName = Leagues.PageToLeagueName(page);
-            yourLeagueText.text = "You are in the\n" + lName.SetOrange() + " league.";
+            yourLeagueText.text = "You are in the\n" + Leagues.PageToLeagueName(page).SetOrange() + " league.";
             yourLeague.Swap(Leagues.PageToLeague(page));
         } else {
             // The minimum rating is only shown to players who are not in a league.
