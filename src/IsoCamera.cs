@@ -102,7 +102,7 @@ public class IsoCamera : MonoBehaviour {
 	
 	private Vector3 WorldFromMap(SubMapPosition mapPosition) {
 		// Ten sub-units make one world unit, so sub position 25 lies at world 2.5.
-		return new Vector3((float)(mapPosition.subX / 10.0), 0, (float)(mapPosition.subZ / 10.0));
+		return new Vector3((float)(mapPosition.subX / SubMapPosition.SubDevision), 0, (float)(mapPosition.subZ / SubMapPosition.SubDevision));
 	}
 	
 	private SubMapPosition MapFromWorld(Vector3 p) {
