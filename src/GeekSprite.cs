@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Draws one sprite of a collection as a quad mesh: the crop of the sprite, scaleX by scaleY world
-/// units, centred on the object. The engine stand-in draws nothing; the sprite, its config and the
-/// mesh are kept.
+/// units, centred on the object.
 /// </summary>
 [RequireComponent(typeof(Renderer))]
 public class GeekSprite : MonoBehaviour {
