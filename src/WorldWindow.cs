@@ -37,8 +37,8 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 		// area units, not tiles.
 		this.areas = new WorldAreaDisplay[9];
 		for(int i = 0; i < areas.Length; i++) {
-			GameObject gi = UnityEngine.Object.Instantiate(this.areaPrefab) as GameObject;
-			WorldAreaDisplay area = gi.GetComponent<WorldAreaDisplay>();
+			GameObject areaObject = UnityEngine.Object.Instantiate(this.areaPrefab) as GameObject;
+			WorldAreaDisplay area = areaObject.GetComponent<WorldAreaDisplay>();
 			area.transform.parent = this.transform;
 			this.areas[i] = area;
 		}
@@ -114,7 +114,7 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 			// A visual is added only to areas that really moved, and only once, since it is found
 			// again by the name "Visual".
 			if(Vector3.Distance(old, area.transform.localPosition) > 1) {
-				double n = noise.NoiseAt(position.mapX + area.offsetX, position.mapZ + area.offsetY);
+				double noiseValue = noise.NoiseAt(position.mapX + area.offsetX, position.mapZ + area.offsetY);
 				if(area.transform.FindChild("Visual") == null) {
 					GameObject visual = UnityEngine.Object.Instantiate(Resources.Load("WorldMap_Visual_01")) as GameObject;
 					visual.transform.parent = area.transform;
@@ -130,28 +130,28 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 		// bounds how many stay alive.
 		TiledMap.MapRectangle cameraRect = new TiledMap.MapRectangle((position - TiledMap.SubMapPosition.FromMap(1, 1)) * AreaWidth, (position + TiledMap.SubMapPosition.FromMap(2, 2)) * AreaWidth);
 
-		this.buildings.FindAll(obj => !obj.position.Intersects(cameraRect)).ForEach(this.RemoveBuilding);
+		this.buildings.FindAll(building => !building.position.Intersects(cameraRect)).ForEach(this.RemoveBuilding);
 	}
 	
 	private void RefreshFog() {
-		TiledMap.SubMapPosition cam = this.isoCamera.CameraMapCenter();
-		int mx = ToMajor(cam.mapX);
-		int mz = ToMajor(cam.mapZ);
+		TiledMap.SubMapPosition cameraCenter = this.isoCamera.CameraMapCenter();
+		int majorX = ToMajor(cameraCenter.mapX);
+		int majorZ = ToMajor(cameraCenter.mapZ);
 		for(int i = 0; i < this.areas.Length; i++) {
 			WorldAreaDisplay area = this.areas[i];
 			// Fog covers only areas that were never cached; its edges follow which of the eight
 			// neighbours are cached.
-			if(!this.HasArea(mx + area.offsetX, mz + area.offsetY)) {
+			if(!this.HasArea(majorX + area.offsetX, majorZ + area.offsetY)) {
 				area.Show(
-					this.HasArea(mx + area.offsetX - 1, mz + area.offsetY),
-					this.HasArea(mx + area.offsetX + 1, mz + area.offsetY),
-					this.HasArea(mx + area.offsetX, mz + area.offsetY - 1),
-					this.HasArea(mx + area.offsetX, mz + area.offsetY + 1),
+					this.HasArea(majorX + area.offsetX - 1, majorZ + area.offsetY),
+					this.HasArea(majorX + area.offsetX + 1, majorZ + area.offsetY),
+					this.HasArea(majorX + area.offsetX, majorZ + area.offsetY - 1),
+					this.HasArea(majorX + area.offsetX, majorZ + area.offsetY + 1),
 					
-					this.HasArea(mx + area.offsetX - 1, mz + area.offsetY - 1),
-					this.HasArea(mx + area.offsetX + 1, mz + area.offsetY - 1),
-					this.HasArea(mx + area.offsetX - 1, mz + area.offsetY + 1),
-					this.HasArea(mx + area.offsetX + 1, mz + area.offsetY + 1)
+					this.HasArea(majorX + area.offsetX - 1, majorZ + area.offsetY - 1),
+					this.HasArea(majorX + area.offsetX + 1, majorZ + area.offsetY - 1),
+					this.HasArea(majorX + area.offsetX - 1, majorZ + area.offsetY + 1),
+					this.HasArea(majorX + area.offsetX + 1, majorZ + area.offsetY + 1)
 				);
 			} else {
 				area.Hide();
@@ -197,8 +197,8 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 	/// Tile to area index, with negative tiles floored: 7 gives 0, 8 gives 1, -1 and -8 give -1,
 	/// -9 gives -2.
 	/// </summary>
-	private int ToMajor(int i) {
-		return Mathf.FloorToInt((float)i / AreaWidth);
+	private int ToMajor(int tile) {
+		return Mathf.FloorToInt((float)tile / AreaWidth);
 	}
 
 	private void HandleViewButtonAction(InputElement element, InputElement.InputAction action, IInput input) {
@@ -280,8 +280,8 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 					this.RemoveBuilding(currentBuilding);
 				}
 				
-				GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("World/WorldBuilding")) as GameObject;
-				WorldAreaBuilding building = gameObject.GetComponent<WorldAreaBuilding>();
+				GameObject buildingObject = UnityEngine.Object.Instantiate(Resources.Load("World/WorldBuilding")) as GameObject;
+				WorldAreaBuilding building = buildingObject.GetComponent<WorldAreaBuilding>();
 				building.position = new TiledMap.MapRectangle(position, position + TiledMap.SubMapPosition.One);
 				building.transform.localPosition = (building.position.center - TiledMap.SubMapPosition.Half).GetVector3();
 				building.nameText.text = outpost.name;
@@ -295,7 +295,7 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 	protected override void HandleIsoCameraAction(IsoCamera isoCamera, InputElement.InputAction action, IInput input, TiledMap.SubMapPosition mapPosition) {
 		base.HandleIsoCameraAction(isoCamera, action, input, mapPosition);
 		
-		bool DeselectAlliance = false;
+		bool deselectAlliance = false;
 		
 		// Drags that end as CLICK but aren't considered clicks only clear the selection.
 		if(action == InputElement.InputAction.CLICK && input.IsConsideredClick()) {
@@ -310,17 +310,17 @@ public class WorldWindow : Windows.ISOWindow<WorldAreaBuilding> {
 					if(worldEvent != null && worldEvent.x == mapPosition.mapX && worldEvent.y == mapPosition.mapZ) {
 						Windows.GameWindow.gameWindow.SwapView<Windows.EventWindow>("EventWindow", (newWindow) => {});
 					} else {
-						DeselectAlliance = true;
+						deselectAlliance = true;
 					}
 				}
 			} else {
-				DeselectAlliance = true;
+				deselectAlliance = true;
 			}
 		} else if(action == InputElement.InputAction.CLICK) {
-			DeselectAlliance = true;
+			deselectAlliance = true;
 		}
 		
-		if(DeselectAlliance) {
+		if(deselectAlliance) {
 			this.DeselectAlliance();
 		}
 	}
