@@ -36,10 +36,10 @@ public class NotEnoughResourcesWindow : Window {
         // window is up; Hide switches it back on.
         GlobalCameraInputHandler.SetEnabled(false);
 
-        GlobalCameraInputHandler.FindAll(delegate(GlobalCameraInputHandler obj) {
+        GlobalCameraInputHandler.FindAll(delegate(GlobalCameraInputHandler handler) {
             return true;
-        }).ForEach(delegate(GlobalCameraInputHandler obj) {
-            obj.ClearInputs();
+        }).ForEach(delegate(GlobalCameraInputHandler handler) {
+            handler.ClearInputs();
         });
 
         NotEnoughResourcesWindow window = WindowManager.defaultManager.getWindowOfType<NotEnoughResourcesWindow>();

@@ -101,9 +101,9 @@ public class PaginatedWindow : SubWindow {
             return null;
         }
 
-        GameObject obj = unusedItems[0];
+        GameObject reused = unusedItems[0];
         unusedItems.RemoveAt(0);
-        return obj;
+        return reused;
     }
 
     protected void AddItem(GameObject go, float spaceing) {

@@ -69,11 +69,11 @@ public class ProfileButton : MonoBehaviour
             {
                 LoadingWindow.Show("Loading..", () =>
                 {
-                    CacheManager.GetAlliance(username, (a) =>
+                    CacheManager.GetAlliance(username, (loadedAlliance) =>
                     {
                         LoadingWindow.Hide();
                         GameWindow.gameWindow.CloseView();
-                        GameWindow.gameWindow.ShowRegionView(a);
+                        GameWindow.gameWindow.ShowRegionView(loadedAlliance);
                     });
                 });
             }

@@ -21,13 +21,13 @@ public class ScreenWipe : MonoBehaviour
 		var wipe = GameObject.Instantiate(Resources.Load("ScreenWipe")) as GameObject;
 		instance = wipe.GetComponent<ScreenWipe>();
 
-		instance.clouds.ForEach(obj => {
-			var scale = obj.gameObject.AddComponent<DScaleTween>();
+		instance.clouds.ForEach(cloud => {
+			var scale = cloud.gameObject.AddComponent<DScaleTween>();
 			scale.scaleFrom(Vector3.zero);
 			scale.easing = DTween.Easing.EASEOUTSINE;
             scale.duration = Duration;
 			
-			var move = obj.gameObject.AddComponent<DMoveTween>();
+			var move = cloud.gameObject.AddComponent<DMoveTween>();
 			// Each cloud flies in from a random offset of up to 5 units on x and y.
 			move.moveFromRelative(new Vector3(UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(-5f, 5f), Depth));
 			move.easing = DTween.Easing.EASEOUTSINE;
@@ -36,9 +36,9 @@ public class ScreenWipe : MonoBehaviour
 		
 		// This tween moves nothing and serves only as a timer that fires the callback after
 		// Duration.
-		var test = instance.gameObject.AddComponent<DMoveTween>();
-        test.duration = Duration;
-        test.onComplete += () =>
+		var timer = instance.gameObject.AddComponent<DMoveTween>();
+        timer.duration = Duration;
+        timer.onComplete += () =>
         {
             callBack();
         };
@@ -48,21 +48,21 @@ public class ScreenWipe : MonoBehaviour
 	{
         if (instance == null) return;
 
-		instance.clouds.ForEach(obj => {
-			var scale = obj.gameObject.AddComponent<DScaleTween>();
+		instance.clouds.ForEach(cloud => {
+			var scale = cloud.gameObject.AddComponent<DScaleTween>();
 			scale.scaleTo(Vector3.zero);
 			scale.easing = DTween.Easing.EASEOUTSINE;
             scale.duration = Duration;
 			
-			var move = obj.gameObject.AddComponent<DMoveTween>();
+			var move = cloud.gameObject.AddComponent<DMoveTween>();
 			move.moveToRelative(new Vector3(UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(-5f, 5f), Depth));
 			move.easing = DTween.Easing.EASEOUTSINE;
             move.duration = Duration;
 		});
 		
-		var test = instance.gameObject.AddComponent<DMoveTween>();
-        test.duration = Duration;
-		test.onComplete += test.completeDestroy;
+		var timer = instance.gameObject.AddComponent<DMoveTween>();
+        timer.duration = Duration;
+		timer.onComplete += timer.completeDestroy;
 		
 		// Cleared at once so a new Show can start while the old wipe is still animating out.
 		instance = null;

@@ -91,14 +91,14 @@ public class WindowManager : StaticScript
 		loadingCount -= 1;
 		if(onloaded != null)
 		{
-			var test = getWindowOfType<T>();
+			var loaded = getWindowOfType<T>();
 			// Polls every 0.02 s until a window of type T registers; never finishes if none does.
-			while(test == null)
+			while(loaded == null)
 			{
-				test = getWindowOfType<T>();
+				loaded = getWindowOfType<T>();
 				yield return new WaitForSeconds(0.02f);
 			}
-			onloaded(test);
+			onloaded(loaded);
 		}
 	}
 
@@ -117,13 +117,13 @@ public class WindowManager : StaticScript
 		loadingCount -= 1;
 		if(onloaded != null)
 		{
-			var test = getWindowOfType<T>();
-			while(test == null)
+			var loaded = getWindowOfType<T>();
+			while(loaded == null)
 			{
-				test = getWindowOfType<T>();
+				loaded = getWindowOfType<T>();
 				yield return new WaitForSeconds(0.02f);
 			}
-			onloaded(test);
+			onloaded(loaded);
 		}
 	}
 	
