@@ -13,7 +13,7 @@ public class UnitBattleEffect : MonoBehaviour
 
     public List<GameObject> flashSprites;
 
-    private float startTime;
+    private float countdown;
 
     public FireType fireType;
     public float speed = 10f;
@@ -22,16 +22,16 @@ public class UnitBattleEffect : MonoBehaviour
     {
         // Countdown runs about 4 seconds at any speed: with speed 10 it starts at 40–41 and drops
         // 10 per second.
-        startTime = 4 * speed + Random.value;
+        countdown = 4 * speed + Random.value;
     }
 
     void Update()
     {
         
         // Overshooting below zero hides every flash once, then clamps to zero to go idle.
-        if (startTime < 0)
+        if (countdown < 0)
         {
-            startTime = 0;
+            countdown = 0;
             flashSprites.ForEach(
                 delegate (GameObject obj) {
                     obj.gameObject.SetActive(false);
@@ -40,13 +40,13 @@ public class UnitBattleEffect : MonoBehaviour
             return;
         }
 
-        if (startTime <= 0)
+        if (countdown <= 0)
         {
             return;
         }
 
         // Rounded parity flips every 1/speed seconds, blinking the flashes.
-        if (Mathf.RoundToInt(startTime)%2==0)
+        if (Mathf.RoundToInt(countdown)%2==0)
         {
             flashSprites.ForEach(
                 delegate (GameObject obj) {
@@ -65,7 +65,7 @@ public class UnitBattleEffect : MonoBehaviour
 
 
 
-        startTime -= Time.deltaTime * speed;
+        countdown -= Time.deltaTime * speed;
     }
 
 }
