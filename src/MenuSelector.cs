@@ -233,8 +233,7 @@ public class MenuSelector : MonoBehaviour {
 	}
 	
 	public virtual void ChangePoint(string pointId) {
-		MenuSelectorPoint newPoint = GetPointById(pointId);
-		ChangePoint(newPoint);
+		ChangePoint(GetPointById(pointId));
 	}
 	
 	public virtual void ChangePoint(MenuSelectorPoint newPoint) {

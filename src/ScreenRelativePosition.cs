@@ -38,10 +38,9 @@ public class ScreenRelativePosition : MonoBehaviour {
 		if (!theCamera) theCamera = Camera.current;
 		
 		if (theCamera == null) {
-			Camera[] allCameras = Camera.allCameras;
 			// The loop keeps the last orthographic camera in the list, or leaves the result null
 			// if there is none.
-			foreach(Camera thisCamera in allCameras) {
+			foreach(Camera thisCamera in Camera.allCameras) {
 				theCamera = thisCamera.orthographic ? thisCamera : theCamera;
 			}
 		}

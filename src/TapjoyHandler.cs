@@ -48,11 +48,9 @@ public class TapjoyHandler : StaticScript {
 		// Sets an ID for the user.
 		TapjoyPlugin.SetUserID(userId);
 		
-		AlertHandlerTapjoy alertHandler = new AlertHandlerTapjoy();
-		Alerts.AddHandler("tapjoy", alertHandler);
+		Alerts.AddHandler("tapjoy", new AlertHandlerTapjoy());
 		
-		GameObject tapjoyRemoteActionHandler = new GameObject("TapjoyRemoteActionHandler");
-		tapjoyRemoteActionHandler.AddComponent<TapjoyRemoteActionHandler>();
+		new GameObject("TapjoyRemoteActionHandler").AddComponent<TapjoyRemoteActionHandler>();
 		
 	}
 	

@@ -112,8 +112,7 @@ public class WindowManager : StaticScript
 	{
 		yield return new WaitForEndOfFrame();
 		// Additive load keeps the current scene and its windows.
-		var async = Application.LoadLevelAdditiveAsync(window);
-		yield return async;
+		yield return Application.LoadLevelAdditiveAsync(window);
 		loadingCount -= 1;
 		if(onloaded != null)
 		{
