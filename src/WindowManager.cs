@@ -91,14 +91,14 @@ public class WindowManager : StaticScript
 		loadingCount -= 1;
 		if(onloaded != null)
 		{
-			var test = getWindowOfType<T>();
+			var loaded = getWindowOfType<T>();
 			// Polls every 0.02 s until a window of type T registers; never finishes if none does.
-			while(test == null)
+			while(loaded == null)
 			{
-				test = getWindowOfType<T>();
+				loaded = getWindowOfType<T>();
 				yield return new WaitForSeconds(0.02f);
 			}
-			onloaded(test);
+			onloaded(loaded);
 		}
 	}
 
@@ -112,18 +112,17 @@ public class WindowManager : StaticScript
 	{
 		yield return new WaitForEndOfFrame();
 		// Additive load keeps the current scene and its windows.
-		var async = Application.LoadLevelAdditiveAsync(window);
-		yield return async;
+		yield return Application.LoadLevelAdditiveAsync(window);
 		loadingCount -= 1;
 		if(onloaded != null)
 		{
-			var test = getWindowOfType<T>();
-			while(test == null)
+			var loaded = getWindowOfType<T>();
+			while(loaded == null)
 			{
-				test = getWindowOfType<T>();
+				loaded = getWindowOfType<T>();
 				yield return new WaitForSeconds(0.02f);
 			}
-			onloaded(test);
+			onloaded(loaded);
 		}
 	}
 	
