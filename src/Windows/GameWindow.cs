@@ -49,9 +49,7 @@ namespace Windows {
     /// </summary>
     public static GameWindow gameWindow {
       get {
-        var window = WindowManager.defaultManager.getWindowOfType<GameWindow>();
-
-        return window;
+        return WindowManager.defaultManager.getWindowOfType<GameWindow>();
       }
     }
     public InputElement tutorialMetalButton;
@@ -65,7 +63,7 @@ namespace Windows {
     /// <summary>
     /// Type name of the window being swapped in; null means no swap is pending.
     /// </summary>
-    private string isSwappingView = null;
+    private string swappingTypeName = null;
     public System.Type GetChildWindowType() {
       return childWindow == null ? null : childWindow.GetType();
     }
@@ -345,22 +343,22 @@ namespace Windows {
 
     public void SwapView<T>(string window, WindowManager.onWindowLoadComplete<T> onloaded, bool returnToPrevious) where T : BaseWindow {
       // LETS only set null if the window is not loading and a new window of the same type is no longer loading.
-      if (isSwappingView != null) {
+      if (swappingTypeName != null) {
         // Keep the pending marker only while a window of that type name is still in the manager's
         // list; otherwise drop it so a new swap can start.
-        isSwappingView = this.myManager.windows.Find(w => w.GetType().Name == isSwappingView) != null ? isSwappingView : null;
+        swappingTypeName = this.myManager.windows.Find(w => w.GetType().Name == swappingTypeName) != null ? swappingTypeName : null;
       }
 
       // A swap requested while the manager is loading or another swap is pending is dropped, not
       // queued.
-      if (!myManager.isLoading && isSwappingView == null) {
-        isSwappingView = typeof(T).Name;
+      if (!myManager.isLoading && swappingTypeName == null) {
+        swappingTypeName = typeof(T).Name;
 
         // Read childWindow before CloseView(false) sets it to null; otherwise nothing would be
         // kept to return to.
         previousWindow = returnToPrevious ? childWindow : null;
-        GlobalCameraInputHandler.FindAll(obj => true).ForEach(obj => {
-          obj.ClearInputs();
+        GlobalCameraInputHandler.FindAll(inputCamera => true).ForEach(inputCamera => {
+          inputCamera.ClearInputs();
         });
         // Pass false so the old previous window is not shown again while the new one opens.
         CloseView(false);
@@ -371,7 +369,7 @@ namespace Windows {
           // The window name is also the alert name, so opening "ShopWindow" looks up an alert
           // called "ShopWindow".
           TryTriggerAlert(window);
-          isSwappingView = null;
+          swappingTypeName = null;
         });
       }
     }
@@ -397,8 +395,8 @@ namespace Windows {
       ClientManager.client.outpost.Update();
 
       bool panelsEnabled = (!this.IsViewingWindow() && battleWindow == null);
-      GlobalCameraInputHandler.FindAll(obj => obj.HasTag("MainGUI")).ForEach(obj => {
-        ToggleWorldCameras(obj, panelsEnabled, battleWindow != null);
+      GlobalCameraInputHandler.FindAll(inputCamera => inputCamera.HasTag("MainGUI")).ForEach(inputCamera => {
+        ToggleWorldCameras(inputCamera, panelsEnabled, battleWindow != null);
       });
 
       // Plays the sound once each time hasNewMail becomes true. It is re-armed only after the flag
@@ -558,8 +556,8 @@ namespace Windows {
 
       //Make sure no other input is clicked when we open a window.
       //This usually smooths out visual bugs when the html window loads but user is still clicking.
-      GlobalCameraInputHandler.FindAll(obj => obj != input.GetInputCamera()).ForEach(obj => {
-        obj.ClearInputs();
+      GlobalCameraInputHandler.FindAll(inputCamera => inputCamera != input.GetInputCamera()).ForEach(inputCamera => {
+        inputCamera.ClearInputs();
       });
     }
 
@@ -618,11 +616,11 @@ namespace Windows {
       });
     }
     public void ShowLeaderboardWindow() {
-      SwapView<LeaderboardWindow>("LeaderboardWindow", (LeaderboardWindow profileWindow)=>{
+      SwapView<LeaderboardWindow>("LeaderboardWindow", (LeaderboardWindow newWindow)=>{
       });
     }
     public void ShowTradeWindow() {
-      SwapView<TradeWindow>("TradeWindow", (TradeWindow profileWindow) =>
+      SwapView<TradeWindow>("TradeWindow", (TradeWindow newWindow) =>
       {
       });
     }
