@@ -50,28 +50,28 @@ namespace Windows {
 			action();
 		}
 		void Missle (Vector3 fromT, Vector3 toT, float duration) {
-			GameObject go = Instantiate(Resources.Load("Missle")) as GameObject;
-			go.transform.position = fromT;
-			var tween = go.AddComponent<DMoveTween>();
+			GameObject missile = Instantiate(Resources.Load("Missle")) as GameObject;
+			missile.transform.position = fromT;
+			var tween = missile.AddComponent<DMoveTween>();
 			tween.onComplete += () => {
-				Destroy(go.gameObject);
-				var missile = Instantiate(Resources.Load("Missle_Explosion")) as GameObject;
-				missile.transform.position = go.transform.position;
-				var scale = missile.AddComponent<DScaleTween>();
+				Destroy(missile.gameObject);
+				var explosion = Instantiate(Resources.Load("Missle_Explosion")) as GameObject;
+				explosion.transform.position = missile.transform.position;
+				var scale = explosion.AddComponent<DScaleTween>();
 				scale.scaleFrom(Vector3.zero);
 				scale.duration = 0.4f;
 				scale.easing = DTween.Easing.EASEOUTBACK;
 				
-				var missleMove = missile.AddComponent<DMoveTween>();
+				var explosionMove = explosion.AddComponent<DMoveTween>();
 				// The explosion destroys itself once its drift finishes. It drifts 30 units in the
 				// direction the missile travelled.
-				missleMove.onComplete += missleMove.completeDestroy;
-				missleMove.moveToRelative(new Vector3((fromT.x < toT.x ? 1f : -1f) * 30f, 0f, 0f));
-				missleMove.duration = 1f;
-				missleMove.delay = 0.07f;
-				missleMove.easing = DTween.Easing.EASEOUTSINE;
+				explosionMove.onComplete += explosionMove.completeDestroy;
+				explosionMove.moveToRelative(new Vector3((fromT.x < toT.x ? 1f : -1f) * 30f, 0f, 0f));
+				explosionMove.duration = 1f;
+				explosionMove.delay = 0.07f;
+				explosionMove.easing = DTween.Easing.EASEOUTSINE;
 
-				missile.SetActive(true);
+				explosion.SetActive(true);
 			};
 			tween.easing = DTween.Easing.LINEAR;
 			// The missile flies 0.2 s less than the full duration. Because of the random start
@@ -81,10 +81,10 @@ namespace Windows {
 			tween.moveTo(toT);
 
 
-			var missileLight = go.transform.GetChild(0).gameObject.AddComponent<global::BattleWindow.Missle>();
+			var missileLight = missile.transform.GetChild(0).gameObject.AddComponent<global::BattleWindow.Missle>();
 			missileLight.startPosition = fromT;
 			missileLight.endPosition = toT;
-			go.SetActive(true);
+			missile.SetActive(true);
 		}
 	}
 }

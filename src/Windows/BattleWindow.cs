@@ -86,7 +86,7 @@ namespace Windows {
 			float size = (float)count;
 			float range = 2f;
 
-			position = new Vector3(Random.Range(-size * range, size * range), 0, 3f + (float)(size) * 5.5f);
+			position = new Vector3(Random.Range(-size * range, size * range), 0, 3f + size * 5.5f);
 
 			if (unit.unitType == Unit.Type.AirTier1 || unit.unitType == Unit.Type.AirTier2 || unit.unitType == Unit.Type.AirTier3) {
 				position += new Vector3(0f, 30f, 0f);
@@ -121,12 +121,12 @@ namespace Windows {
 			tween.duration = 0.5f;
 			tween.easing = DTween.Easing.EASEOUTBACK;
 			tween.onComplete += () => {
-				DScaleTween tween2 = go.AddComponent<DScaleTween>();
-				tween2.scaleTo(Vector3.zero);
-				tween2.duration = 0.5f;
-				tween2.delay = 3f;
-				tween2.easing = DTween.Easing.EASEOUTSINE;
-				tween2.onComplete += () => {
+				DScaleTween shrinkTween = go.AddComponent<DScaleTween>();
+				shrinkTween.scaleTo(Vector3.zero);
+				shrinkTween.duration = 0.5f;
+				shrinkTween.delay = 3f;
+				shrinkTween.easing = DTween.Easing.EASEOUTSINE;
+				shrinkTween.onComplete += () => {
 					go.SetActive(false);
 				};
 			};
@@ -137,12 +137,12 @@ namespace Windows {
 			Util.EngineSoundManager.Play(type);
 		}
 
-		void ShowTurn(int i) {
+		void ShowTurn(int turnIndex) {
 
 			// This index is past the last turn. The view returns to the region view only when the
 			// defender is an NPC and the player has an alliance; otherwise it returns to the
 			// planet view.
-			if(report.turns.Count <= i) {
+			if(report.turns.Count <= turnIndex) {
 				if (Outpost.IsNPC(report.defenderInfo.username) && Client.ClientManager.client.alliance != null) {
 					GameWindow.gameWindow.ShowRegionView(Client.ClientManager.client.alliance);
 				}
@@ -155,7 +155,7 @@ namespace Windows {
 				return;
 			}
 
-			Client.Battle.BattleTurn turn = report.turns[i];
+			Client.Battle.BattleTurn turn = report.turns[turnIndex];
 
 			// play units sound
 			Util.EngineSoundManager.AllOff();
@@ -219,13 +219,13 @@ namespace Windows {
 			});
 			defenderUnits.Clear();
 
-			battleBar.SetProgress(report.GetProgressFor(Client.ClientManager.client.Username, i), 1.5f);
+			battleBar.SetProgress(report.GetProgressFor(Client.ClientManager.client.Username, turnIndex), 1.5f);
 
 			Debug.Log("Reusing " + usedAttackers.Count + " attackers and " + usedDefenders.Count + " defenders");
 			// Reused units are taken from the end of the list. New units are placed only when
 			// there are not enough reused ones, and they are spaced by their index in the rebuilt
 			// list.
-			for(int i2 = 0; i2 < turn.attackerCount; i2++) {
+			for(int i = 0; i < turn.attackerCount; i++) {
 				BattleUnit newUnit;
 				if(usedAttackers.Count > 0) {
 					newUnit = usedAttackers[usedAttackers.Count - 1];
@@ -238,7 +238,7 @@ namespace Windows {
 				}
 				attackerUnits.Add(newUnit);
 			}
-			for(int i2 = 0; i2 < turn.defenderCount; i2++) {
+			for(int i = 0; i < turn.defenderCount; i++) {
 				BattleUnit newUnit;
 				if(usedDefenders.Count > 0) {
 					newUnit = usedDefenders[usedDefenders.Count - 1];
@@ -258,7 +258,7 @@ namespace Windows {
 			// into the turn. At zero the label turns red and the crit sound plays; otherwise it
 			// turns orange.
 			var countDownFrom = turn.attackerCount;
-			for(int i2 = 0; i2 < turn.defenderKilled; i2++) {
+			for(int i = 0; i < turn.defenderKilled; i++) {
 				Delay(() => {
 					countDownFrom --;
 					attackerUnitName.text = countDownFrom.ThousandSeperate() + " " + Codex.instance.Get(turn.attackerType).name + (countDownFrom > 1 ? "s" : string.Empty);
@@ -273,7 +273,7 @@ namespace Windows {
 				}, 4.5f + Random.value * 1f);
 			}
 			var countDownFromDef = turn.defenderCount;
-			for(int i2 = 0; i2 < turn.attackerKilled; i2++) {
+			for(int i = 0; i < turn.attackerKilled; i++) {
 				Delay(() => {
 					countDownFromDef --;
 					defenderUnitName.text = countDownFromDef.ThousandSeperate() + " " + Codex.instance.Get(turn.defenderType).name + (countDownFromDef > 1 ? "s" : string.Empty);
@@ -289,11 +289,11 @@ namespace Windows {
 			}
 
 			float firstFireDuration = 6f;
-			for(int i2 = 0; i2 < attackerUnits.Count && defenderUnits.Count > 0; i2++) {
-				BattleUnit unit = attackerUnits[i2];
+			for(int i = 0; i < attackerUnits.Count && defenderUnits.Count > 0; i++) {
+				BattleUnit unit = attackerUnits[i];
 				// Targets are taken from the far end of the enemy list, wrapping with a modulo. With
 				// no enemy units left, no one fires.
-				BattleUnit destroyableUnit = GetDestroyable(defenderUnits, defenderUnits.Count - 1 - i2 % defenderUnits.Count);
+				BattleUnit destroyableUnit = GetDestroyable(defenderUnits, defenderUnits.Count - 1 - i % defenderUnits.Count);
 				float delay = 4.5f + Random.value * 1f;
 				// The shot starts 3 s before the hit time, so it lands roughly when DestroySoon
 				// removes the target.
@@ -303,7 +303,7 @@ namespace Windows {
 				// The first attackerKilled shooters each destroy their target. GetDestroyable
 				// prefers enabled units, but a target may still be picked twice before it is
 				// disabled.
-				if (i2 < turn.attackerKilled) {
+				if (i < turn.attackerKilled) {
 					StartCoroutine(DestroySoon(destroyableUnit, unit, delay));
 				}
 			}
@@ -311,14 +311,14 @@ namespace Windows {
 				PlayBattleSound(turn.attackerType);
 			}, 0f);
 			firstFireDuration = 6f;
-			for(int i2 = 0; i2 < defenderUnits.Count && attackerUnits.Count > 0; i2++) {
-				BattleUnit unit = defenderUnits[i2];
-				BattleUnit destroyableUnit = GetDestroyable(attackerUnits, attackerUnits.Count - 1 - i2 % attackerUnits.Count);
+			for(int i = 0; i < defenderUnits.Count && attackerUnits.Count > 0; i++) {
+				BattleUnit unit = defenderUnits[i];
+				BattleUnit destroyableUnit = GetDestroyable(attackerUnits, attackerUnits.Count - 1 - i % attackerUnits.Count);
 				float delay = 4.5f + Random.value * 1f;
 				unit.FireAt(destroyableUnit, delay - 3, 3f);
 				firstFireDuration = delay - 3 < firstFireDuration ? delay - 3 : firstFireDuration;
 
-				if (i2 < turn.defenderKilled) {
+				if (i < turn.defenderKilled) {
 					StartCoroutine(DestroySoon(destroyableUnit, unit, delay));
 				}
 			}
@@ -329,7 +329,7 @@ namespace Windows {
 
 			// The next turn begins 8 s after this one, whether or not all the effects above have
 			// finished.
-			StartCoroutine(ShowTurnSoon(i + 1));
+			StartCoroutine(ShowTurnSoon(turnIndex + 1));
 		}
 
 		void PlayBattleSound(Unit.Type type)
@@ -377,10 +377,10 @@ namespace Windows {
 
 		IEnumerator DestroySoon(BattleUnit unit, BattleUnit attackedBy, float duration) {
 			yield return new WaitForSeconds(duration);
-			DMoveTween scale = unit.gameObject.AddComponent<DMoveTween>();
-			scale.moveToRelative(new Vector3(unit.transform.localScale.x * -500f, 0f, 0f));
-			scale.duration = 1.5f;
-			scale.easing = DTween.Easing.EASEOUTSINE;
+			DMoveTween moveTween = unit.gameObject.AddComponent<DMoveTween>();
+			moveTween.moveToRelative(new Vector3(unit.transform.localScale.x * -500f, 0f, 0f));
+			moveTween.duration = 1.5f;
+			moveTween.easing = DTween.Easing.EASEOUTSINE;
 
 			// Being disabled marks the unit as dead. Targeting and reuse in the next turn both
 			// skip disabled units.
@@ -403,12 +403,12 @@ namespace Windows {
 
 			// The effect prefab is optional. Without it, battleEffect stays null and FireAt does
 			// nothing.
-			Object go = Resources.Load(type.ToString() + "_BattleEffect_High");
-			if (go != null) {
-				GameObject model2 = Instantiate(go) as GameObject;
-				model2.transform.parent = model.transform;
-				model2.transform.localPosition = Vector3.zero;
-				unit.battleEffect = model2.GetComponent<UnitBattleEffect>();
+			Object effectPrefab = Resources.Load(type.ToString() + "_BattleEffect_High");
+			if (effectPrefab != null) {
+				GameObject effect = Instantiate(effectPrefab) as GameObject;
+				effect.transform.parent = model.transform;
+				effect.transform.localPosition = Vector3.zero;
+				unit.battleEffect = effect.GetComponent<UnitBattleEffect>();
 			}
 
 			unit.unitType = type;
