@@ -64,9 +64,9 @@ namespace Windows
 			// Camera input is turned off and pending inputs are cleared so touches do not pass
 			// through the alert; Hide turns it back on.
 			GlobalCameraInputHandler.SetEnabled(false);
-			GlobalCameraInputHandler.FindAll(obj => true).ForEach(obj =>
+			GlobalCameraInputHandler.FindAll(inputCamera => true).ForEach(inputCamera =>
 			{
-				obj.ClearInputs();
+				inputCamera.ClearInputs();
 			});
 			
 			AlertWindow window = WindowManager.defaultManager.getWindowOfType<AlertWindow>();
@@ -138,13 +138,13 @@ namespace Windows
 
 			// The callback is saved and run last, after Hide and after OnDisable has cleared the
 			// stored actions, so that clearing cannot drop it.
-			Action action2 = null;
+			Action callback = null;
 			
 			if (element == noButton)
 			{
 				if(buttonLeft != null)
 				{
-					action2 = buttonLeft;			
+					callback = buttonLeft;			
 				}
 				
 				Alerts.CloseAlert(definition, noButtonText.text);
@@ -153,7 +153,7 @@ namespace Windows
 			{
 				if (buttonRight != null)
 				{
-					action2 = buttonRight;
+					callback = buttonRight;
 				}
 				
 				Alerts.CloseAlert(definition, yesButtonText.text);
@@ -170,9 +170,9 @@ namespace Windows
 			enabled = false;
 			definition = null;
 			
-			if(action2 != null)
+			if(callback != null)
 			{
-				action2();
+				callback();
 			}
 		}
 		

@@ -29,7 +29,7 @@ namespace Windows
 
             // Pending camera inputs are cleared, so a touch that began before the overlay does not
             // finish underneath it.
-            GlobalCameraInputHandler.FindAll((obj) => true).ForEach((obj) => obj.ClearInputs());
+            GlobalCameraInputHandler.FindAll((inputCamera) => true).ForEach((inputCamera) => inputCamera.ClearInputs());
 
             WindowManager.defaultManager.LoadWindow<LoadingWindow>("LoadingWindow", (window) => {
                 // onLoaded runs only after the window has loaded and its message has been set.
