@@ -33,8 +33,7 @@ namespace Windows {
 				model = null;
 			}
 			else if (item != null && model == null) {
-				GameObject instance = Instantiate(Resources.Load<GameObject>(item.type.ToString())) as GameObject;
-				model = instance;
+				model = Instantiate(Resources.Load<GameObject>(item.type.ToString())) as GameObject;
 				modelType = item.type;
 				model.transform.parent = container.transform;
 				model.transform.localPosition = Vector3.zero;

@@ -85,7 +85,7 @@ namespace Windows
             expText.text = "XP".SetOrange() + " " + (commander.exp.ThousandSeperate() + "/" +commander.expAtNextLevel.ThousandSeperate()).SetWhite();
             // Progress is used as the horizontal crop fraction, so 0.25 shows a quarter of the
             // bar.
-            expBar.config.crop = new Rect(0,0,(float)commander.progress,1);
+            expBar.config.crop = new Rect(0,0,commander.progress,1);
             expBar.RegenerateMesh();
 
             // The swap button only appears when the shown commander is not already the active one.

@@ -17,7 +17,7 @@ namespace Windows {
 			if (fleet == null) { return; }
 			TimeSpan time = TimeSpan.FromSeconds(Client.ClientManager.client.SecondsUntil(fleet.end));
 			string result = "ATTACK FROM: " + fleet.from.SetGreen();
-			if (Client.ClientManager.client.SecondsUntil(fleet.@end) <= 0)
+			if (Client.ClientManager.client.SecondsUntil(fleet.end) <= 0)
 			{
 				result += "\nATTACKING!";
 			} else {
