@@ -22,7 +22,7 @@ namespace Windows
 		/// </summary>
 		public void Show(List<Unit> units, float acc, List<Unit> lost)
 		{
-			items.ForEach(obj=>Destroy(obj.gameObject));
+			items.ForEach(display=>Destroy(display.gameObject));
 			items.Clear();
 
 			for(int i = 0; i < units.Count; i++)
@@ -55,7 +55,7 @@ namespace Windows
 
 				if(lost != null)
 				{
-					Unit lostUnit = lost.Find(obj=>obj.type == units[i].type);
+					Unit lostUnit = lost.Find(unit=>unit.type == units[i].type);
 
 					if(lostUnit != null)
 					{

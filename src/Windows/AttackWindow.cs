@@ -41,7 +41,7 @@ namespace Windows
 
 		bool HasUnits(){
 			
-			return !ClientManager.client.outpost.units.TrueForAll(obj=>obj.amount == 0);
+			return !ClientManager.client.outpost.units.TrueForAll(unit=>unit.amount == 0);
 		}
 
 		void HandleAttackButtonAction (InputElement element, InputElement.InputAction action, IInput input)

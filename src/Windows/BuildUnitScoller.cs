@@ -16,8 +16,8 @@ namespace Windows {
 
 		void Awake() {
 			float x = 1f;
-			UnitInfo.GetList().ForEach( (obj) => {
-				Unit.Type currentType = obj.type;
+			UnitInfo.GetList().ForEach( (unitInfo) => {
+				Unit.Type currentType = unitInfo.type;
 				if (currentType != Unit.Type.LightTier1)
 				{
 					GameObject duplicate;

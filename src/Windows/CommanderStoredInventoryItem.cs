@@ -129,28 +129,28 @@ namespace Windows
                     // previous value.
                     return;
                 }
-                BattleAttributes att = info.GetAtLevel(item.level);
+                BattleAttributes attributes = info.GetAtLevel(item.level);
                 name.text = info.name;
                 // Only the first nonzero attribute is shown, in the order attack, defense, speed,
                 // luck. If all are zero, the old bonus text stays.
-                if(att.attack != 0)
+                if(attributes.attack != 0)
                 {
-                    bonus.text = "+"+att.attack+"% Attack";
+                    bonus.text = "+"+attributes.attack+"% Attack";
                     return;
                 }
-                if(att.defense != 0)
+                if(attributes.defense != 0)
                 {
-                    bonus.text = "+"+att.defense+"% Defense";
+                    bonus.text = "+"+attributes.defense+"% Defense";
                     return;
                 }
-                if(att.speed != 0)
+                if(attributes.speed != 0)
                 {
-                    bonus.text = "+"+att.speed+"% Speed";
+                    bonus.text = "+"+attributes.speed+"% Speed";
                     return;
                 }
-                if(att.luck != 0)
+                if(attributes.luck != 0)
                 {
-                    bonus.text = "+"+att.luck+"% Luck";
+                    bonus.text = "+"+attributes.luck+"% Luck";
                     return;
                 }
             }

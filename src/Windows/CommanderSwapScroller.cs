@@ -20,16 +20,16 @@ namespace Windows
         {
             float position = 0;
             Codex.instance.GetCommanders().ForEach( (info) => {
-                GameObject obj = Instantiate(target.gameObject) as GameObject;
-                obj.transform.parent = target.transform.parent;
+                GameObject duplicate = Instantiate(target.gameObject) as GameObject;
+                duplicate.transform.parent = target.transform.parent;
                 // Items are spaced 14 units apart in x, so the third commander sits 28 units to
                 // the right of the template.
-                obj.transform.localPosition = target.transform.localPosition + new Vector3(position*14,0,0);
+                duplicate.transform.localPosition = target.transform.localPosition + new Vector3(position*14,0,0);
                 position ++;
-                obj.GetComponent<CommanderScrollerItem>()._id = info._id;
-                obj.SetActive(true);
+                duplicate.GetComponent<CommanderScrollerItem>()._id = info._id;
+                duplicate.SetActive(true);
                 // Content width grows with each item so the scroll area can page to the last one.
-                area.contentExtents.width = obj.transform.localPosition.x + target.transform.localPosition.z + 14;
+                area.contentExtents.width = duplicate.transform.localPosition.x + target.transform.localPosition.z + 14;
             });
         }
 

@@ -6,10 +6,10 @@ namespace Windows {
 		public UI.CountDownText countDown;
 
 		void Update() {
-			Client.Data.WorldEvent e = Client.EventsManager.CurrentEvent();
+			Client.Data.WorldEvent currentEvent = Client.EventsManager.CurrentEvent();
 			// With no current event, the countdown keeps whatever target it last had.
-			if (e != null) {
-				countDown.CountTo(e.endDate);
+			if (currentEvent != null) {
+				countDown.CountTo(currentEvent.endDate);
 			}
 		}
 	}

@@ -40,13 +40,13 @@ namespace Windows
 
             // Measured against the server-adjusted UTC time, not the local clock, so every player
             // sees the same end time. Clamped to zero so a past end date shows zero.
-            var ts = TimeSpan.FromSeconds(Math.Max(0, Client.ClientManager.client.SecondsUntil(eventInfo.currentEvent.endDate)));
+            var remaining = TimeSpan.FromSeconds(Math.Max(0, Client.ClientManager.client.SecondsUntil(eventInfo.currentEvent.endDate)));
 
             // Whole hours, days included, then the Minutes and Seconds components. Example: 1 day
             // 2 h 5 m left shows "26h:05m:00s".
-            var timeString = ((int)ts.TotalHours).ToString().ZeroPadLeft(2) + "h" + SpaceStringExtensions.SetBlack(":");
-            timeString += ts.Minutes.ToString().ZeroPadLeft(2) + "m" + SpaceStringExtensions.SetBlack(":");
-            timeString += ts.Seconds.ToString().ZeroPadLeft(2) + "s";
+            var timeString = ((int)remaining.TotalHours).ToString().ZeroPadLeft(2) + "h" + SpaceStringExtensions.SetBlack(":");
+            timeString += remaining.Minutes.ToString().ZeroPadLeft(2) + "m" + SpaceStringExtensions.SetBlack(":");
+            timeString += remaining.Seconds.ToString().ZeroPadLeft(2) + "s";
 
             timeLeft.text = timeString;
         }

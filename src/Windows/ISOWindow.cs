@@ -95,7 +95,7 @@ namespace Windows{
 		
 		public T GetBuildingAt(SubMapPosition position){
 			// The first building whose rectangle contains the position, or null.
-			return buildings.Find(obj => {return obj.position.Contains(position);});
+			return buildings.Find(building => {return building.position.Contains(position);});
 		}
 		
 		protected void AddBuilding (T building) {

@@ -19,8 +19,8 @@ namespace Windows {
 		public override void Refresh () {
 			base.Refresh ();
 			// Old rows are destroyed before rebuilding so fleets that arrived are removed.
-			items.ForEach( (obj) => {
-				Destroy(obj.gameObject);
+			items.ForEach( (row) => {
+				Destroy(row.gameObject);
 			});
 			items.Clear();
 

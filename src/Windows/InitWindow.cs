@@ -130,9 +130,9 @@ namespace Windows {
             // Every product ID is registered as a consumable before the store is initialised.
             List<StoreProduct> referenceProducts = new List<StoreProduct>();
 
-            foreach (string s in PurchaseInfo.ProductIDList())
+            foreach (string productId in PurchaseInfo.ProductIDList())
             {
-                referenceProducts.Add(new StoreProduct(s, StoreProductType.CONSUMABLE));
+                referenceProducts.Add(new StoreProduct(productId, StoreProductType.CONSUMABLE));
             }
 
             StoreManager.instance.Init(referenceProducts);

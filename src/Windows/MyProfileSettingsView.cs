@@ -56,13 +56,13 @@ namespace Windows
             });
 
             // submit request to be added to mailing list
-            AuthWWW request2 = new AuthWWW("http://mailinglist.example/email/", GameSettings.instance.buildSettings.projectKey);
-            request2.form.Add("email", email.GetText());
-            request2.form.Add("contact", contact.selected);
-            request2.form.Add("username", ClientManager.client.Username);
+            AuthWWW mailingListRequest = new AuthWWW("http://mailinglist.example/email/", GameSettings.instance.buildSettings.projectKey);
+            mailingListRequest.form.Add("email", email.GetText());
+            mailingListRequest.form.Add("contact", contact.selected);
+            mailingListRequest.form.Add("username", ClientManager.client.Username);
             // Sent on every valid submit, whether or not the contact box is ticked and whatever
             // the password request returns; the response is not read.
-            request2.Send(delegate(AuthWWW.Result result) {
+            mailingListRequest.Send(delegate(AuthWWW.Result result) {
                 
             });
         }
