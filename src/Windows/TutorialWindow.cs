@@ -379,9 +379,9 @@ namespace Windows
 			}
 			// Refresh both selects the current step and reports whether one applies, so the text,
 			// target and actions are rebuilt every frame from the stored stages.
-			bool flag = this.Refresh ();
-			if (this.isActive != flag) {
-				this.isActive = flag;
+			bool hasStep = this.Refresh ();
+			if (this.isActive != hasStep) {
+				this.isActive = hasStep;
 				GlobalCameraInputHandler.SetEnabled (!this.isActive);
 			}
 			// With no step active the target is dropped, so a later step never starts by pointing
@@ -397,45 +397,45 @@ namespace Windows
 				// The result is the target's offset from its root, and that offset is then mapped
 				// through the GUI camera.
 				Vector3 position = this.arrowTarget.transform.position;
-				Transform transform = this.arrowTarget.transform;
-				while (transform != null) {
-					position = transform.transform.position;
-					transform = transform.transform.parent;
+				Transform ancestor = this.arrowTarget.transform;
+				while (ancestor != null) {
+					position = ancestor.transform.position;
+					ancestor = ancestor.transform.parent;
 				}
 				position = this.arrowTarget.transform.position - position;
 				// This converts from world to viewport and back through the same GUI camera, which
 				// places the arrow on the GUI camera's plane. The z value is then forced to 1.
-				Vector3 vector = this.guiCamera.camera.ViewportToWorldPoint (this.guiCamera.camera.WorldToViewportPoint (position));
+				Vector3 guiPosition = this.guiCamera.camera.ViewportToWorldPoint (this.guiCamera.camera.WorldToViewportPoint (position));
 				// Each follow uses Lerp with Time.deltaTime * 3.5, so the arrow eases toward the
 				// target instead of snapping. At 60 fps it covers about 6% of the remaining
 				// distance per frame.
-				this.arrow.transform.position = Vector3.Lerp (this.arrow.transform.position, new Vector3 (vector.x, vector.y, 1f), Time.deltaTime * 3.5f);
-				Vector3 vector2 = this.guiCamera.camera.WorldToViewportPoint (this.arrow.transform.position);
+				this.arrow.transform.position = Vector3.Lerp (this.arrow.transform.position, new Vector3 (guiPosition.x, guiPosition.y, 1f), Time.deltaTime * 3.5f);
+				Vector3 arrowViewport = this.guiCamera.camera.WorldToViewportPoint (this.arrow.transform.position);
 				// The avatar slides to the opposite side of the screen from the arrow. If the
 				// arrow is in the right half (viewport x of 0.5 or more), the avatar moves to x =
 				// -11, otherwise to x = 11.
-				float num2 = (vector2.x >= 0.5f) ? -11f : 11f;
-				this.avatar.transform.position = Vector3.Lerp (this.avatar.transform.position, new Vector3 (num2, this.avatar.transform.position.y, this.avatar.transform.position.z), Time.deltaTime * 3.5f);
+				float avatarX = (arrowViewport.x >= 0.5f) ? -11f : 11f;
+				this.avatar.transform.position = Vector3.Lerp (this.avatar.transform.position, new Vector3 (avatarX, this.avatar.transform.position.y, this.avatar.transform.position.z), Time.deltaTime * 3.5f);
 				// This pulses the arrow size. The sine term ranges from -1 to 1, so (sin + 0.5) *
 				// 0.25 runs from -0.125 to 0.375, and the scale swings between 0.475 and 0.975
 				// about once every 3.14 seconds.
 				this.arrowSprite.transform.localScale = Vector3.one * 0.6f + Vector3.one * ((Mathf.Sin (Time.time * 2f) + 0.5f) * 0.25f);
 				// The arrow sprite turns to 180 degrees when the arrow is in the left half and to
 				// 0 degrees otherwise. Lerp on raw euler angles has no wraparound handling.
-				this.arrowSprite.rotation = Quaternion.Euler (new Vector3 (0f, 0f, Mathf.Lerp (this.arrowSprite.rotation.eulerAngles.z, (vector2.x <= 0.5f) ? 180f : 0f, Time.deltaTime * 2f)));
-				this.arrowSprite.transform.localPosition = Vector3.Lerp (this.arrowSprite.transform.localPosition, new Vector3 ((vector2.x <= 0.5f) ? 1.2f : -1.2f, this.arrowSprite.transform.localPosition.y, this.arrowSprite.transform.localPosition.z), Time.deltaTime * 3.5f);
-				this.selectText.transform.localPosition = Vector3.Lerp (this.selectText.transform.localPosition, new Vector3 ((vector2.x <= 0.5f) ? 6f : -6f, this.selectText.transform.localPosition.y, this.selectText.transform.localPosition.z), Time.deltaTime * 3.5f);
-				float num5 = (vector2.x < 0.5f) ? -1f : 1f;
+				this.arrowSprite.rotation = Quaternion.Euler (new Vector3 (0f, 0f, Mathf.Lerp (this.arrowSprite.rotation.eulerAngles.z, (arrowViewport.x <= 0.5f) ? 180f : 0f, Time.deltaTime * 2f)));
+				this.arrowSprite.transform.localPosition = Vector3.Lerp (this.arrowSprite.transform.localPosition, new Vector3 ((arrowViewport.x <= 0.5f) ? 1.2f : -1.2f, this.arrowSprite.transform.localPosition.y, this.arrowSprite.transform.localPosition.z), Time.deltaTime * 3.5f);
+				this.selectText.transform.localPosition = Vector3.Lerp (this.selectText.transform.localPosition, new Vector3 ((arrowViewport.x <= 0.5f) ? 6f : -6f, this.selectText.transform.localPosition.y, this.selectText.transform.localPosition.z), Time.deltaTime * 3.5f);
+				float sideSign = (arrowViewport.x < 0.5f) ? -1f : 1f;
 				// The bubble is placed relative to the avatar head. It sits 14 or 2 units sideways
 				// depending on the screen half, adjusted by -1 or +2 for the vertical band, with
-				// the direction flipped by num5. It sits 3 below or 4 above depending on whether
+				// the direction flipped by sideSign. It sits 3 below or 4 above depending on whether
 				// the arrow is above viewport y 0.4. The bubble keeps its own z value.
-				Vector3 a = new Vector3 (this.avatarHead.transform.position.x + (((vector2.x < 0.5f) ? 14f : 2f) + ((vector2.y <= 0.4f) ? -1f : 2f)) * num5, this.avatarHead.transform.position.y + ((vector2.y > 0.4f) ? -3f : 4f), this.speachBubble.transform.position.z);
+				Vector3 bubblePosition = new Vector3 (this.avatarHead.transform.position.x + (((arrowViewport.x < 0.5f) ? 14f : 2f) + ((arrowViewport.y <= 0.4f) ? -1f : 2f)) * sideSign, this.avatarHead.transform.position.y + ((arrowViewport.y > 0.4f) ? -3f : 4f), this.speachBubble.transform.position.z);
 				// The bubble's pointer is clamped to x from 0.7 to 11 in the bubble's local space,
 				// so it stays on the bubble even when the head lies beyond either edge.
-				Vector3 b = new Vector3 (Mathf.Min (11f, Mathf.Max (0.7f, this.speachArrow.parent.InverseTransformPoint (this.avatarHead.position).x)), (vector2.y <= 0.4f) ? 0.24f : 2.4f, this.speachArrow.transform.localPosition.z);
-				this.speachBubble.transform.position = Vector3.Lerp (this.speachBubble.transform.position, a, Time.deltaTime * 3.5f);
-				this.speachArrow.transform.localPosition = Vector3.Lerp (this.speachArrow.transform.localPosition, b, Time.deltaTime * 3.5f);
+				Vector3 pointerPosition = new Vector3 (Mathf.Min (11f, Mathf.Max (0.7f, this.speachArrow.parent.InverseTransformPoint (this.avatarHead.position).x)), (arrowViewport.y <= 0.4f) ? 0.24f : 2.4f, this.speachArrow.transform.localPosition.z);
+				this.speachBubble.transform.position = Vector3.Lerp (this.speachBubble.transform.position, bubblePosition, Time.deltaTime * 3.5f);
+				this.speachArrow.transform.localPosition = Vector3.Lerp (this.speachArrow.transform.localPosition, pointerPosition, Time.deltaTime * 3.5f);
 			}
 			// This runs even when there is no arrow target, so the bubble pointer keeps facing the
 			// avatar head during centred steps.
@@ -446,8 +446,8 @@ namespace Windows
 		{
 			// The predicate matches every handler, so every GlobalCameraInputHandler has its
 			// queued input cleared.
-			GlobalCameraInputHandler.FindAll ((GlobalCameraInputHandler obj) => true).ForEach (delegate (GlobalCameraInputHandler obj) {
-				obj.ClearInputs ();
+			GlobalCameraInputHandler.FindAll ((GlobalCameraInputHandler handler) => true).ForEach (delegate (GlobalCameraInputHandler handler) {
+				handler.ClearInputs ();
 			});
 		}
 
@@ -461,8 +461,7 @@ namespace Windows
 			if (WindowManager.defaultManager.isLoading || WindowManager.defaultManager.getWindowOfType<TutorialWindow> () != null) {
 				return false;
 			}
-			LoadingWindow windowOfType = WindowManager.defaultManager.getWindowOfType<LoadingWindow> ();
-			if (windowOfType != null) {
+			if (WindowManager.defaultManager.getWindowOfType<LoadingWindow> () != null) {
 				return false;
 			}
 			TutorialWindow.ClearAllInputs ();
@@ -491,9 +490,9 @@ namespace Windows
 
 		private static void Hide ()
 		{
-			TutorialWindow windowOfType = WindowManager.defaultManager.getWindowOfType<TutorialWindow> ();
-			if (windowOfType != null) {
-				windowOfType.Close ();
+			TutorialWindow tutorialWindow = WindowManager.defaultManager.getWindowOfType<TutorialWindow> ();
+			if (tutorialWindow != null) {
+				tutorialWindow.Close ();
 			}
 		}
 
@@ -520,41 +519,41 @@ namespace Windows
 			if (GameWindow.gameWindow.GetChildWindowType () == null && TutorialWindow.ResourcesTourStage == 0) {
 				this.mainText.text = ("Resources..\nThis is your current storage of power.\nPower is generated by your Power Plant.\nPower is mainly used to build Units.").Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("PowerResourceBar");
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.ResourcesTourStage++;
 				};
-				this.arrowAction = action;
-				this.skipAction = action;
+				this.arrowAction = advance;
+				this.skipAction = advance;
 				return true;
 			}
 			if (GameWindow.gameWindow.GetChildWindowType () == null && TutorialWindow.ResourcesTourStage == 1) {
 				this.mainText.text = ("Resources..\nThis is your current storage of metal.\nMetal is generated by your Metal Mine.\nMetal is mainly used to upgrade buildings.").Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("MetalResourceBar");
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.ResourcesTourStage++;
 				};
-				this.arrowAction = action2;
-				this.skipAction = action2;
+				this.arrowAction = advance;
+				this.skipAction = advance;
 				return true;
 			}
 			if (GameWindow.gameWindow.GetChildWindowType () == null && TutorialWindow.ResourcesTourStage == 2) {
 				this.mainText.text = ("Resources..\nThis is your current oil usage.\nThe amount of oil you have determines how many Units you can build.").Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("OilResourcesBar");
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.ResourcesTourStage++;
 				};
-				this.arrowAction = action3;
-				this.skipAction = action3;
+				this.arrowAction = advance;
+				this.skipAction = advance;
 				return true;
 			}
 			if (GameWindow.gameWindow.GetChildWindowType () == null && TutorialWindow.ResourcesTourStage == 3) {
 				this.mainText.text = "Resources..\nThis is your battle rating. Win battles to increase your rating and rise the leaderboard".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("CurrentRatingBar");
-				Action action4 = delegate {
+				Action advance = delegate {
 					TutorialWindow.ResourcesTourStage++;
 				};
-				this.arrowAction = action4;
-				this.skipAction = action4;
+				this.arrowAction = advance;
+				this.skipAction = advance;
 				return true;
 			}
 			if (this.ShowMailTutorial ()) {
@@ -618,11 +617,11 @@ namespace Windows
 			if (GameWindow.gameWindow.outpostWindow == null) {
 				return false;
 			}
-			MissionsWindow windowOfType = WindowManager.defaultManager.getWindowOfType<MissionsWindow> ();
+			MissionsWindow missionsWindow = WindowManager.defaultManager.getWindowOfType<MissionsWindow> ();
 			// There are two phases. While the missions window is missing or disabled, the step
 			// only points at the button. The stage advances only from the explanation shown inside
 			// the window.
-			if (windowOfType == null || !windowOfType.enabled) {
+			if (missionsWindow == null || !missionsWindow.enabled) {
 				this.mainText.text = "Missions!\nSelect the Missions button to view your current Missions.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("MissionsButton");
 				this.skipAction = null;
@@ -650,35 +649,35 @@ namespace Windows
 			if (GameWindow.gameWindow.GetChildWindowType () != typeof(EventWindow)) {
 				return false;
 			}
-			EventWindow windowOfType = WindowManager.defaultManager.getWindowOfType<EventWindow> ();
+			EventWindow eventWindow = WindowManager.defaultManager.getWindowOfType<EventWindow> ();
 			if (TutorialWindow.EventTourStage == 0) {
 				this.mainText.text = "Events!\nWhen an Event ends the top 200 players will recieve battlepacks.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialEventWindowPrizes");
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.EventTourStage++;
 				};
-				this.skipAction = action;
-				this.arrowAction = action;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.EventTourStage == 1) {
 				this.mainText.text = "Events!\nEvents only last for a limited time, be sure to attack often.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialEventWindowTime");
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.EventTourStage++;
 				};
-				this.skipAction = action2;
-				this.arrowAction = action2;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.EventTourStage == 2) {
 				this.mainText.text = "Events!\nWhenever you want to join in, hit the attack button.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialEventWindowAttack");
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.EventTourStage++;
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			return false;
@@ -692,45 +691,45 @@ namespace Windows
 			if (GameWindow.gameWindow.GetChildWindowType () != typeof(BattleReportWindow)) {
 				return false;
 			}
-			BattleReportWindow windowOfType = WindowManager.defaultManager.getWindowOfType<BattleReportWindow> ();
+			BattleReportWindow battleReportWindow = WindowManager.defaultManager.getWindowOfType<BattleReportWindow> ();
 			if (TutorialWindow.BattleReportTourStage == 0) {
 				this.mainText.text = "Battle Reports\nThis area shows your units and your losses.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialBattleReportMyUnits");
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.BattleReportTourStage++;
 				};
-				this.skipAction = action;
-				this.arrowAction = action;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BattleReportTourStage == 1) {
 				this.mainText.text = "Battle Reports\nThis area shows the enemy units and losses.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialBattleReportTheirUnits");
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BattleReportTourStage++;
 				};
-				this.skipAction = action2;
-				this.arrowAction = action2;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BattleReportTourStage == 2) {
 				this.mainText.text = "Battle Reports\nYour rating will go up or down when you win or lose battles.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialBattleReportRatingGain");
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BattleReportTourStage++;
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BattleReportTourStage == 3) {
 				this.mainText.text = "Battle Reports\nYou can view replays of battles at any time.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialBattleReportViewBattle");
-				Action action4 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BattleReportTourStage++;
 				};
-				this.skipAction = action4;
-				this.arrowAction = action4;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			return false;
@@ -744,45 +743,45 @@ namespace Windows
 			if (GameWindow.gameWindow.GetChildWindowType () != typeof(AttackWindow)) {
 				return false;
 			}
-			AttackWindow windowOfType = WindowManager.defaultManager.getWindowOfType<AttackWindow> ();
+			AttackWindow attackWindow = WindowManager.defaultManager.getWindowOfType<AttackWindow> ();
 			if (TutorialWindow.AttackTourStage == 0) {
 				this.mainText.text = "When attacking your units are shown here.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("AttackTutorialYourUnits");
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.AttackTourStage++;
 				};
-				this.skipAction = action;
-				this.arrowAction = action;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.AttackTourStage == 1) {
 				this.mainText.text = "Once the scan is complete enemy units will be shown here.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("AttackTutorialEnemyUnits");
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.AttackTourStage++;
 				};
-				this.skipAction = action2;
-				this.arrowAction = action2;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.AttackTourStage == 2) {
 				this.mainText.text = "Your scan may not be accurate, upgrade your spy centre to increase accuracy.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("AttackTutorialScan");
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.AttackTourStage++;
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.AttackTourStage == 3) {
 				this.mainText.text = "Remember to check the enemy stats before you attack!".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("AttackTutorialEnemyStats");
-				Action action4 = delegate {
+				Action advance = delegate {
 					TutorialWindow.AttackTourStage++;
 				};
-				this.skipAction = action4;
-				this.arrowAction = action4;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			return false;
@@ -801,39 +800,39 @@ namespace Windows
 			if (Client.ClientManager.client.outpost.inventory.Count == 0) {
 				return false;
 			}
-			CommanderWindow windowOfType = WindowManager.defaultManager.getWindowOfType<CommanderWindow> ();
+			CommanderWindow commanderWindow = WindowManager.defaultManager.getWindowOfType<CommanderWindow> ();
 			if (TutorialWindow.ItemsTourStage > 0) {
 				return false;
 			}
 			// This leads the player inward through the inventory view, then the stored tab, then
 			// the first stored item. Only the last step advances the stage. The earlier steps just
 			// open the next view.
-			if (windowOfType.inventoryView.gameObject.activeSelf) {
-				if (windowOfType.inventoryView.stored.activeSelf) {
+			if (commanderWindow.inventoryView.gameObject.activeSelf) {
+				if (commanderWindow.inventoryView.stored.activeSelf) {
 					this.mainText.text = "You can equip your commander with items to improve their skills. Items are found in battle packs won or awarded.".Wrap (TutorialTextWrap);
 					this.arrowTarget = GameObject.Find ("InventoryItemFirstStored");
-					Action action = delegate {
+					Action advance = delegate {
 						TutorialWindow.ItemsTourStage++;
 					};
-					this.skipAction = action;
-					this.arrowAction = action;
+					this.skipAction = advance;
+					this.arrowAction = advance;
 				} else {
 					this.mainText.text = "Select the Inventory tab.".Wrap (TutorialTextWrap);
 					this.arrowTarget = GameObject.Find ("Tab_Inventory");
-					Action action2 = delegate {
-						windowOfType.ShowInventoryView ().ShowStored ();
+					Action showStored = delegate {
+						commanderWindow.ShowInventoryView ().ShowStored ();
 					};
-					this.skipAction = action2;
-					this.arrowAction = action2;
+					this.skipAction = showStored;
+					this.arrowAction = showStored;
 				}
 			} else {
 				this.mainText.text = "Select the Items tab.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("InventoryButton");
-				Action action3 = delegate {
-					windowOfType.ShowInventoryView ();
+				Action showInventory = delegate {
+					commanderWindow.ShowInventoryView ();
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = showInventory;
+				this.arrowAction = showInventory;
 			}
 			return true;
 		}
@@ -846,40 +845,40 @@ namespace Windows
 			if (GameWindow.gameWindow.GetChildWindowType () != typeof(CommanderWindow)) {
 				return false;
 			}
-			CommanderWindow windowOfType = WindowManager.defaultManager.getWindowOfType<CommanderWindow> ();
+			CommanderWindow commanderWindow = WindowManager.defaultManager.getWindowOfType<CommanderWindow> ();
 			// These steps run only while the profile view is visible. The inventory tour earlier
 			// in the order claims the window first whenever items exist and ItemsTourStage is 0.
-			if (!windowOfType.profileView.gameObject.activeSelf) {
+			if (!commanderWindow.profileView.gameObject.activeSelf) {
 				return false;
 			}
 			if (TutorialWindow.CommanderTourStage == 0) {
 				this.mainText.text = "Your Commanders.\nYou can activate different Commanders with different skills.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialCommaderImage");
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.CommanderTourStage++;
 				};
-				this.skipAction = action;
-				this.arrowAction = action;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.CommanderTourStage == 1) {
 				this.mainText.text = "The Commanders' stats are shown here.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialCommaderStats");
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.CommanderTourStage++;
 				};
-				this.skipAction = action2;
-				this.arrowAction = action2;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.CommanderTourStage == 2) {
 				this.mainText.text = "This is the Commanders current xp, it increases with each battle won.\nMore xp = better stats.".Wrap (TutorialTextWrap);
 				this.arrowTarget = GameObject.Find ("TutorialCommaderExp");
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.CommanderTourStage++;
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			// Stage 3 is shown only to a player with no stored or equipped items. Otherwise the
@@ -917,29 +916,27 @@ namespace Windows
 				return true;
 			}
 			if (TutorialWindow.RegionTourStage == 1) {
-				GameObject gameObject = GameObject.Find ("TutorialAllianceBuilding");
-				regionWindow.isoCamera.target = gameObject.transform;
+				regionWindow.isoCamera.target = GameObject.Find ("TutorialAllianceBuilding").transform;
 				this.mainText.text = "This is the Alliance building in a region. You can create your own Alliance or join another one.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.RegionTourStage++;
 				};
-				this.skipAction = action;
-				this.arrowAction = action;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.RegionTourStage == 2) {
 				// This uses the fifth AI building's child sprite as the sample bandit, so
 				// aiBuildings needs at least five entries at this stage.
-				Transform transform = regionWindow.aiBuildings [4].transform.FindChild ("GeekSprite");
-				regionWindow.isoCamera.target = transform.transform;
+				regionWindow.isoCamera.target = regionWindow.aiBuildings [4].transform.FindChild ("GeekSprite").transform;
 				this.mainText.text = "This is a bandit. Look around your region to find them, select them to scan their army.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.RegionTourStage++;
 				};
-				this.skipAction = action2;
-				this.arrowAction = action2;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			// Stage 4 is checked before stage 3. Stage 4 needs a cloned empty player building in
@@ -948,28 +945,27 @@ namespace Windows
 			if (TutorialWindow.RegionTourStage == 3 && Client.ClientManager.client.IsInAlliance) {
 				TutorialWindow.RegionTourStage++;
 			}
-			GameObject gameObject2 = GameObject.Find ("PlayerBuildingEmpty(Clone)");
-			if (TutorialWindow.RegionTourStage == 4 && gameObject2 != null && Client.ClientManager.client.IsInAlliance) {
-				regionWindow.isoCamera.target = gameObject2.transform.FindChild ("GeekSprite");
+			GameObject emptyBuilding = GameObject.Find ("PlayerBuildingEmpty(Clone)");
+			if (TutorialWindow.RegionTourStage == 4 && emptyBuilding != null && Client.ClientManager.client.IsInAlliance) {
+				regionWindow.isoCamera.target = emptyBuilding.transform.FindChild ("GeekSprite");
 				this.mainText.text = "The players and friends in your alliance will be shown around you.\nWhy don't you invite some friends or other players to join your alliance.\nYou will all be able to earn Alliance bonuses.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.RegionTourStage++;
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.RegionTourStage == 3 && !Client.ClientManager.client.IsInAlliance) {
-				GameObject gameObject3 = GameObject.Find ("TutorialAllianceBuilding");
-				regionWindow.isoCamera.target = gameObject3.transform;
+				regionWindow.isoCamera.target = GameObject.Find ("TutorialAllianceBuilding").transform;
 				this.mainText.text = "If you create or join an Alliance and attack bandits, you get special bonuses. Create it now and try and find some easy level 1 bandits to attack.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action4 = delegate {
+				Action advance = delegate {
 					TutorialWindow.RegionTourStage++;
 				};
-				this.skipAction = action4;
-				this.arrowAction = action4;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			return false;
@@ -1029,75 +1025,69 @@ namespace Windows
 				return true;
 			}
 			if (TutorialWindow.BuildingTourStage == 1) {
-				GameObject gameObject = GameObject.Find ("OilRefineryArea");
-				outpostWindow.isoCamera.target = gameObject.transform;
+				outpostWindow.isoCamera.target = GameObject.Find ("OilRefineryArea").transform;
 				this.mainText.text = "This is your Oil Refinery.\nOil is used to create Units for your Army.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action = delegate {
+				Action advance = delegate {
 					TutorialWindow.BuildingTourStage++;
 				};
-				this.skipAction = action;
-				this.arrowAction = action;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BuildingTourStage == 2) {
-				GameObject gameObject2 = GameObject.Find ("ArmsFactoryArea");
-				outpostWindow.isoCamera.target = gameObject2.transform;
+				outpostWindow.isoCamera.target = GameObject.Find ("ArmsFactoryArea").transform;
 				this.mainText.text = "This is your Arms Factory.\nUpgrading this will increase the speed you can build Units.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action2 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BuildingTourStage++;
 				};
-				this.skipAction = action2;
-				this.arrowAction = action2;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BuildingTourStage == 3) {
-				GameObject gameObject3 = GameObject.Find ("SpyCenterArea");
-				outpostWindow.isoCamera.target = gameObject3.transform;
+				outpostWindow.isoCamera.target = GameObject.Find ("SpyCenterArea").transform;
 				this.mainText.text = "This is the Spy Center.\nUpgrading this will increase the accuracy of your scanners.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action3 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BuildingTourStage++;
 				};
-				this.skipAction = action3;
-				this.arrowAction = action3;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BuildingTourStage == 4) {
-				GameObject gameObject4 = GameObject.Find ("MetalMineArea");
-				outpostWindow.isoCamera.target = gameObject4.transform;
+				outpostWindow.isoCamera.target = GameObject.Find ("MetalMineArea").transform;
 				this.mainText.text = "This is the Metal mine.\nThe metal mine will create a constant stream of Metal, even if you are not around.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action4 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BuildingTourStage++;
 				};
-				this.skipAction = action4;
-				this.arrowAction = action4;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BuildingTourStage == 5) {
-				GameObject gameObject5 = GameObject.Find ("MetalStoreArea");
-				outpostWindow.isoCamera.target = gameObject5.transform;
+				outpostWindow.isoCamera.target = GameObject.Find ("MetalStoreArea").transform;
 				this.mainText.text = "This is the Metal Storage.\nThe metal mine will send Metal here to be stored until it is full.\nYou can overfill a store when you win or trade resource.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action5 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BuildingTourStage++;
 				};
-				this.skipAction = action5;
-				this.arrowAction = action5;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			if (TutorialWindow.BuildingTourStage == 6) {
-				GameObject gameObject6 = GameObject.Find ("HeadquatersArea");
-				outpostWindow.isoCamera.target = gameObject6.transform;
+				outpostWindow.isoCamera.target = GameObject.Find ("HeadquatersArea").transform;
 				this.mainText.text = "This is your HQ. You can upgrade your HQ to unlock and upgrade new buildings.".Wrap (TutorialTextWrap);
 				this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
-				Action action6 = delegate {
+				Action advance = delegate {
 					TutorialWindow.BuildingTourStage++;
 				};
-				this.skipAction = action6;
-				this.arrowAction = action6;
+				this.skipAction = advance;
+				this.arrowAction = advance;
 				return true;
 			}
 			return false;
@@ -1122,8 +1112,7 @@ namespace Windows
 			// step sets the seen flag.
 			if (GameWindow.gameWindow.GetChildWindowType () == typeof(CommsWindow) && Client.ClientManager.client.User.mailBox.totalMail > 0 && !TutorialWindow.HasSeenReadMailTutorial) {
 				CommsWindow mailWindow = WindowManager.defaultManager.getWindowOfType<CommsWindow> ();
-				Transform transform = mailWindow.transform.FindChild ("MailView");
-				if (transform.gameObject.activeSelf) {
+				if (mailWindow.transform.FindChild ("MailView").gameObject.activeSelf) {
 					this.mainText.text = "Your Mailbox contains all your Battle reports, Rewards and Messages.".Wrap (TutorialTextWrap);
 					this.arrowTarget = base.transform.FindChild ("CenterAnchor").gameObject;
 					this.arrowAction = (this.skipAction = delegate {
@@ -1163,8 +1152,7 @@ namespace Windows
 				// Stages 0 to 6 take place inside the build view. On the main screen the step only
 				// points at the army button, and in the units window it points at the build tab
 				// until that view is active.
-				int num = 7;
-				if (TutorialWindow.ArmyTourStage >= num) {
+				if (TutorialWindow.ArmyTourStage >= 7) {
 					return false;
 				}
 				if (GameWindow.gameWindow.GetChildWindowType () == null) {
@@ -1178,8 +1166,7 @@ namespace Windows
 				}
 				if (GameWindow.gameWindow.GetChildWindowType () == typeof(BuildUnitsWindow)) {
 					BuildUnitsWindow window = WindowManager.defaultManager.getWindowOfType<BuildUnitsWindow> ();
-					Transform transform = window.transform.FindChild ("Build_View");
-					if (!transform.gameObject.activeSelf) {
+					if (!window.transform.FindChild ("Build_View").gameObject.activeSelf) {
 						this.mainText.text = "Building Units...\n\nSelect the Build tab.".Wrap (TutorialTextWrap);
 						this.arrowTarget = GameObject.Find ("BuildUnitsButton");
 						this.skipAction = null;
