@@ -66,11 +66,11 @@ namespace Windows.Comms
             // A null list adds nothing.
             if(items == null) return;
             items.ForEach(announce => {
-                GameObject obj = ReuseItem() ?? Instantiate(item) as GameObject;
-                MailMessage message = obj.GetComponent<MailMessage>();
-                AddItem(obj, -2.3f);
+                GameObject row = ReuseItem() ?? Instantiate(item) as GameObject;
+                MailMessage message = row.GetComponent<MailMessage>();
+                AddItem(row, -2.3f);
                 message.SetMail(announce);
-                obj.SetActive(true);
+                row.SetActive(true);
             });
         }
     }

@@ -134,8 +134,8 @@ namespace Windows.Comms
         { 
             this.chatType = type;
             this.chatTarget = target;
-            currentlyDisplayed.ForEach((obj) => {
-                Destroy(obj.gameObject);
+            currentlyDisplayed.ForEach((displayed) => {
+                Destroy(displayed.gameObject);
             });
             currentlyDisplayed.Clear();
             LoadCached();
@@ -175,9 +175,9 @@ namespace Windows.Comms
 
         List<FeedItem> GetCached(string type, string target)
         {
-            List<FeedItem> arr;
-            if(!cache.TryGetValue(type+"_"+target, out arr)) arr = new List<FeedItem>();
-            return arr;
+            List<FeedItem> cached;
+            if(!cache.TryGetValue(type+"_"+target, out cached)) cached = new List<FeedItem>();
+            return cached;
         }
 
         void Cache(string type, string target, List<FeedItem> items)
@@ -189,7 +189,7 @@ namespace Windows.Comms
                 items.ForEach( feed => {
                     // Items already cached with the same id are skipped, so overlapping responses
                     // don't duplicate messages.
-                    if(cached.Find(obj => { return feed._id == obj._id;}) == null) cached.Add(feed);
+                    if(cached.Find(cachedItem => { return feed._id == cachedItem._id;}) == null) cached.Add(feed);
                 });
                 int count = cached.Count;
                 if(count > MaxCache) 
@@ -240,13 +240,13 @@ namespace Windows.Comms
         void Load(List<FeedItem> feed)
         {
             // clear the old
-            currentlyDisplayed.ForEach((obj) => { Destroy(obj.gameObject);});
+            currentlyDisplayed.ForEach((displayed) => { Destroy(displayed.gameObject);});
             currentlyDisplayed.Clear();
             
             foreach(FeedItem item in feed)
             {
                 // don't double load.
-                if(currentlyDisplayed.Find(obj => { return obj.item._id == item._id;}) != null) continue;
+                if(currentlyDisplayed.Find(displayed => { return displayed.item._id == item._id;}) != null) continue;
                 
                 // generate
                 GameObject go = Instantiate(prefabItem.gameObject) as GameObject;

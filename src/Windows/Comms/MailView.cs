@@ -70,7 +70,7 @@ namespace Windows.Comms
 
         private List<Client.Data.Mail> LoadCachedPage(int page)
         {
-            List<Client.Data.Mail> ret = new List<Client.Data.Mail>();
+            List<Client.Data.Mail> mails = new List<Client.Data.Mail>();
 
             int offset = ClientManager.client.User.mailBox.sequence;
             int end = offset - ClientManager.client.User.mailBox.totalMail;
@@ -92,9 +92,9 @@ namespace Windows.Comms
                     // server.
                     return null;
                 }
-                ret.Add(mail);
+                mails.Add(mail);
             }
-            return ret;
+            return mails;
         }
 
         protected override void Reload ()
@@ -145,11 +145,11 @@ namespace Windows.Comms
                 // cache its sequence with us
                 cachedSequence = Mathf.Max(cachedSequence, mail.sequence);
 
-                GameObject obj = ReuseItem() ?? Instantiate(item) as GameObject;
-                MailMessage message = obj.GetComponent<MailMessage>();
-                AddItem(obj, -2.3f);
+                GameObject row = ReuseItem() ?? Instantiate(item) as GameObject;
+                MailMessage message = row.GetComponent<MailMessage>();
+                AddItem(row, -2.3f);
                 message.SetMail(mail);
-                obj.SetActive(true);
+                row.SetActive(true);
             }
         }
 
