@@ -75,27 +75,27 @@ namespace Windows.Leaderboard {
             nextButton.gameObject.SetActive(page != maxPages);
             backButton.gameObject.SetActive(page != 0);
 
-            int dd = 0;
+            int rowNumber = 0;
             int minRating = int.MaxValue;
             // Load
             foreach (Outpost outpost in leaderboard) {
                 // Positions are 1-based with a fixed 10 rows per page. Page 3, third row gives
                 // 3*10+3 = 33.
-                int p = (page * 10) + (++dd);
-            	GameObject obj = (ReuseItem() ?? Instantiate(item) as GameObject);
-                AddItem(obj, -2.1f);
+                int p = (page * 10) + (++rowNumber);
+            	GameObject row = (ReuseItem() ?? Instantiate(item) as GameObject);
+                AddItem(row, -2.1f);
                 
-                UserLeaderboardItem leaderboardItemInfo = obj.GetComponent<UserLeaderboardItem>();
+                UserLeaderboardItem leaderboardItemInfo = row.GetComponent<UserLeaderboardItem>();
                 leaderboardItemInfo.usernameText.text = outpost._id;
                 leaderboardItemInfo.ratingText.text = outpost.rank.currentRating.ThousandSeperate();
                 leaderboardItemInfo.rankText.text = p.ThousandSeperate();
                 
                 // The movement calculation gets the 0-based position.
                 leaderboardItemInfo.Set(outpost.rank, p - 1, outpost.IsPremium());
-                obj.SetActive(true);
+                row.SetActive(true);
 				
                 // resize scroll area
-                scrollArea.contentExtents.y = obj.transform.localPosition.y + -2.1f;
+                scrollArea.contentExtents.y = row.transform.localPosition.y + -2.1f;
                 scrollArea.contentExtents.height = Mathf.Abs(scrollArea.contentExtents.y);
 
                 if(outpost.rank.currentRating < minRating) {
