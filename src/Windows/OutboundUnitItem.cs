@@ -13,7 +13,7 @@ namespace Windows {
 			OutboundFleet fleet = Client.ClientManager.client.outpost.outbound;
 			// With no outbound fleet the text keeps its last value.
 			if (fleet == null) { return; }
-			Unit unit = fleet.units.Find((obj) => { return obj.type == unitType; });
+			Unit unit = fleet.units.Find((fleetUnit) => { return fleetUnit.type == unitType; });
 			countText.text = "x".SetSize(33).SetOrange() + (unit == null ? 0 : unit.amount).ThousandSeperate();
 		}
 	}

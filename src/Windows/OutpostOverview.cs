@@ -27,7 +27,7 @@ namespace Windows
 			if(showJunk)
 			{
 				// Junk is shown only when the outpost has no units or every unit has zero amount.
-				if(showUnits.Count == 0 || showUnits.TrueForAll(obj => obj.amount == 0))
+				if(showUnits.Count == 0 || showUnits.TrueForAll(unit => unit.amount == 0))
 				{
 					// Integer count of tier-1 junk the outpost's oil production can pay for, for
 					// example 1000 oil at a cost of 50 gives 20.

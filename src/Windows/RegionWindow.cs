@@ -101,11 +101,11 @@ namespace Windows {
 				// screen instead of selecting a building.
 				if(mapPosition.mapZ == 0 && mapPosition.mapX == 0) {
 					if(this.currentlyViewing.IsEphemeral()) {
-						GameWindow.gameWindow.SwapView<CreateAllianceWindow>("CreateAllianceWindow", delegate(CreateAllianceWindow Window) {
+						GameWindow.gameWindow.SwapView<CreateAllianceWindow>("CreateAllianceWindow", delegate(CreateAllianceWindow window) {
 					});
 					} else {
 						AllianceWindow.viewing = this.currentlyViewing;
-						GameWindow.gameWindow.SwapView<AllianceWindow>("AllianceWindow", delegate(AllianceWindow Window) {
+						GameWindow.gameWindow.SwapView<AllianceWindow>("AllianceWindow", delegate(AllianceWindow window) {
 						
 					});
 					}
@@ -151,7 +151,7 @@ namespace Windows {
 			
 			// FindAll with an always-true test copies the list, so RemoveBuilding can change
 			// buildings while it is looped over.
-			this.buildings.FindAll(obj => true).ForEach(this.RemoveBuilding);
+			this.buildings.FindAll(building => true).ForEach(this.RemoveBuilding);
 			this.aiBuildings.Clear();
 			
 			if(viewAlliance.IsEphemeral()) {

@@ -32,8 +32,8 @@ namespace Windows{
 			// Global camera input is switched off and every handler's pending inputs are dropped,
 			// so touches on this screen do not reach the map behind it.
 			GlobalCameraInputHandler.SetEnabled (false);
-			GlobalCameraInputHandler.FindAll (obj => {return true;}).ForEach (obj => {
-				obj.ClearInputs();
+			GlobalCameraInputHandler.FindAll (handler => {return true;}).ForEach (handler => {
+				handler.ClearInputs();
 			});
 
 		}

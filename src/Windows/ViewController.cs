@@ -17,13 +17,13 @@ namespace Windows{
 			}
 		}
 		
-		public void View (SubWindow result) {
+		public void View (SubWindow view) {
 			// Viewing the current view again does nothing, so it is not hidden and shown again.
-			if(currentView == result) return;
+			if(currentView == view) return;
 			// The old view is hidden before the reference is replaced.
 			Hide ();
 			
-			_currentView = result;
+			_currentView = view;
 			Show ();
 		}
 		
