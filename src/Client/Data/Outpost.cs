@@ -107,17 +107,17 @@ namespace Client.Data
         {
             get
             {
-                int num = 0;
+                int count = 0;
                 // Counts only mission types that are present in the dictionary.
-                foreach (KeyValuePair<string, Mission> current in this.missions)
+                foreach (KeyValuePair<string, Mission> pair in this.missions)
                 {
-                    if (this.IsMissionComplete(current.Key))
+                    if (this.IsMissionComplete(pair.Key))
                     {
-                        num++;
+                        count++;
                     }
                 }
 
-                return num;
+                return count;
             }
         }
 
@@ -161,7 +161,7 @@ namespace Client.Data
             get
             {
                 int count = 0;
-                battlePacks.ForEach(delegate(int obj) { count += obj; });
+                battlePacks.ForEach(delegate(int packCount) { count += packCount; });
                 return count;
             }
         }
@@ -215,28 +215,28 @@ namespace Client.Data
         /// </summary>
         public OutpostResourceCollection GetCappedResources()
         {
-            OutpostResourceCollection outpostResourceCollection = new OutpostResourceCollection();
-            float num = -ClientManager.client.SecondsUntil(lastUpdate);
+            OutpostResourceCollection projected = new OutpostResourceCollection();
+            float secondsElapsed = -ClientManager.client.SecondsUntil(lastUpdate);
 
-            outpostResourceCollection.metal = _resources.metal;
+            projected.metal = _resources.metal;
 
-            outpostResourceCollection.power = _resources.power;
-            outpostResourceCollection.gold = _resources.gold;
-            OutpostResourceCollection outpostResourceCollection2 = new OutpostResourceCollection();
+            projected.power = _resources.power;
+            projected.gold = _resources.gold;
+            OutpostResourceCollection productionRate = new OutpostResourceCollection();
             // All production bonuses share one multiplier: 1 + building bonus, plus the premium
             // bonus while premium is active.
             float num2 = 1f + this.GetBonus("resourceBonus") + ((this.IsPremium()) ? Codex.instance.premiumResourceBonus : 0f);
-            outpostResourceCollection2.power = (Codex.instance.defaultPowerProduction + this.GetBonus("rbg")) * num2;
+            productionRate.power = (Codex.instance.defaultPowerProduction + this.GetBonus("rbg")) * num2;
 
-            outpostResourceCollection2.metal = (Codex.instance.defaultMetalProduction + this.GetBonus("rbm")) * num2;
+            productionRate.metal = (Codex.instance.defaultMetalProduction + this.GetBonus("rbm")) * num2;
           
-            outpostResourceCollection.metal = outpostResourceCollection.metal + outpostResourceCollection2.metal * num;
-            outpostResourceCollection.power = outpostResourceCollection.power + outpostResourceCollection2.power * num;
+            projected.metal = projected.metal + productionRate.metal * secondsElapsed;
+            projected.power = projected.power + productionRate.power * secondsElapsed;
             // The cap never lowers an amount already stored above it. Stored 200 with cap 150
             // stays 200, and production adds nothing.
-            outpostResourceCollection.metal = Mathf.Max(_resources.metal, Mathf.Min(Mathf.RoundToInt(outpostResourceCollection.metal), this.maxMetal));
-            outpostResourceCollection.power = Mathf.Max(_resources.power, Mathf.Min(Mathf.RoundToInt(outpostResourceCollection.power), this.maxPower));
-            return outpostResourceCollection;
+            projected.metal = Mathf.Max(_resources.metal, Mathf.Min(Mathf.RoundToInt(projected.metal), this.maxMetal));
+            projected.power = Mathf.Max(_resources.power, Mathf.Min(Mathf.RoundToInt(projected.power), this.maxPower));
+            return projected;
         }
 
         public int GetOilProduction()
@@ -295,7 +295,7 @@ namespace Client.Data
             this.buildings = Building.ParseListFromJSON("buildings", json);
 
             //Assign building to outpost so we can use codex stuff
-            this.buildings.ForEach(delegate(Building obj) { obj.outpost = this; });
+            this.buildings.ForEach(delegate(Building building) { building.outpost = this; });
 
             this.units = Unit.ParseListFromJSON("units", json);
             this._resources = (json.Get<OutpostResourceCollection>("resources") ?? this._resources);
@@ -330,9 +330,9 @@ namespace Client.Data
         {
             bool hasUpdate = false;
 
-            // obj.Update() comes before the || so every building is updated. Putting hasUpdate
+            // building.Update() comes before the || so every building is updated. Putting hasUpdate
             // first would skip the rest after the first change.
-            this.buildings.ForEach(delegate(Building obj) { hasUpdate = obj.Update() || hasUpdate; });
+            this.buildings.ForEach(delegate(Building building) { hasUpdate = building.Update() || hasUpdate; });
 
             if (this.queue.Count > 0 && this.IsBuildQueueComplete())
             {
@@ -362,7 +362,7 @@ namespace Client.Data
 
             float totalDurationOfQueue = 0f;
 
-            this.queue.ForEach(delegate(BuildQueueItem obj) { totalDurationOfQueue += obj.duration; });
+            this.queue.ForEach(delegate(BuildQueueItem item) { totalDurationOfQueue += item.duration; });
 
             return (queueStart.sec + Mathf.RoundToInt(totalDurationOfQueue)) - ClientManager.client.serverAdjustedUTC.sec;
         }
@@ -400,12 +400,12 @@ namespace Client.Data
         /// </summary>
         public Outpost.ShieldState HasShield()
         {
-            float ss = ClientManager.client.SecondsUntil(this.shield);
-            if (ss <= -Codex.instance.shieldCooldown)
+            float secondsLeft = ClientManager.client.SecondsUntil(this.shield);
+            if (secondsLeft <= -Codex.instance.shieldCooldown)
             {
                 return Outpost.ShieldState.NotActive;
             }
-            if (ss < 0)
+            if (secondsLeft < 0)
             {
                 return Outpost.ShieldState.Recharging;
             }
@@ -418,9 +418,9 @@ namespace Client.Data
         /// </summary>
         public Building GetBuilding(Building.Type type)
         {
-            Building building = this.buildings.Find(delegate(Building obj)
+            Building building = this.buildings.Find(delegate(Building candidate)
             {
-                return obj.type == type;
+                return candidate.type == type;
             });
             if (building == null)
             {
@@ -443,8 +443,7 @@ namespace Client.Data
         private float GetBonusDuration(float duration, string type)
         {
             duration = ((duration < 5f) ? 5f : duration);
-            float num = 1f + this.GetBonus(type);
-            duration /= num;
+            duration /= 1f + this.GetBonus(type);
             duration *= (this.IsPremium() ? Codex.instance.premiumSpeedBonus : 1f);
             duration = ((duration < 5f) ? 5f : duration);
             return duration;
@@ -461,12 +460,12 @@ namespace Client.Data
         /// </summary>
         public float GetBonus(string type)
         {
-            float num = 0f;
-            foreach (Building current in this.buildings)
+            float total = 0f;
+            foreach (Building building in this.buildings)
             {
-                num += current.levelInfo.GetBonus(type);
+                total += building.levelInfo.GetBonus(type);
             }
-            return num;
+            return total;
         }
 
         /// <summary>
@@ -474,9 +473,9 @@ namespace Client.Data
         /// </summary>
         public Unit GetShip(Unit.Type type)
         {
-            return this.units.Find(delegate(Unit obj)
+            return this.units.Find(delegate(Unit unit)
             {
-                return obj.type == type;
+                return unit.type == type;
             });
         }
 
@@ -509,7 +508,7 @@ namespace Client.Data
                     {
                         return current;
                     }
-                    if ((int)building.level < current.level)
+                    if (building.level < current.level)
                     {
                         return current;
                     }
