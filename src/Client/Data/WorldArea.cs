@@ -29,25 +29,25 @@ namespace Client.Data
 		{
 			this.sectors.Clear();
 			IDictionary data = json.data;
-			foreach (string text in data.Keys)
+			foreach (string key in data.Keys)
 			{
 				// Values that are not strings become null sector names.
-				string text2 = data[text] as string;
-				if (text == "_id")
+				string value = data[key] as string;
+				if (key == "_id")
 				{
 					int x;
 					int y;
-					Split(text2, out x, out y);
+					Split(value, out x, out y);
 					this.x = x;
 					this.y = y;
 				}
 				else
 				{
-					if (text == "age")
+					if (key == "age")
 					{
 						continue;
 					}
-					this.sectors.Add(text, text2);
+					this.sectors.Add(key, value);
 				}
 			}
 			// An area without "age" is treated as fresh.
@@ -56,14 +56,14 @@ namespace Client.Data
         }
 		public string ConvertToJSON()
 		{
-			JSONWrapper jSONWrapper = new JSONWrapper();
-			jSONWrapper.Put("_id", this.x + "_" + this.y);
-			foreach (KeyValuePair<string, string> current in this.sectors)
+			JSONWrapper json = new JSONWrapper();
+			json.Put("_id", this.x + "_" + this.y);
+			foreach (KeyValuePair<string, string> pair in this.sectors)
 			{
-				jSONWrapper.Put(current.Key, current.Value);
+				json.Put(pair.Key, pair.Value);
 			}
-			jSONWrapper.Put("age", this.age);
-			return jSONWrapper.ConvertToJSON();
+			json.Put("age", this.age);
+			return json.ConvertToJSON();
 		}
 		public string Get(int x, int y)
 		{
@@ -86,7 +86,7 @@ namespace Client.Data
 		}
 		private void Split(string str, out int x, out int y)
 		{
-			string[] array = str.Split(new string[]
+			string[] parts = str.Split(new string[]
 			{
 				"_"
 			}, StringSplitOptions.None);
@@ -94,8 +94,8 @@ namespace Client.Data
 			// throwing.
 			try
 			{
-				x = int.Parse(array[0]);
-				y = int.Parse(array[1]);
+				x = int.Parse(parts[0]);
+				y = int.Parse(parts[1]);
 			}
 			catch (Exception ex)
 			{
