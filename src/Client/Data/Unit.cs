@@ -49,8 +49,8 @@ namespace Client.Data
         /// </summary>
         public static List<Unit> ParseListFromJSON(string name, JSONWrapper json)
 		{
-            JSONWrapper jSONWrapper = new JSONWrapper();
-            json.Get(name, ref jSONWrapper);
+            JSONWrapper byType = new JSONWrapper();
+            json.Get(name, ref byType);
             List<Unit> list = new List<Unit>();
             foreach (Unit.Type type in Enum.GetValues(typeof(Unit.Type)))
             {
@@ -63,7 +63,7 @@ namespace Client.Data
                 
                 Unit item = new Unit();
 				item.type = type;
-				item.amount = jSONWrapper.GetInt(type.ToString(), 0);
+				item.amount = byType.GetInt(type.ToString(), 0);
                 list.Add(item);
             }
             return list;

@@ -24,14 +24,14 @@ namespace Client.Data
 		}
 		public string ConvertToJSON()
 		{
-			JSONWrapper jSONWrapper = new JSONWrapper();
-			jSONWrapper.Put("startDate", this.startDate);
-			jSONWrapper.Put("endDate", this.endDate);
-			jSONWrapper.Put("x", this.x);
-			jSONWrapper.Put("y", this.y);
-			jSONWrapper.Put("killed", this.killed);
-			jSONWrapper.Put("lost", this.lost);
-			return jSONWrapper.ConvertToJSON();
+			JSONWrapper json = new JSONWrapper();
+			json.Put("startDate", this.startDate);
+			json.Put("endDate", this.endDate);
+			json.Put("x", this.x);
+			json.Put("y", this.y);
+			json.Put("killed", this.killed);
+			json.Put("lost", this.lost);
+			return json.ConvertToJSON();
 		}
 		public override string ToString()
 		{

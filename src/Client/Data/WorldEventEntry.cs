@@ -16,11 +16,11 @@ namespace Client.Data
 		}
 		public string ConvertToJSON()
 		{
-			JSONWrapper jSONWrapper = new JSONWrapper();
-			jSONWrapper.Put("_id", this._id);
-			jSONWrapper.Put("killed", this.killed);
-			jSONWrapper.Put("lost", this.lost);
-			return jSONWrapper.ConvertToJSON();
+			JSONWrapper json = new JSONWrapper();
+			json.Put("_id", this._id);
+			json.Put("killed", this.killed);
+			json.Put("lost", this.lost);
+			return json.ConvertToJSON();
 		}
 		public override string ToString()
 		{
