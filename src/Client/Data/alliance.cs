@@ -73,8 +73,8 @@ namespace Client.Data
 			// divides by at least 300.
 			if (json.data != null && json.data.Contains("victory")) {
 					var victoryArray = (System.Collections.ArrayList)json.data["victory"];
-					foreach(var obj in victoryArray) {
-						victory.Add(int.Parse(obj.ToString()));
+					foreach(var entry in victoryArray) {
+						victory.Add(int.Parse(entry.ToString()));
 					}
 			}
 			
@@ -114,8 +114,7 @@ namespace Client.Data
 		/// </summary>
 		public bool Update()
 		{
-			var date = ClientManager.client.serverAdjustedUTC;
-			int secs = date.sec - lastUpdated.sec;
+			int secs = ClientManager.client.serverAdjustedUTC.sec - lastUpdated.sec;
 			int multiplier = Mathf.FloorToInt((float)secs/CodexData.Codex.instance.allianceVictoryTime);
 			int cut = multiplier;
 			if (multiplier == 0)
@@ -138,11 +137,11 @@ namespace Client.Data
 		
 		public string Get(AllianceMember member)
 		{
-			foreach (var a in members)
+			foreach (var pair in members)
 			{
-				if (a.Value == member)
+				if (pair.Value == member)
 				{
-					return a.Key;
+					return pair.Key;
 				}
 			}
 			
