@@ -44,10 +44,9 @@ namespace Client.Battle {
         private float GetAttackerProgress(int turn) {
             float total = 0f;
             float killed = 0f;
-            attackerInfo.units.ForEach(obj => total += obj.amount);
+            attackerInfo.units.ForEach(unit => total += unit.amount);
             for (int i = 0; i < turn; i++) {
-                var battleTurn = this.turns[i];
-                killed += battleTurn.attackerKilled;
+                killed += this.turns[i].attackerKilled;
             }
             return (total - killed) / total;
         }
@@ -59,10 +58,9 @@ namespace Client.Battle {
 
             float total = 0f;
             float killed = 0f;
-            defenderInfo.units.ForEach(obj => total += obj.amount);
+            defenderInfo.units.ForEach(unit => total += unit.amount);
             for (int i = 0; i <= turn; i++) {
-                var battleTurn = this.turns[i];
-                killed += battleTurn.defenderKilled;
+                killed += this.turns[i].defenderKilled;
             }
             return (total - killed) / total;
         }
