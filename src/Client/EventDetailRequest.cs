@@ -26,9 +26,9 @@ namespace Client
 
                 currentEvent = result.json.Get<WorldEvent>("event");
                 // A fresh list per reply, so entrys never shares a list with an earlier result.
-                List<WorldEventEntry> en = new List<WorldEventEntry>();
-                result.json.Get<WorldEventEntry>("entrys", ref en);
-                entrys = en;
+                List<WorldEventEntry> entries = new List<WorldEventEntry>();
+                result.json.Get<WorldEventEntry>("entrys", ref entries);
+                entrys = entries;
                 myEntry = result.json.Get<WorldEventEntry>("myEntry");
 
 

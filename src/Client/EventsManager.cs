@@ -64,7 +64,7 @@ namespace Client
 			{
 				return;
 			}
-			if (events.Find((WorldEvent obj) => obj.endDate > ClientManager.client.serverAdjustedUTC) == null)
+			if (events.Find((WorldEvent e) => e.endDate > ClientManager.client.serverAdjustedUTC) == null)
 			{
 				// Reset before sending so a failed request also waits 10 s.
 				callTimer.Reset();

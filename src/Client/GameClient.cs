@@ -107,8 +107,8 @@ namespace Client {
                         // Pings two seconds after each outbound and inbound fleet's end time.
                         ClientManager.SchedulePing(outpost.outbound.end.AddSeconds(2));
 					}
-					foreach (var f in outpost.inbound) {
-                        ClientManager.SchedulePing(f.Value.end.AddSeconds(2));
+					foreach (var fleet in outpost.inbound) {
+                        ClientManager.SchedulePing(fleet.Value.end.AddSeconds(2));
 					}
 					
 					// A cached alliance is held but the outpost names none, so the cache is
@@ -123,12 +123,12 @@ namespace Client {
 
 				json = new JSONWrapper();
 				if (result.json.Get("alliance", ref json)) {
-					Alliance a = new Alliance();
-					a.PopulateFromJSON(json);
+					Alliance received = new Alliance();
+					received.PopulateFromJSON(json);
 
 					// Applied only when the name matches the outpost's alliance; this relies on
 					// the outpost being processed first above.
-					if (a.name == outpost.alliance) {
+					if (received.name == outpost.alliance) {
 						alliance.PopulateFromJSON(json);
 						LastAllianceData = alliance.ConvertToJSON();
 						changedAlliance = true;

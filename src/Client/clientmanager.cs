@@ -30,7 +30,7 @@ namespace Client
 			if (client.SecondsUntil(date) <= 0)
 				return;
 			
-			var match = pings.Find(obj => Mathf.Abs(obj.sec - date.sec) < MinPingDistance);
+			var match = pings.Find(ping => Mathf.Abs(ping.sec - date.sec) < MinPingDistance);
 			
 			if (match != null) {
 				pings.Remove(match);
@@ -88,7 +88,7 @@ namespace Client
 		void Update()
 		{
 			// Several scheduled pings that expire in the same frame send only one ping.
-			int expiredPings = pings.RemoveAll(obj => client.SecondsUntil(obj) <= 0);
+			int expiredPings = pings.RemoveAll(ping => client.SecondsUntil(ping) <= 0);
 			if (expiredPings > 0) {
 				SendPing();
 			}
