@@ -133,20 +133,20 @@ namespace TiledMap
 		}
 
 		// http://stackoverflow.com/questions/8068458/fastest-square-root-integer least operation algorithm
-		public static long Isqrt (long num)
+		public static long Isqrt (long value)
 		{
-			if (num == 0) {
+			if (value == 0) {
 				return 0;
 			}
 			// Newton's iteration on integers; it stops when the estimate no longer shrinks, so 10
 			// returns 3.
-			long n = (num / 2) + 1;
-			long n1 = (n + (num / n)) / 2;
-			while (n1 < n) {
-				n = n1;
-				n1 = (n + (num / n)) / 2;
+			long estimate = (value / 2) + 1;
+			long nextEstimate = (estimate + (value / estimate)) / 2;
+			while (nextEstimate < estimate) {
+				estimate = nextEstimate;
+				nextEstimate = (estimate + (value / estimate)) / 2;
 			}
-			return n;
+			return estimate;
 		}
 
 		public static double Distance (SubMapPosition a, SubMapPosition b)
@@ -254,12 +254,12 @@ namespace PathFinding
 						"\nRemove this check (in BinaryHeap.cs) if you are sure that it is not caused by a bug");
 				}
 				
-				T[] tmp = new T[newSize];
+				T[] newHeap = new T[newSize];
 				
 				for (int i=0;i<binaryHeap.Length;i++) {
-					tmp[i] = binaryHeap[i];
+					newHeap[i] = binaryHeap[i];
 				}
-				binaryHeap = tmp;
+				binaryHeap = newHeap;
 			}
 			
 			//Bubble up
@@ -301,25 +301,25 @@ namespace PathFinding
 			do {
 				parent = swapItem;
 
-				int p2 = parent * 2;
-				if (p2 + 1 <= numberOfItems) {
+				int leftChild = parent * 2;
+				if (leftChild + 1 <= numberOfItems) {
 					//True if right child is also a valid child (e.g we should be checking for two childs)
-					if (binaryHeap[parent].priority >= binaryHeap[p2].priority) {
-						swapItem = p2;
+					if (binaryHeap[parent].priority >= binaryHeap[leftChild].priority) {
+						swapItem = leftChild;
 					}
 					// The right child is weighed against the better of parent and left child, so
 					// the smaller child wins; with ">=" ties still swap downward.
-					if (binaryHeap[swapItem].priority >= binaryHeap[p2 + 1].priority) {
-						swapItem = p2 + 1;
+					if (binaryHeap[swapItem].priority >= binaryHeap[leftChild + 1].priority) {
+						swapItem = leftChild + 1;
 					}
-				} else if (p2 <= numberOfItems) {
+				} else if (leftChild <= numberOfItems) {
 					//This if is true if there is a child node at all ( o )
 					//																 /
 					//																( o )
 					//Which it will only be at the last level of the tree and only if the number of nodes are even
 					//And if this child has lower F than the parent node
-					if (binaryHeap[parent].priority >= binaryHeap[p2].priority) {
-						swapItem = p2;
+					if (binaryHeap[parent].priority >= binaryHeap[leftChild].priority) {
+						swapItem = leftChild;
 					}
 				}
 				
