@@ -19,7 +19,7 @@ namespace TiledMap {
 			this.cost = (int)this.tile.node.cost;
 			this.totalCost = (int)this.tile.node.totalCost;
 			this.distance = (int)this.tile.node.distance;
-			this.state = (int)this.tile.node.state;
+			this.state = this.tile.node.state;
 			this.priority = (int)this.tile.node.priority;
 			
 			this.transform.localPosition = this.tile.worldCenterPosition;
