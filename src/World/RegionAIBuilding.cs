@@ -5,18 +5,18 @@ namespace World {
 
         public GeekSprite pointsDisplay;
 
-        public void SetPoints(int i)
+        public void SetPoints(int points)
         {
             // Example: 7 gives crop width 0.7 in green. Values below 5 are red, and 0 hides the
             // display.
-            i = Mathf.Clamp(i, 0, 10);
+            points = Mathf.Clamp(points, 0, 10);
 
-            float progress = i/10f;
+            float progress = points/10f;
             pointsDisplay.config.crop.width = progress;
-            pointsDisplay.config.color = i < 5?Color.red:Color.green;
+            pointsDisplay.config.color = points < 5?Color.red:Color.green;
             pointsDisplay.RegenerateMesh();
 
-            pointsDisplay.gameObject.SetActive(i > 0);
+            pointsDisplay.gameObject.SetActive(points > 0);
             
         }
     }
