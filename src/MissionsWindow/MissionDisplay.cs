@@ -58,8 +58,8 @@ namespace MissionsWindow {
             this.mission = mission;
 
             // Render expired status
-            bool missionExpired = ClientManager.client.outpost.IsMissionComplete(type);
-            completeButton.gameObject.SetActive(missionExpired);
+            bool missionComplete = ClientManager.client.outpost.IsMissionComplete(type);
+            completeButton.gameObject.SetActive(missionComplete);
 
             // items
             int battlePack;
@@ -100,7 +100,7 @@ namespace MissionsWindow {
             }
 
             // Mission completion
-            if (missionExpired) {
+            if (missionComplete) {
                 counter.text = "MISSION COMPLETE";
                 counter.gameObject.SetActive(true);
             }
@@ -111,7 +111,7 @@ namespace MissionsWindow {
 
             // The bar is scaled along X by the completion value, so 0.5 fills half of it.
             progressBar.transform.localScale = progressBar.transform.localScale.SetX(mission.completion);
-            progressBar.transform.parent.gameObject.SetActive(!missionExpired);
+            progressBar.transform.parent.gameObject.SetActive(!missionComplete);
         }
     }
 }
