@@ -57,7 +57,7 @@ namespace MissionsWindow {
             this.type = type;
             this.mission = mission;
 
-            // Render expired status
+            // Render complete status
             bool missionComplete = ClientManager.client.outpost.IsMissionComplete(type);
             completeButton.gameObject.SetActive(missionComplete);
 
